@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class NPCSpawner : MonoBehaviour {
+
+
+	/// <summary>
+	/// Crowd characters are switched off on leaving this trigger and back on when entering it, so
+	/// only nearby ones run.
+	/// </summary>
+	void OnTriggerExit(Collider other)
+    {
+		NPCPopulation npcPlayerController = other.GetComponent<NPCPopulation> ();
+
+		if(npcPlayerController)
+			npcPlayerController.DisableNPC();
+	}
+
+	void OnTriggerEnter(Collider other)
+    {
+		NPCPopulation npcPlayerController = other.GetComponent<NPCPopulation>();
+		if(npcPlayerController)
+            npcPlayerController.EnableNPC();
+	}
+}
