@@ -1,0 +1,8 @@
+/// <summary>The character a mission is played as.</summary>
+public enum PlayerTypes
+{
+    Dad,
+    Mom,
+    Boy,
+    Girl
+}
