@@ -23,7 +23,7 @@ public class BusStopTask : MonoBehaviour {
 	}
 
 	void EndTask () {
-		FindObjectOfType<BussMove>().BusMove = true;
+		FindObjectOfType<SchoolBusMove>().BusMove = true;
 		GameObject.FindWithTag ("Player").GetComponent<PlayerController>().isBusy = false;
 		// The objective advances three seconds after the bus starts moving.
 		Invoke ("ShowEnd",3f);

@@ -2,16 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// One NPC prefab and how many copies of it to spawn.
-/// </summary>
-[Serializable]
-public class PopulationObject
-{
-
-    public GameObject NPC;
-    public int Frequency;
-}
 
 
 /// <summary>

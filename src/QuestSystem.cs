@@ -395,10 +395,10 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
 
     }
        
-    public void TaskComplete(bool complete)
+    public void TaskComplete(bool isComplete)
     {
         taskNumber++;
-        CheckMissionComplete(complete);
+        CheckMissionComplete(isComplete);
     }
 
     void ResetAll()

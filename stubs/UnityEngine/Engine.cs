@@ -1,6 +1,9 @@
 // The host side of the engine stand-in (not part of Unity's API): the scene's objects, the
 // frame loop that sends Unity's messages, coroutines, Invoke, Destroy and scene loading. The
-// example and the tests drive it; nothing in src/ calls it.
+// example and the tests drive it; nothing in src/ calls it. After Update, the frame also steps the
+// engine's own components that act by themselves (IFrameStep: NavMeshAgent, Animator), when their
+// object is active and they are enabled, as Unity's animation and navigation updates run before
+// LateUpdate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +14,9 @@ using Object = UnityEngine.Object;
 
 namespace StandIn
 {
+    // An engine component that acts each frame by itself (not a MonoBehaviour message).
+    internal interface IFrameStep { void EngineUpdate(); }
+
     public static class Engine
     {
         public const float Step = 0.02f;
@@ -95,6 +101,7 @@ namespace StandIn
             Send("Update");
             ResumeCoroutines();
             RunInvokes();
+            StepComponents();
             Send("LateUpdate");
             phase = Phase.EndOfFrame;
             ResumeCoroutines();
@@ -198,6 +205,20 @@ namespace StandIn
         {
             foreach (MonoBehaviour mb in Live())
                 if (mb.started) CallMessage(mb, message, null, false);
+        }
+
+        static void StepComponents()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                foreach (Component c in go.components.ToArray())
+                    if (c is IFrameStep s && c.awoken && !c.destroyed && !(c is Behaviour b && !b.enabledField) && go.activeInHierarchy)
+                    {
+                        try { s.EngineUpdate(); }
+                        catch (Exception e) { Report(e); }
+                    }
+            }
         }
 
         internal static MethodInfo FindMessage(Type type, string name, int args)

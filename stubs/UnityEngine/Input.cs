@@ -25,6 +25,13 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
+        public static bool GetKey(string name) { return GetKey(KeyFor(name)); }
+        public static bool GetKeyDown(string name) { return GetKeyDown(KeyFor(name)); }
+        public static bool GetKeyUp(string name) { return GetKeyUp(KeyFor(name)); }
+        static KeyCode KeyFor(string name)
+        {
+            return name.Length == 1 ? (KeyCode)char.ToLowerInvariant(name[0]) : (KeyCode)System.Enum.Parse(typeof(KeyCode), name.Replace(" ", ""), true);
+        }
         public static bool GetMouseButton(int button) { return mouseHeld.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }

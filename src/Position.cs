@@ -1,0 +1,8 @@
+/// <summary>Which side of its target a target marker sits on.</summary>
+public enum Position
+{
+    up,
+    down,
+    left,
+    right
+}
