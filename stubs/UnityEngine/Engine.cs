@@ -51,6 +51,7 @@ namespace StandIn
             Time.ResetClock();
             PlayerPrefs.DeleteAll();
             Input.Clear(true);
+            Physics.Reset(); Screen.Reset(); QualitySettings.Reset();
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }

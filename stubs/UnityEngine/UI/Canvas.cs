@@ -8,6 +8,7 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
         public float scaleFactor { get; set; } = 1f;
+        public Camera worldCamera { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour
