@@ -44,7 +44,8 @@ namespace StandIn
 
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray())
+                if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); loads.Clear();
             scenes.Clear(); resources.Clear(); Logs.Clear(); Exceptions.Clear();
             loading = 0; activeScene = "";
