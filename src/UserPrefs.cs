@@ -17,4 +17,5 @@ public static class UserPrefs
     public static int restartedCarPuzzle;
     public static bool isDug;
     public static int watered;
+    public static SitInsideCar CurrentCarInPlayerUse;
 }
