@@ -56,10 +56,10 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
 
     void OnStart()
     {
+        player = GameObject.FindWithTag("Player");
         if (showTaskOnStart)
         {
             Debug.Log("player setting :" + GameObject.FindWithTag("Player").gameObject.transform.position);
-            player = GameObject.FindWithTag("Player");
 
             if ((Constants.selectedLevel == 7) && (taskNumber == 2))
             {

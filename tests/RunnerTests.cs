@@ -1,0 +1,47 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class RunnerTests : LevelTest
+{
+    [Fact]
+    public void MissionRunsItsTasksAndCompletesTheLevel()
+    {
+        GameObject first = null, second = null;
+        Build(() => { first = Make("FirstTask"); second = Make("SecondTask"); });
+        Level(4, first, second);
+        Engine.Run(0.2f);
+
+        Assert.Equal(refs.playerPositions[0].position, Player.transform.position);
+        Assert.NotNull(GameObject.Find("FirstTask(Clone)"));
+        quest.TaskComplete();
+        Engine.Run(3.1f);
+        Assert.Null(GameObject.Find("FirstTask(Clone)"));
+        Assert.NotNull(GameObject.Find("SecondTask(Clone)"));
+
+        quest.TaskComplete();
+        Assert.Equal(3, UserPrefs.LevelsStars[4]);
+        Engine.Run(4.1f);
+        Assert.True(Game.levelCompletePanel.activeSelf);
+        Assert.Contains("Design event: GamePlay:LevelComplete:5", Engine.Logs);
+    }
+
+    [Fact]
+    public void AFailedTaskEndsInLevelFailWithoutTheTour()
+    {
+        GameObject first = null, second = null;
+        Build(() => { first = Make("FirstTask"); second = Make("SecondTask"); });
+        Level(4, first, second);
+        quest.showTaskOnStart = false;
+        Engine.Run(0.2f);
+
+        quest.TaskComplete(true);
+        Engine.Run(3.1f);
+        Assert.NotNull(GameObject.Find("SecondTask(Clone)"));
+        quest.TaskComplete(false);
+        Engine.Run(4.1f);
+        Assert.True(Game.levelFailPanel.activeSelf);
+        Assert.False(Game.levelCompletePanel.activeSelf);
+        Assert.Equal(0, UserPrefs.LevelsStars[4]);
+    }
+}
