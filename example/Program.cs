@@ -40,7 +40,10 @@ static class Program
         {
             var stars = new Image[UserPrefs.LevelsStars.Length];
             for (int i = 0; i < stars.Length; i++)
+            {
                 stars[i] = new GameObject("Stars" + (i + 1), typeof(RectTransform)).AddComponent<Image>();
+                stars[i].fillAmount = 0f;
+            }
             new GameObject("MainMenu").AddComponent<MainMenuListener>().BrightStarsForAllLevels = stars;
             var canvas = new GameObject("CharacterSelection", typeof(RectTransform));
             canvas.AddComponent<Canvas>();
@@ -53,6 +56,7 @@ static class Program
             selection.right.onClick.AddListener(selection.RightBtn);
         });
 
+        Engine.Build(() => Engine.RegisterResource("ui_winterStory/winterStory_levelselect", new GameObject("winterStory_levelselect")));
         UserPrefs.LevelsStars[0] = 3;
         UserPrefs.LevelsStars[1] = 1;
         Engine.Load("Intro");
@@ -66,8 +70,10 @@ static class Program
         for (int i = 0; i < 3; i++)
             Console.WriteLine("Level " + (i + 1) + " stars fill: " + menu.BrightStarsForAllLevels[i].fillAmount.ToString("0.00"));
         GameObject.Find("Right").GetComponent<Button>().onClick.Invoke();
+        UnityEngine.Object.FindObjectOfType<CharacterSelection>().Play();
         Engine.Frame();
-        Console.WriteLine("PlayerChar after Right: " + PlayerPrefs.GetInt("PlayerChar", -1) + " (saved on Play)");
+        Console.WriteLine("PlayerChar after Right and Play: " + PlayerPrefs.GetInt("PlayerChar", -1));
+        Console.WriteLine("Level select open: " + (GameObject.Find("winterStory_levelselect(Clone)") != null));
     }
 
     static void Set(object target, string field, object value)

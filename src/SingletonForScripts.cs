@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SingletonForScripts<T> : MonoBehaviour where T : MonoBehaviour
 {
-    static T instance;
+    protected static T instance;
 
     public static T Instance
     {
