@@ -323,9 +323,6 @@ public class HandPosition : MonoBehaviour {
                     Invoke("PickInHand", .35f);
                     if (FindObjectOfType<CleanSnow>())
                         FindObjectOfType<CleanSnow>().StartCleaning();
-                } else if (GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("Socks") && !Grabed || GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("Teddy")) {
-					Debug.Log ("Drop 1");
-                    animator.SetTrigger("pickSocks");
                 }
 
                 else if (GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("Sponge") && Grabed) {

@@ -3,7 +3,8 @@
 // it) and the state each layer plays, set by Play; no transition runs and the state time stays
 // where Play put it. The host attaches StateMachineBehaviours with AddBehaviour (to one state or to
 // all): Play calls OnStateExit for the old state and OnStateEnter for the new one, and each frame
-// (after Update) OnStateUpdate runs for the current states. IK goals and look-at are kept, with no
+// (after Update) OnStateUpdate runs for the current states, and OnAnimatorIK when the host sets
+// ikPass (the layer's IK Pass). IK goals and look-at are kept, with no
 // solver. AnimationCurve evaluates its keys (Hermite between keys, clamped outside them).
 using System;
 using System.Collections.Generic;
@@ -63,6 +64,9 @@ namespace UnityEngine
         public bool applyRootMotion;
         public Avatar avatar;
         public float speed = 1f;
+        // Host side (not Unity's API): the controller's layer has IK Pass on, as the asset would set;
+        // each frame the animator then calls OnAnimatorIK(0) on its object's enabled scripts.
+        public bool ikPass;
         RuntimeAnimatorController controller;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
@@ -154,6 +158,9 @@ namespace UnityEngine
 
         void IFrameStep.EngineUpdate()
         {
+            if (ikPass)
+                foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                    if (mb.isActiveAndEnabled) Engine.CallMessage(mb, "OnAnimatorIK", 0, true);
             if (behaviours.Count == 0) return;
             foreach (var s in new List<KeyValuePair<int, AnimatorStateInfo>>(states))
                 Notify(s.Value, s.Key, (b, i, l) => b.OnStateUpdate(this, i, l));
