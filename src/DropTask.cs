@@ -112,7 +112,7 @@ public class DropTask : MonoBehaviour
                 else if (gameObject.name == "PaintBucketGreen")
                 {
                     DropPosition.GetComponent<BoxCollider>().enabled = false;
-
+                    FindObjectOfType<PaintBrushBehavior>().StartBehavior();
                 }
                 else if (FindObjectOfType<FindPetFood>())
                 {

@@ -356,7 +356,7 @@ public class MenuItemInteraction : MonoBehaviour
             GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
             ItManager.ToUse.GetComponent<PostTask>().PastePoster();
         }
-        else if (ItManager.ToUse.GetComponent<Animator>())
+        else if (ItManager.ToUse.GetComponent<Animator>() && !ItManager.ToUse.GetComponent<UseBottle>())
         {
             ItManager.ToUse.GetComponent<Animator>().enabled = true;
         }
