@@ -142,6 +142,7 @@ public class Level3Manager : MonoBehaviour {
         if (bar.fillAmount>=1)
         {
             // Locks the player and zeroes the movement animation; the win is reported 2 s later.
+            isWin = true;
             SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, false);
             GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
             GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);

@@ -1,0 +1,330 @@
+// L1-L9: the story levels, each run as one level from its mission's start to LevelComplete (or
+// LevelFail where the level can be lost), the level managers chaining their chores.
+using System;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoryATests : LevelTest
+{
+    /// <summary>The level running the task prefabs (built while the level loads), with the dialog's
+    /// bubble, the shown gameplay UI, the mini-map's canvas group and the player's hand slots.</summary>
+    void Begin(int level, params Func<GameObject>[] tasks)
+    {
+        Build(() =>
+        {
+            Level(level, tasks.Select(f => f()).ToArray());
+            refs.GamePlayUI.name = "GamePlayUI";
+            refs.GamePlayUI.SetActive(true);
+            refs.MiniMapUI.AddComponent<CanvasGroup>();
+            Make("DadCar");
+        });
+        Make("Bubble", SingletonForScripts<TutorialManager>.Instance.Dialog.transform, typeof(RectTransform)).SetActive(false);
+        refs.DigitalClockSprite.AddComponent<RectTransform>();
+        Engine.Run(0.2f);
+        if (!Player) return;
+        Player.GetComponent<PlayerController>().CamFollow.name = "CameraFollow";
+        var hand = Player.GetComponent<HandPosition>();
+        Transform[] slots = Player.GetComponent<PlayerController>().handPos;
+        hand.Hand = slots[0]; hand.RightHand = slots[1]; hand.LeftHand = slots[2]; hand.PositionforBowl = slots[3];
+    }
+
+    static Func<GameObject> Task(string name, Action<GameObject> fill)
+    {
+        return () => { var task = Make(name); fill(task); return task; };
+    }
+
+    static GameObject G(string name) { return GameObject.Find(name); }
+
+    static GameObject Item(string name, GameObject parent, string tag = "Untagged", params Type[] types)
+    {
+        var g = Make(name, parent.transform, types.Append(typeof(BoxCollider)).ToArray());
+        g.tag = tag;
+        return g;
+    }
+
+    static Transform Point(string name, GameObject parent, float x, float z)
+    {
+        var t = Make(name, parent.transform).transform;
+        t.position = new Vector3(x, 0, z);
+        return t;
+    }
+
+    /// <summary>What walks into name's trigger (the player by default): physics tells both sides.</summary>
+    static void Enter(string name, GameObject who = null)
+    {
+        who = who ?? GameObject.FindWithTag("Player");
+        var c = G(name).GetComponent<Collider>();
+        Assert.True(c.enabled, name);
+        who.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+        c.SendMessage("OnTriggerEnter", who.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+    }
+
+    void Pick(bool animated = true)
+    {
+        Assert.True(refs.PickUp.activeSelf);
+        Press("pickup", refs.PickUp);
+        if (animated) Send(Player.GetComponent<HandPosition>(), "PickInHand");
+    }
+
+    void Use()
+    {
+        Assert.True(refs.Use.activeSelf);
+        Press("use", refs.Use);
+    }
+
+    static string Said { get { return SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text; } }
+    static string Objective { get { return SingletonForScripts<ObjectiveManager>.Instance.ObjectiveText.text; } }
+    bool Busy { get { return Player.GetComponent<PlayerController>().isBusy; } }
+
+    void Completed()
+    {
+        Engine.Run(4.1f);
+        Assert.True(Game.levelCompletePanel.activeSelf);
+        Assert.False(Game.levelFailPanel.activeSelf);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    void Failed()
+    {
+        Engine.Run(4.1f);
+        Assert.True(Game.levelFailPanel.activeSelf);
+        Assert.False(Game.levelCompletePanel.activeSelf);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void L1TheChildAsksForWarmClothesAndTheCupboardDressesHer()
+    {
+        Material boy = new Material((Shader)null);
+        Texture2D initial = new Texture2D(2, 2), chosen = new Texture2D(2, 2);
+        Begin(0, Task("Level1Task", t =>
+        {
+            var manager = t.AddComponent<Level1Manager>();
+            manager.boyMaterial = boy;
+            manager.boyInitialTexture = initial;
+            manager.cupboard = Make("CupboardView", t.transform);
+            manager.cupboard.SetActive(false);
+            manager.ChildFinalPosition = Point("ChildFinal", t, 1, 5);
+            manager.Cupboard_PosTransform = Point("CupboardPos", t, 0, 5);
+            var child = Make("Child", t.transform, typeof(Animator), typeof(NavMeshAgent), typeof(BoxCollider));
+            Make("CamPosition", child.transform);
+            manager.npcFollow = child.AddComponent<NPCFollow>();
+            manager.npcFollow.startTarget = Point("ChildStart", t, 0, 2);
+            Item("StartPoint", t);
+            var door = Item("CupboardDoor", t, "Untagged", typeof(DoorOpener)).GetComponent<DoorOpener>();
+            door.TaskName = "CupboardDRoom";
+            door.openCondition = DoorOpener.DoorOpenCondition.Auto;
+            door.speed = 2;
+            Make("Open", door.transform);
+            var mesh = Make("CupboardMesh", t.transform).AddComponent<DoorMesh>();
+            mesh.Name = "CupboardMesh";
+            Make("Hand", mesh.transform);
+            var cloth = Make("ui_winterStory/SelectCloth").AddComponent<SelectedCloth>();
+            cloth.DoneButton = Make("Done", cloth.transform);
+            cloth.DoneButton.SetActive(false);
+            var dress = Make("Dress", cloth.transform).AddComponent<Dress>();
+            dress.texture = chosen;
+            dress.targetMaterial = boy;
+            Engine.RegisterResource("ui_winterStory/SelectCloth", cloth.gameObject);
+        }));
+        Assert.Same(initial, boy.mainTexture);
+        var child = G("Child");
+        Assert.Equal("CamPosition", Camera.main.GetComponent<SmoothFollow>().target.name);
+        Assert.Null(GameObject.FindObjectOfType<MissionTypeWriterController>());
+
+        Engine.Run(2f);
+        Assert.Equal(new Vector3(0, 0, 2), child.transform.position);
+        Enter("StartPoint", child);
+        Assert.Equal("Mom its cold outside. Get me some warm clothes", Said);
+        Engine.Run(4f);
+        Assert.False(Busy);
+        Assert.Same(Player.GetComponent<PlayerController>().CamFollow, Camera.main.GetComponent<SmoothFollow>().target);
+        Assert.NotNull(GameObject.FindObjectOfType<MissionTypeWriterController>());
+        Make("GirlFollowPoint", Player.transform).transform.localPosition = new Vector3(0, 0, -1);
+        Player.transform.position = new Vector3(0, 0, 4);
+        Engine.Run(0.5f);
+        Assert.True(child.GetComponent<Animator>().GetBool("ToWalking"));
+        Engine.Run(2f);
+        Assert.Equal(Player.transform.Find("GirlFollowPoint").position, child.transform.position);
+
+        Enter("CupboardDoor");
+        Assert.Equal(new Vector3(0, 0, 5), Player.transform.position);
+        Assert.Equal(new Vector3(1, 0, 5), child.transform.position);
+        Assert.False(G("CupboardDoor").GetComponent<Collider>().enabled);
+        Assert.True(Player.GetComponent<CharacterIK>().isActiveIK);
+        Engine.Run(3f);
+        Assert.False(Player.GetComponent<CharacterIK>().isActiveIK);
+        Assert.True(G("CupboardView").activeSelf);
+        Assert.False(Camera.main);
+        var dress = GameObject.FindObjectOfType<Dress>();
+        dress.OnMouseDown();
+        Assert.Same(chosen, boy.mainTexture);
+        Assert.True(dress.transform.parent.Find("Done").gameObject.activeSelf);
+        GameObject.FindObjectOfType<SelectedCloth>().DoneSelection();
+        Assert.False(G("CupboardView"));
+        Completed();
+    }
+
+    [Fact]
+    public void L2TheGirlTellsDadOfTheRainThenTheStudyEndsTheLevel()
+    {
+        Begin(2, Task("RainStory", t =>
+        {
+            var girl = Make("Girl", t.transform, typeof(Animator), typeof(NavMeshAgent)).AddComponent<GirlRainAI>();
+            girl.destinationTarget = Point("RunTo", t, 0, 3);
+            girl.targetPosition = Point("TalkPos", t, 1, 3);
+            girl.dad = Point("Dad", t, 2, 3);
+            girl.rain = Make("Rain", t.transform);
+            girl.level10Object = Make("Level10", t.transform);
+            girl.level10Object.SetActive(false);
+            Make("Marker", Item("Study", girl.level10Object, "Untagged", typeof(Level2_GoToYourStudy)).transform);
+            var family = Make("Family", t.transform).AddComponent<FamilyManager>();
+            family.populationObject = new[] { new PopulationObject { NPC = Make("VirtualKidsGirl"), Frequency = 1 } };
+            family.spawnPositions = new System.Collections.Generic.List<Transform> { Point("Home", t, 5, 5) };
+            Engine.RegisterResource("VirtualKidsGirl", family.populationObject[0].NPC);
+        }));
+        var fade = refs.Fade.AddComponent<StartFade>();
+        fade.img = refs.Fade.AddComponent<Image>();
+        fade.fadeSpeed = 1;
+        SingletonForScripts<TutorialManager>.Instance.Dialog.AddComponent<RectTransform>();
+        refs.CamPosition.AddComponent<Camera>();
+        var girl = G("Girl");
+        Assert.True(girl.GetComponent<Animator>().GetBool("Victory"));
+        Assert.Null(GameObject.FindObjectOfType<MissionTypeWriterController>());
+        Engine.Run(0.2f);
+        Assert.Null(Player);
+
+        Engine.Run(4f);
+        Assert.False(G("VirtualKidsGirl(Clone)"));
+        Assert.True(girl.GetComponent<Animator>().GetBool("Run"));
+        Engine.Run(3.1f);
+        Assert.Equal(new Vector3(1, 0, 3), girl.transform.position);
+        Engine.Run(1f);
+        Assert.StartsWith("Dad! It's raining outside.", Said);
+        Assert.True(quest.CamShow.enabled);
+        Engine.Run(3f);
+        Assert.StartsWith("Sure, I'll show you", Said);
+        Engine.Run(4f);
+        Assert.NotNull(Player);
+        Assert.False(G("Dad") || G("Rain"));
+        Assert.True(refs.Fade.activeSelf);
+        Engine.Run(3f);
+        Assert.False(G("Girl") || refs.Fade.activeSelf || quest.CamShow.enabled);
+
+        Enter("Study");
+        Assert.False(G("Marker"));
+        Completed();
+    }
+
+    /// <summary>The snow task: the shovel, the patch it clears (one stroke clears half of it) and
+    /// the timer of minutes.</summary>
+    static Func<GameObject> Snow(float minutes)
+    {
+        return Task("SnowTask", t =>
+        {
+            Make("MainDoorOut");
+            Make("Outer Floor", null, typeof(MeshRenderer)).GetComponent<MeshRenderer>().material = new Material((Shader)null);
+            Make("FillBarFlies", null, typeof(Image));
+            Make("Door", Make("GarageDoor", null, typeof(DoorMesh)).transform).tag = "Door";
+            G("GarageDoor").GetComponent<DoorMesh>().Name = "GarageDoor";
+            var manager = Wire(t.AddComponent<Level3Manager>());
+            manager.TaskTime = minutes;
+            manager.texture = new Texture2D(2, 2);
+            manager.shovelPickPosition.position = new Vector3(0, 0, 2);
+            var tool = Wire(Make("Snowfield", t.transform).AddComponent<CleanerTool>());
+            tool.type = CleanerTool.ToolType.shovel;
+            tool.fillRenderer.sprite = Blank();
+            tool.myCam.transform.position = new Vector3(0, 0, -1);
+            tool.getPixalAt = tool.fillRenderer.transform;
+            tool.scraperSize = new Vector2(8, 8);
+            tool.hardness = 0.5f;
+            manager.cleanTool = tool;
+            var patch = Make("Patch", t.transform).AddComponent<CleanSnow>();
+            patch.cleanTool = tool;
+            patch.useTrigger = Item("Snow", patch.gameObject, "UseItem").GetComponent<Collider>();
+            Item("Shovel", t, "PickupItem");
+        });
+    }
+
+    /// <summary>The shovel is picked up and used on the patch: one stroke.</summary>
+    void Shovel(bool pick)
+    {
+        if (pick)
+        {
+            Enter("Shovel");
+            Pick(false);
+            Engine.Run(0.5f);
+            Assert.Equal(new Vector3(0, 0, 2), Player.transform.position);
+            Enter("Snow");
+        }
+        Use();
+        Assert.True(Player.GetComponent<Animator>().GetBool("Shovel"));
+        Send(Player.GetComponent<HandPosition>(), "EndShovel");
+    }
+
+    [Fact]
+    public void L3TheSnowIsShovelledBeforeTheTimerAndTheAntennaTurnedToTheSignal()
+    {
+        Begin(2, Snow(0.05f), Task("AntennaTask", t =>
+        {
+            var fix = Wire(t.AddComponent<Level3_FixAntenna>());
+            t.AddComponent<LevelTargets>().targets = new Transform[0];
+            fix.AntennaPos.position = new Vector3(0, 5, 0);
+            fix.Antenna.eulerAngles = new Vector3(0, 160, 0);
+            Item("AntennaLadder", t, "UseItem");
+            Item("RoofTop", t, "Untagged", typeof(EndPointReached_Level8));
+        }));
+        Assert.Equal("00:03", refs.Timer_Text.text);
+        Shovel(true);
+        var bar = G("FillBarFlies").GetComponent<Image>();
+        Assert.Equal(0, bar.fillAmount);
+        Engine.Run(2.5f);
+        Assert.Equal("00:01", refs.Timer_Text.text);
+        Shovel(false);
+        Assert.Equal(1, bar.fillAmount);
+        Assert.True(Busy);
+        Engine.Run(5.1f);
+        Assert.False(G("snowfall"));
+        Assert.Equal(1, TaskNumber);
+        Assert.NotNull(G("AntennaTask(Clone)"));
+
+        Make("CameraHit", Player.transform);
+        Enter("AntennaLadder");
+        Use();
+        Engine.Frame();
+        Assert.Null(G("AntennaLadder"));
+        Assert.Equal(new Vector3(0, 5, 0), Player.transform.position);
+        Assert.True(Player.GetComponent<Animator>().GetBool("Climb"));
+        Enter("RoofTop");
+        Assert.True(refs.AntennaUI.activeSelf && refs.AntennaTutorial.activeSelf);
+        var fix = GameObject.FindObjectOfType<Level3_FixAntenna>();
+        fix.OnRightButtonClicked(true);
+        Assert.False(refs.AntennaTutorial.activeSelf);
+        Engine.Run(1f);
+        Assert.InRange(refs.SignalFillImage.fillAmount, 0.96f, 0.97f);
+        Assert.False(refs.AntennaUI.activeSelf);
+        Engine.Run(2.5f);
+        Assert.True(fix.TVImage.activeSelf);
+        Assert.True(Player.GetComponent<Animator>().GetBool("ClimbDown"));
+        Engine.Run(8f);
+        Completed();
+    }
+
+    [Fact]
+    public void L3TheTimerRunsOutBeforeTheSnowIsShovelled()
+    {
+        Begin(2, Snow(0.05f), Task("AntennaTask", t => { }));
+        Shovel(true);
+        Engine.Run(3.1f);
+        Assert.Equal("00:00", refs.Timer_Text.text);
+        Assert.True(GameObject.FindObjectOfType<Level3Manager>().snowfall.activeSelf);
+        Assert.True(Busy);
+        Engine.Run(2f);
+        Assert.Equal(0, TaskNumber);
+        Failed();
+    }
+}
