@@ -28,7 +28,7 @@ public class Level4_Watering : MonoBehaviour
                 dad.transform.Find("man").GetComponent<Renderer>().material = joggingTexure;
             }
         }
-
+        Invoke("SetTag", 5f);
     }
     private void Start()
     {

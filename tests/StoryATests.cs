@@ -327,4 +327,171 @@ public class StoryATests : LevelTest
         Assert.Equal(0, TaskNumber);
         Failed();
     }
+
+    /// <summary>The dad of the seeds and watering scenes: he walks between points, each with the
+    /// trigger that tells the task he is there; his planting or watering state tells it he is done.</summary>
+    static GameObject Dad(GameObject t, params Type[] parts)
+    {
+        var dad = Make("DAD_End", t.transform, parts.Concat(new[] { typeof(Animator), typeof(NavMeshAgent), typeof(BoxCollider) }).ToArray());
+        dad.SetActive(false);
+        for (int i = 0; i < 2; i++) Item("Spot" + i, Point("Point" + i, t, i + 3, 3).gameObject, "Untagged", typeof(WateringPlantingTrigger_Level4));
+        return dad;
+    }
+
+    /// <summary>The dad walks to each point in turn and plays the state there until the task ends.</summary>
+    void DadWorks(string state)
+    {
+        var dad = G("DAD_End");
+        dad.GetComponent<Animator>().AddBehaviour(ScriptableObject.CreateInstance<PlantingWateringEnding_Level4>(), state);
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.Run(1.5f);
+            Assert.Equal(G("Point" + i).transform.position, dad.transform.position);
+            Enter("Spot" + i, dad);
+            Assert.True(dad.GetComponent<Animator>().GetBool(state));
+            dad.GetComponent<Animator>().Play(state);
+            dad.GetComponent<Animator>().Play("Idle");
+        }
+        Engine.Run(2f);
+        Assert.False(dad.activeSelf);
+    }
+
+    static Func<GameObject> Story(string name, Action<GameObject> fill)
+    {
+        return Task(name, t => { t.AddComponent<LevelTargets>().targets = new Transform[0]; fill(t); });
+    }
+
+    void NextTask(int number)
+    {
+        Assert.Equal(number, TaskNumber);
+        Engine.Run(3.1f);
+    }
+
+    [Fact]
+    public void L4TheTvStoryTheBurstTyreAndTheGardenDugSownWateredAndGrown()
+    {
+        UserPrefs.watered = 3;
+        UserPrefs.isDug = true;
+        Begin(3, Story("TvStory", t => Wire(t.AddComponent<Level4_Story>()).dad.AddComponent<Animator>()),
+            Story("TyreBurst", t =>
+            {
+                var burst = Wire(t.AddComponent<Level4_CarTyreBurst>());
+                burst.endPoint.position = new Vector3(0, 0, 30);
+            }),
+            Task("Planting", t =>
+            {
+                var garden = Make("Garden").AddComponent<Env_AreaDigged>();
+                garden.grass = Make("Grass", garden.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+                garden.plants = new[] { Make("GardenPlant", garden.transform).transform };
+                garden.plants[0].gameObject.SetActive(false);
+                Make("FillBarFlies", null, typeof(Image));
+                var manager = Wire(t.AddComponent<Level4_Planting>());
+                manager.shovelPickPosition.position = new Vector3(0, 0, 2);
+                var tool = Wire(Make("Soilfield", t.transform).AddComponent<CleanerTool>());
+                tool.type = CleanerTool.ToolType.shovel;
+                tool.fillRenderer.sprite = Blank();
+                tool.myCam.transform.position = new Vector3(0, 0, -1);
+                tool.getPixalAt = tool.fillRenderer.transform;
+                tool.scraperSize = new Vector2(8, 8);
+                manager.cleanTool = tool;
+                var soil = Item("Soil", t, "UseItem", typeof(CleanSnow)).GetComponent<CleanSnow>();
+                soil.cleanTool = tool;
+                soil.useTrigger = soil.GetComponent<Collider>();
+                Item("Shovel", t, "PickupItem");
+            }),
+            Story("SeedsTask", t =>
+            {
+                var seeds = Wire(t.AddComponent<Level4_Seeds>());
+                seeds.area = Item("SeedArea", t);
+                seeds.init.transform.position = new Vector3(0, 0, 1);
+                seeds.dad = Dad(t);
+                seeds.points = new[] { G("Point0").transform, G("Point1").transform };
+                Item("Seeds", t, "PickupItem");
+            }),
+            Story("WateringTask", t =>
+            {
+                var water = Wire(t.AddComponent<Level4_Watering>());
+                water.area = Item("WaterArea", t);
+                water.dad = Dad(t, typeof(CharacterIK));
+                water.points = new[] { G("Point0").transform, G("Point1").transform };
+                Item("WaterCan", t, "PickupItem");
+            }),
+            Story("Growing", t =>
+            {
+                var grow = Wire(t.AddComponent<Level4_PlantsGrowing>());
+                grow.endPos.position = new Vector3(2, 0, 2);
+                grow.plants = new[] { Make("Sprout", t.transform).transform };
+                for (int i = 0; i < 2; i++) Make("Stage" + i, grow.plants[0], typeof(MeshRenderer)).transform.localScale = Vector3.zero;
+                foreach (var r in grow.plants[0].GetComponentsInChildren<MeshRenderer>()) r.enabled = false;
+            }));
+        var follow = Camera.main.GetComponent<SmoothFollow>();
+        Assert.Equal("camera1", follow.target.name);
+        Assert.Equal(new Vector3(30, 30, 30), G("GardenPlant").transform.localScale);
+        Assert.Equal(0.2f, G("Grass").GetComponent<SpriteRenderer>().color.a);
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Assert.True(refs.MiniMapUI.GetComponent<CanvasGroup>().alpha == 0);
+        Engine.Run(5f);
+        Assert.False(G("tv"));
+        Assert.True(Busy);
+        Engine.Run(5f);
+        Assert.True(refs.GamePlayUI.activeSelf && !Busy);
+        NextTask(1);
+
+        Assert.False(G("DadCar"));
+        Engine.Run(5f);
+        Assert.Equal("camFollow", follow.target.name);
+        Assert.False(G("Tyre1"));
+        Assert.True(G("smoke").GetComponent<ParticleSystem>().isPlaying);
+        Engine.Run(3.5f);
+        Assert.InRange(G("car").transform.position.z, 29.79f, 30f);
+        Assert.True(refs.GamePlayUI.activeSelf && !Busy);
+        Assert.Equal("CameraFollow", follow.target.name);
+        NextTask(2);
+
+        Assert.False(G("GardenPlant"));
+        Enter("Shovel");
+        Pick(false);
+        Engine.Run(0.5f);
+        Enter("Soil");
+        Use();
+        Send(Player.GetComponent<HandPosition>(), "EndShovel");
+        Assert.Equal(1, G("FillBarFlies").GetComponent<Image>().fillAmount);
+        Engine.Run(2f);
+        Assert.False(refs.DigitalClockSprite.activeSelf);
+        NextTask(3);
+
+        Assert.Equal(new Vector3(0, 0, 1), Player.transform.position);
+        Enter("Seeds");
+        Pick();
+        Assert.Equal("Untagged", G("SeedArea").tag);
+        Engine.Run(5f);
+        Enter("SeedArea");
+        Pick(false);
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Assert.Equal("plantingCam", follow.target.name);
+        DadWorks("Plant");
+        Assert.Equal(new Vector3(4, 0, 3), Player.transform.position);
+        Assert.True(refs.GamePlayUI.activeSelf && !Busy);
+        NextTask(4);
+
+        Make("WaterCanIK", Player.transform);
+        Enter("WaterCan");
+        Pick();
+        Assert.True(Player.GetComponent<CharacterIK>().isActiveIK);
+        Engine.Run(5f);
+        Enter("WaterArea");
+        Pick(false);
+        Assert.True(G("waterCam").activeSelf);
+        DadWorks("Water");
+        Assert.Equal(4, UserPrefs.watered);
+        Assert.True(UserPrefs.isDug);
+        NextTask(5);
+
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Engine.Run(24f);
+        Assert.Equal(new Vector3(50, 50, 50), G("Sprout").transform.localScale);
+        Assert.InRange(G("Stage1").transform.localScale.x, 0.003f, 0.0031f);
+        Assert.Equal(new Vector3(2, 0, 2), Player.transform.position);
+        Completed();
+    }
 }
