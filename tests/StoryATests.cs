@@ -494,4 +494,82 @@ public class StoryATests : LevelTest
         Assert.Equal(new Vector3(2, 0, 2), Player.transform.position);
         Completed();
     }
+
+    [Fact]
+    public void L5ThreeNeighboursComeToTheParkAndItIsCleanedWithTheCleaner()
+    {
+        Begin(4, Task("ParkStory", t =>
+        {
+            var story = t.AddComponent<Level5_ParkCleanStory>();
+            story.ParkPos = Item("ParkPos", t, "Untagged", typeof(EndPointReached_Level8));
+            story.ParkPos.SetActive(false);
+            story.neighbors = Enumerable.Range(0, 3).Select(i => Item("ParkClean" + i, t, i == 0 ? "UseItem" : "Untagged", typeof(Animator), typeof(NavMeshAgent))).ToArray();
+            story.glows = story.neighbors.Select(n => Make("glow", n.transform)).ToArray();
+            for (int i = 0; i < 3; i++)
+            {
+                story.glows[i].SetActive(false);
+                story.neighbors[i].transform.position = new Vector3(i * 2, 0, 5);
+                story.neighbors[i].AddComponent<NPC_Follow_Level5>().target = Point("Behind" + i, t, i, -2);
+                story.neighbors[i].GetComponent<BoxCollider>().enabled = i == 0;
+            }
+        }), Story("CleanPark", t =>
+        {
+            Wire(t.AddComponent<Level5_CleanPark>()).initPos.position = new Vector3(0, 0, -3);
+            for (int i = 0; i < 3; i++) Item("Trash" + i, t, "Untagged", typeof(GarbageTriggerScript)).transform.position = new Vector3(i - 1, 0, 4);
+            var cleaner = Item("Cleaner", t, "Untagged", typeof(Animator), typeof(NavMeshAgent)).AddComponent<CleanerMan_Level5>();
+            cleaner.finalPos = Point("FinalPos", t, 0, 8);
+            Wire(cleaner);
+        }));
+        Assert.False(G("DadCar"));
+        var im = Player.GetComponent<InteractionManager>();
+        im.TrashBag = Make("TrashBag", Player.transform);
+        im.TrashStick = Make("TrashStick", Player.transform);
+        Make("Tip", im.TrashStick.transform);
+        im.TrashBag.SetActive(false);
+        im.TrashStick.SetActive(false);
+        for (int i = 0; i < 3; i++)
+        {
+            Enter("ParkClean" + i);
+            Use();
+            Assert.Equal("Will you come with me to clean the park?", Said);
+            Assert.Equal("TrafficPlayer", G("ParkClean" + i).tag);
+            Assert.True(Busy);
+            Engine.Run(2f);
+            Assert.Equal("Sure!", Said);
+            Engine.Run(2f);
+            Assert.False(Busy);
+        }
+        Engine.Run(4f);
+        Assert.InRange(Vector3.Distance(G("Behind2").transform.position, G("ParkClean2").transform.position), 0.45f, 0.5f);
+        Enter("ParkPos");
+        Assert.True(Busy);
+        Engine.Run(3f);
+        NextTask(1);
+
+        Assert.True(im.TrashBag.activeSelf && im.TrashStick.activeSelf);
+        Assert.Equal(new Vector3(0, 0, -3), Player.transform.position);
+        var hand = Player.GetComponent<HandPosition>();
+        Enter("Trash0");
+        Assert.True(Busy);
+        Send(hand, "OnStick");
+        Assert.Equal("Tip", G("Trash0").transform.parent.name);
+        Send(hand, "ThrowTrash");
+        Assert.False(Busy);
+        var cleaner = G("Cleaner");
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.Run(2f);
+            var trash = GameObject.FindObjectsOfType<GarbageTriggerScript>().Single(g => g.transform.position == cleaner.transform.position);
+            Enter(trash.name, cleaner);
+            Assert.True(cleaner.GetComponent<Animator>().GetBool("TrashPick"));
+            Send(cleaner.GetComponent<CleanerMan_Level5>(), "OnStick");
+            Send(cleaner.GetComponent<CleanerMan_Level5>(), "ThrowTrash");
+        }
+        Engine.Run(3f);
+        Assert.InRange(Vector3.Distance(new Vector3(0, 0, 8), cleaner.transform.position), 0f, 0.2f);
+        Assert.True(Busy);
+        Engine.Run(2f);
+        Assert.False(im.TrashBag.activeSelf || im.TrashStick.activeSelf);
+        Completed();
+    }
 }
