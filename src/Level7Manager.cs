@@ -185,5 +185,6 @@ public class Level7Manager : MonoBehaviour
     void deleteDialog()
     {
         SingletonForScripts<TutorialManager>.Instance.DialogBox(false, "Add water in pan. ", 3f);
+        Door.GetComponent<Collider>().enabled = true;
     }
 }

@@ -41,7 +41,7 @@ public class StoryATests : LevelTest
 
     static GameObject Item(string name, GameObject parent, string tag = "Untagged", params Type[] types)
     {
-        var g = Make(name, parent.transform, types.Append(typeof(BoxCollider)).ToArray());
+        var g = Make(name, parent == null ? null : parent.transform, types.Append(typeof(BoxCollider)).ToArray());
         g.tag = tag;
         return g;
     }
@@ -571,5 +571,194 @@ public class StoryATests : LevelTest
         Engine.Run(2f);
         Assert.False(im.TrashBag.activeSelf || im.TrashStick.activeSelf);
         Completed();
+    }
+
+    static void Drag(TouchDragListener item, float x)
+    {
+        var e = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(x, 0) };
+        item.OnBeginDrag(e);
+        item.OnDrag(e);
+        item.OnEndDrag(e);
+    }
+
+    [Fact]
+    public void L6TheSnowmanIsRolledAndDressedThenTheFlatTyreChanged()
+    {
+        Begin(5, Story("Snowman", t =>
+        {
+            var snow = Wire(t.AddComponent<Level6Manager>());
+            snow.snowball = Make("Snowball");
+            Engine.RegisterResource("Snowball", snow.snowball);
+            snow.snowmanPos = Item("SnowmanPos", t, "UseItem");
+            snow.boyPos.position = new Vector3(0, 0, 2);
+            snow.UIItems = new[] { Make("Hat", snow.minigame.transform).AddComponent<TouchDragListener>() };
+            snow.UIItems[0].target = Point("HatPlace", snow.minigame, 100, 0);
+        }), Task("FixCar", t =>
+        {
+            Make("ITS").AddComponent<ITSCarSpawnerController>();
+            var car = Wire(t.AddComponent<Level6_FixCar>());
+            car.gameObject.AddComponent<DoorOpener>().targetName = "Boot";
+            Make("Open", car.transform);
+            Make("Close", car.transform);
+            Make("Boot", t.transform).AddComponent<DoorMesh>().Name = "Boot";
+            car.trunk = Item("Trunk", t, "UseItem").GetComponent<BoxCollider>();
+            car.dropPlaces = Enumerable.Range(0, 3).Select(i => Item("TyrePlace" + i, t, "dropPlace")).ToArray();
+            car.glows = Enumerable.Range(0, 3).Select(i => Make("glow" + i, t.transform)).ToArray();
+            car.handPos = new[] { car.initPos, car.initPos };
+            var tyres = new[] { "trunk_tyre", "flat_tyre", "new_tyre" }.Select(n => Item(n, t, "PickupItem").GetComponent<BoxCollider>()).ToArray();
+            car.trunkTyre = tyres[0]; car.oldTyre = tyres[1]; car.newTyre = tyres[2];
+            foreach (var g in car.dropPlaces.Concat(car.glows).Append(tyres[2].gameObject)) g.SetActive(false);
+            foreach (var c in tyres) c.enabled = false;
+        }));
+        Enter("SnowmanPos");
+        Use();
+        Assert.Equal("SnowCam", Camera.main.GetComponent<SmoothFollow>().target.name);
+        Assert.Equal(new Vector3(0, 0, 2), Player.transform.position);
+        Engine.Run(1f);
+        Use();
+        var snow = GameObject.FindObjectOfType<Level6Manager>();
+        for (int i = 0; i < 3; i++) snow.OnSnowmanMaking();
+        Press("OkButton", refs.OkButton);
+        for (int i = 0; i < 4; i++) snow.OnSnowmanMaking();
+        Press("OkButton", refs.OkButton);
+        Transform spot = G("SnowmanPos").transform;
+        Assert.InRange(spot.GetChild(0).localScale.x - spot.GetChild(1).localScale.x, 0.39f, 0.41f);
+        Assert.False(refs.OkButton.activeSelf);
+        Engine.Run(0.6f);
+        var hat = GameObject.FindObjectOfType<TouchDragListener>();
+        Drag(hat, 20);
+        Assert.False(hat.placed);
+        Drag(hat, 90);
+        Assert.True(hat.placed);
+        Engine.Run(2.1f);
+        NextTask(1);
+
+        Assert.Equal(new Vector3(10000, 0, 0), G("ITS").transform.position);
+        var car = GameObject.FindObjectOfType<Level6_FixCar>();
+        var anim = Player.GetComponent<Animator>();
+        anim.AddBehaviour(ScriptableObject.CreateInstance<pickPlant>(), "PickPlant");
+        anim.AddBehaviour(ScriptableObject.CreateInstance<dropPlant>(), "DropPlant");
+        string[] tyres = { "trunk_tyre", "flat_tyre", "new_tyre" };
+        for (int i = 0; i < 3; i++)
+        {
+            if (i != 1)
+            {
+                Enter("Trunk");
+                Use();
+                Engine.Run(1.5f);
+            }
+            Enter(tyres[i]);
+            Pick();
+            anim.Play("PickPlant");
+            anim.Play("Idle");
+            Assert.True(anim.GetBool("pickplantstill"));
+            Enter("TyrePlace" + i);
+            Pick();
+            anim.Play("DropPlant");
+            Assert.True(anim.GetBool("normal"));
+            Engine.Run(3f);
+        }
+        Completed();
+    }
+
+    /// <summary>The car's snowy window: boiled water thrown on it opens the cleaning game, whose
+    /// towel has seconds to clear it; the garage door then lets the car drive off.</summary>
+    static Func<GameObject> Window(float seconds)
+    {
+        return Story("WindowTask", t =>
+        {
+            Item("DoorOpenerGarage", null);
+            Wire(Item("Stove", t, "Untagged", typeof(BoilWater)).GetComponent<BoilWater>()).jug = Item("Jug", t);
+            var manager = t.AddComponent<Level7Manager>();
+            manager.Door = Item("GarageDoor", t, "UseItem");
+            manager.toolObjects = new[] { Make("Towel", t.transform, typeof(RectTransform)) };
+            manager.car = Make("Car", t.transform).transform;
+            manager.carMove = Point("Away", t, 0, 20);
+            var tool = Wire(manager).paintingScript = Wire(Make("Cleaner", t.transform).AddComponent<CleanerTool>());
+            tool.type = CleanerTool.ToolType.Towel;
+            tool.fillRenderer.sprite = Blank();
+            tool.myCam.transform.position = new Vector3(0, 0, -1);
+            tool.brushRadious = 8;
+            tool.TotalTime = seconds;
+            tool.enabled = false;
+        });
+    }
+
+    void ThrowWater()
+    {
+        GameObject.FindObjectOfType<BoilWater>().WaterDroppedOnScreen();
+        Engine.Run(3f);
+        Assert.True(G("CleanUI").activeSelf);
+        Assert.False(refs.GamePlayUI.activeSelf || Camera.main);
+    }
+
+    [Fact]
+    public void L7TheRobberyIsReportedAfterTheDriveAndTheCarCleanedAndDrivenOff()
+    {
+        Begin(6, Story("RobberyStory", t => Wire(t.AddComponent<Level7_Story>())), Story("DriveTask", t =>
+        {
+            var drive = Wire(t.AddComponent<Level7DriveCar>());
+            Wire(drive.CarUI_Prefab.AddComponent<CarDriveUI>());
+            Engine.RegisterResource("CarUI", drive.CarUI_Prefab);
+        }), Story("PoliceTask", t =>
+        {
+            Make("Arrow", null, typeof(DirectionalArrowController));
+            var report = Wire(t.AddComponent<Level7_PoliceReport>());
+            report.Policeman = Item("police man", t, "UseItem");
+            report.initPos.position = new Vector3(0, 0, 3);
+        }), Window(3));
+        Assert.Equal("roomCam", Camera.main.GetComponent<SmoothFollow>().target.name);
+        Engine.Run(18.5f);
+        Assert.True(refs.GamePlayUI.activeSelf);
+        NextTask(1);
+
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Engine.Run(3f);
+        Assert.True(Busy);
+        Assert.Equal("camFollow", Camera.main.GetComponent<SmoothFollow>().target.name);
+        var ui = G("CarUI_Prefab(Clone)").GetComponent<CarDriveUI>();
+        Assert.True(ui.driveSelected.activeSelf);
+        GameObject.FindObjectOfType<Level7DriveCar>().TaskComplete();
+        Assert.False(ui.gameObject.activeSelf);
+        Engine.Run(2f);
+        NextTask(2);
+
+        Engine.Run(4.5f);
+        Assert.Equal(new Vector3(0, 0, 3), Player.transform.position);
+        Assert.Equal("police man", G("Arrow").GetComponent<DirectionalArrowController>().target.name);
+        Enter("police man");
+        Use();
+        Assert.StartsWith("Help me Sir!", Said);
+        Engine.Run(4f);
+        Assert.StartsWith("I’m so sorry", Said);
+        Engine.Run(9f);
+        NextTask(3);
+
+        Enter("GarageDoor");
+        Use();
+        Assert.Equal("Clean snow from screen first... ", Said);
+        ThrowWater();
+        Engine.MousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+        Engine.MouseDown(0);
+        Engine.Run(0.1f);
+        Engine.MouseUp(0);
+        Engine.Run(2.1f);
+        Assert.True(refs.GamePlayUI.activeSelf && Camera.main);
+        Enter("GarageDoor");
+        Use();
+        Assert.Null(Player);
+        Engine.Run(1f);
+        Assert.InRange(G("Car").transform.position.z, 4.9f, 5.1f);
+        Completed();
+    }
+
+    [Fact]
+    public void L7TheWindowIsNotCleanedInTime()
+    {
+        Begin(6, Window(3));
+        ThrowWater();
+        Engine.Run(6f);
+        Assert.Equal(0, TaskNumber);
+        Failed();
     }
 }
