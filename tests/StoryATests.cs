@@ -761,4 +761,159 @@ public class StoryATests : LevelTest
         Assert.Equal(0, TaskNumber);
         Failed();
     }
+
+    [Fact]
+    public void L8TheNeighbourGetsHerDrinksThenTheJogAndTheCoffee()
+    {
+        Begin(7, Story("Level8_NeighboursTask_a", t =>
+        {
+            var ask = Wire(t.AddComponent<Level8Controller_New>());
+            ask.isFirst = true;
+            ask.item = Item("Drinks", t, "PickupItem");
+            ask.item.SetActive(false);
+            Make("Neighbour", t.transform, typeof(SphereCollider)).tag = "UseItem";
+        }), Story("Jogging", t =>
+        {
+            var jog = Wire(t.AddComponent<level8_Jogging>());
+            jog.neighbor = Item("david", t, "UseItem", typeof(NavMeshAgent), typeof(Animator));
+            jog.ReachPoint = new[] { "EndPos", "ParkPos", "CoffeePos" }.Select(n => Item(n, t, "Untagged", typeof(EndPointReached_Level8))).ToArray();
+            foreach (var g in jog.ReachPoint) g.SetActive(false);
+            jog.coffeeScene.SetActive(false);
+            jog.coffeePos.position = new Vector3(0, 0, 9);
+        }));
+        Make("GirlFollowPoint", Player.transform).transform.localPosition = new Vector3(1, 0, 0);
+        Make("man", Player.transform, typeof(MeshRenderer));
+        Assert.True(G("snow").activeSelf);
+        Enter("Neighbour");
+        Use();
+        Assert.Equal("Sir can you please get me some Drinks", Said);
+        Engine.Run(5f);
+        Assert.False(G("snow"));
+        Enter("Drinks");
+        Pick();
+        Enter("Neighbour");
+        Use();
+        Assert.Equal("Thanks a lot Sir...", Said);
+        Engine.Run(5f);
+        NextTask(1);
+
+        Assert.False(G("DadCar") || refs.runButton.activeSelf);
+        Enter("david");
+        Use();
+        Assert.Equal("Hey, Let's go for jogging!", Said);
+        Engine.Run(2.5f);
+        Player.transform.position = new Vector3(0, 0, 5);
+        Engine.Run(2f);
+        Assert.Equal(new Vector3(1, 0, 5), G("david").transform.position);
+        Enter("ParkPos");
+        Engine.Run(15f);
+        Assert.Equal("Let's go for a cup of coffee!", Said);
+        Enter("CoffeePos");
+        Assert.False(G("david") || refs.GamePlayUI.activeSelf);
+        Assert.Equal("coffeeCam", Camera.main.GetComponent<SmoothFollow>().target.name);
+        Engine.Run(10f);
+        Assert.Equal(new Vector3(0, 0, 9), Player.transform.position);
+        Assert.True(refs.runButton.activeSelf && !Busy);
+        Enter("EndPos");
+        Engine.Run(3f);
+        Completed();
+    }
+
+    [Fact]
+    public void L8OneNeighbourGetsAWrongItemAndTheLevelIsLost()
+    {
+        string[] wants = { "Bulb", "Food", "Drinks" };
+        Begin(7, Story("Neighbours", t =>
+        {
+            var manager = t.AddComponent<Level8Manager>();
+            manager.items = wants.Select(n => Item(n, t, "PickupItem")).ToArray();
+            foreach (var g in manager.items) Make("glow", g.transform).SetActive(false);
+            manager.items[1].transform.position = new Vector3(3, 0, 0);
+            var folks = Enumerable.Range(0, 2).Select(i => Make("Neighbour" + i, t.transform, typeof(SphereCollider)).AddComponent<NeighbourTasks>()).ToArray();
+            foreach (var n in folks) { n.tag = "UseItem"; n.neighbours = folks; }
+        }));
+        var items = GameObject.FindObjectOfType<Level8Manager>().items;
+        for (int i = 0; i < 2; i++)
+        {
+            Enter("Neighbour" + i);
+            Use();
+            int want = Get<int>(G("Neighbour" + i).GetComponent<NeighbourTasks>(), "itemRequired");
+            Assert.Equal("Sir can you please get me " + wants[want], Said);
+            GameObject item = items[(want + i) % 3];
+            Vector3 start = item.transform.position;
+            Enter(item.name);
+            Pick();
+            Enter("Neighbour" + i);
+            Use();
+            Assert.Equal(i == 0 ? 1 : -1, G("Neighbour" + i).GetComponent<NeighbourTasks>().gotItem);
+            Assert.Equal(start, item.transform.position);
+            Assert.True(item.transform.Find("glow").gameObject.activeSelf);
+        }
+        Assert.StartsWith("This is not what I require", Said);
+        Engine.Run(3f);
+        Failed();
+    }
+
+    [Fact]
+    public void L9TheGiftsAreSetOutThenTheThiefIsKnockedDownAndTheBagReturned()
+    {
+        Begin(8, Task("Gifts", t =>
+        {
+            var tv = Item("TV", t, "Untagged", typeof(TVTurnOn)).GetComponent<TVTurnOn>();
+            tv.Dad = tv.Boy = tv.Girl = Make("Family", t.transform, typeof(Animator), typeof(NavMeshAgent)).AddComponent<PresentsTaskNPC>();
+            tv.Dad.target = tv.Dad.transform;
+            var gifts = t.AddComponent<Level9Manager>();
+            gifts.GiftDropPos = Enumerable.Range(0, 3).Select(i => Item("GiftDropPos" + i, t, "dropPlace")).ToArray();
+            gifts.Gifts = Enumerable.Range(1, 3).Select(i => Item("Gift_" + i, t, "PickupItem", typeof(DropTask))).ToArray();
+            for (int i = 0; i < 3; i++)
+            {
+                gifts.Gifts[i].GetComponent<DropTask>().DropPosition = gifts.GiftDropPos[i].transform;
+                gifts.Gifts[i].GetComponent<BoxCollider>().enabled = false;
+                gifts.GiftDropPos[i].SetActive(false);
+            }
+        }), Story("Robbery", t =>
+        {
+            var rob = Wire(t.AddComponent<Level9_Robbery>());
+            rob.camSwitch = new[] { rob.Lady.transform, rob.Lady.transform };
+            rob.Thief = Make("Thief", t.transform, typeof(Animator), typeof(NavMeshAgent));
+            rob.points = new[] { Point("Snatch", t, 0, 10), Point("P1", t, 0, 0), Point("Return", t, 0, 2) };
+            rob.runPoints = new[] { Point("R0", t, 4, 10), Point("R1", t, 4, 14) };
+            rob.reachPoints = Enumerable.Range(0, 2).Select(i => Item("Reach" + i, t, "Untagged", typeof(EndPointReached_Level8))).ToArray();
+            rob.reachPoints[1].SetActive(false);
+            rob.handBag = Make("Handbag", rob.handbagPosMom);
+        }));
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Run(0.1f);
+            Enter("Gift_" + (i + 1));
+            Pick();
+            Enter("GiftDropPos" + i);
+            Pick();
+            Assert.Equal("GiftDropPos" + i, G("Gift_" + (i + 1)).transform.parent.name);
+        }
+        Assert.True(Busy);
+        Engine.Run(2f);
+        NextTask(1);
+
+        Assert.False(G("DadCar"));
+        Enter("Reach0");
+        Assert.True(Busy);
+        Engine.Run(6f);
+        Assert.Equal("handbagPosDavid", G("Handbag").transform.parent.name);
+        Assert.True(refs.AttackButton.activeSelf && !Busy);
+        var rob = GameObject.FindObjectOfType<Level9_Robbery>();
+        rob.attackButtonClicked();
+        Assert.True(refs.AttackButton.activeSelf);
+        Engine.Run(1f);
+        Player.transform.position = G("Thief").transform.position + Vector3.forward * 0.5f;
+        rob.attackButtonClicked();
+        Assert.True(G("Thief").GetComponent<Animator>().GetBool("Fall"));
+        Engine.Run(1f);
+        Assert.Equal(rob.handBag, Player.GetComponent<InteractionManager>().ToPickUp);
+        Enter("Reach1");
+        Assert.Equal("Thank you so much :) ", Said);
+        Assert.Equal("handbagPosMom", G("Handbag").transform.parent.name);
+        Engine.Run(8f);
+        Completed();
+    }
 }
