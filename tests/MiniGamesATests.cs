@@ -1,0 +1,242 @@
+// The mini-games G1-G7, each played to its result: a task prefab built as the scene holds it, run
+// in a one-task level (or its own scene), the player's acts made as Unity makes them.
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class MiniGamesATests : LevelTest
+{
+    /// <summary>Runs a one-task level holding the task prefab and returns its instance. The scene's
+    /// menu bar has its two children, the main camera is References.mainCam and the sound manager
+    /// plays its music from its own AudioSource.</summary>
+    GameObject Play(int level, GameObject task)
+    {
+        Level(level, task);
+        var bar = GameObject.FindWithTag("MenuBar").transform;
+        Make("Menu", bar);
+        Make("Controls", bar, typeof(CanvasGroup));
+        refs.mainCam = GameObject.Find("Main Camera");
+        refs.mainCam.AddComponent<ProtectFromWall>();
+        Engine.Run(0.2f);
+        return GameObject.Find(task.name + "(Clone)");
+    }
+
+    /// <summary>A click (press and release) at a world point seen by the camera.</summary>
+    static void Click(Camera cam, Vector3 world)
+    {
+        Engine.MousePosition(cam.WorldToScreenPoint(world));
+        Engine.MouseDown(0);
+        Engine.Frame();
+        Engine.MouseUp(0);
+        Engine.Frame();
+    }
+
+    /// <summary>The level's end 4 s after its one task reported: complete on a win, failed on a loss.</summary>
+    void Ends(bool win)
+    {
+        Engine.Run(4.1f);
+        Assert.Equal(win, Game.levelCompletePanel.activeSelf);
+        Assert.Equal(!win, Game.levelFailPanel.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    GameObject BirdHouse(bool bird)
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make(bird ? "BirdHouse" : "Kite");
+            var bhc = Wire(task.AddComponent<BirdHouseController>());
+            bhc.isBirdLevel = bird;
+            Wire(task.AddComponent<Timer>()).isBirdLevel = bird;
+            if (bird)
+                for (int i = 0; i < 8; i++)
+                {
+                    var slot = Make("Slot" + i, bhc.cg.transform, typeof(RectTransform), typeof(Image)).AddComponent<BirdHouseSlot>();
+                    slot.slotNumber = i;
+                    slot.bhc = bhc;
+                    Make("Part" + i, bhc.cg.transform, typeof(RectTransform), typeof(Image)).AddComponent<BirdHouseDragHandler>().objectNumber = i;
+                }
+        });
+        return task;
+    }
+
+    /// <summary>A part dragged onto a slot, as the EventSystem sends it: begin, drag, drop on the slot, end.</summary>
+    static void Drag(GameObject house, int part, int slot)
+    {
+        var p = house.transform.Find("cg/Part" + part).GetComponent<BirdHouseDragHandler>();
+        var s = house.transform.Find("cg/Slot" + slot).GetComponent<BirdHouseSlot>();
+        var e = new PointerEventData(EventSystem.current) { position = new Vector2(300, 200) };
+        p.OnBeginDrag(e);
+        p.OnDrag(e);
+        s.OnDrop(e);
+        p.OnEndDrag(e);
+    }
+
+    [Fact]
+    public void BirdHousePartsBuildTheHouseAndAWrongSlotSendsThePartBack()
+    {
+        GameObject house = Play(8, BirdHouse(true));
+        Engine.Run(6f);
+        Assert.True(house.GetComponent<BirdHouseController>().cg.activeSelf);
+
+        Drag(house, 1, 0);
+        Assert.True(house.transform.Find("cg/Part1").gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, house.transform.Find("cg/Part1").position);
+        Assert.Equal(0, house.GetComponent<BirdHouseController>().builtNumber);
+
+        for (int i = 0; i < 8; i++) Drag(house, i, i);
+        Assert.False(house.transform.Find("cg/Part7").gameObject.activeSelf);
+        Engine.Frame();
+        Assert.Equal(1, TaskNumber);
+        Ends(true);
+    }
+
+    [Fact]
+    public void BirdHouseTimeRunsOutAfterFiftySeconds()
+    {
+        GameObject house = Play(8, BirdHouse(true));
+        Engine.Run(6f);
+        Drag(house, 0, 0);
+        Engine.Run(49.9f);
+        Assert.Equal(0, TaskNumber);
+        Engine.Run(0.2f);
+        Assert.Equal(1, TaskNumber);
+        Ends(false);
+    }
+
+    GameObject Fishing()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("Fishing", null, typeof(LineRenderer));
+            var fc = task.AddComponent<FishingController>();
+            Wire(task.AddComponent<Timer>());
+            var cam = Make("FishCam", task.transform, typeof(Camera));
+            cam.GetComponent<Camera>().orthographic = true;
+            cam.transform.position = new Vector3(0, 0, -10);
+            fc.mainCam = cam.transform;
+            fc.sea = Make("Sea", task.transform, typeof(BoxCollider));
+            fc.sea.layer = 4;
+            fc.sea.GetComponent<BoxCollider>().size = new Vector3(20, 4, 1);
+            fc.sea.transform.position = new Vector3(0, -2, 0);
+            fc.lm = 1 << 4;
+            fc.hookStartPoint = Make("HookStart", task.transform).transform;
+            fc.hookStartPoint.position = new Vector3(0, 2, -0.5f);
+            fc.hookEndPoint = Make("Hook", task.transform, typeof(Rigidbody), typeof(SphereCollider)).transform;
+            fc.hookEndPoint.position = fc.hookStartPoint.position;
+            fc.hookEndPoint.gameObject.AddComponent<Hook>().fc = fc;
+            Make("HookSprite", fc.hookEndPoint, typeof(SpriteRenderer));
+            fc.hookSpeed = 0.1f;
+            var fish = Make("Fish", task.transform, typeof(Rigidbody), typeof(SphereCollider)).AddComponent<FishMover>();
+            fish.movePoints = new[] { Make("P0", task.transform).transform, Make("P1", task.transform).transform };
+            fish.movePoints[1].position = new Vector3(5, -2, 0);
+            fish.capturedFish = Prefab("CapturedFish");
+            Wire(fc);
+        });
+        return task;
+    }
+
+    /// <summary>A cast at the sea; the fish, when given, swims onto the hook on its way.</summary>
+    static void Cast(FishingController fc, Collider fish)
+    {
+        Click(fc.mainCam.GetComponent<Camera>(), new Vector3(3, -2, -0.5f));
+        Engine.Run(0.2f);
+        if (fish) fc.hookEndPoint.SendMessage("OnTriggerEnter", fish);
+        Engine.Run(3f);
+    }
+
+    [Fact]
+    public void FishingCatchesEightFishAndACastOffTheSeaOrWithoutAFishCountsNothing()
+    {
+        var fc = Play(3, Fishing()).GetComponent<FishingController>();
+        var fish = fc.transform.Find("Fish").GetComponent<Collider>();
+        Engine.Run(6f);
+
+        Click(fc.mainCam.GetComponent<Camera>(), new Vector3(0, 3, -0.5f));
+        Assert.Equal(fc.hookStartPoint.position, fc.hookEndPoint.position);
+        Cast(fc, null);
+        Assert.Equal(0, fc.fishCaptured);
+
+        for (int i = 0; i < 8; i++) Cast(fc, fish);
+        Assert.Equal("Fish Captured: 8/8", fc.fishCounterText.text);
+        Assert.Equal(1, TaskNumber);
+        Assert.False(fc.sea.activeSelf);
+        Ends(true);
+    }
+
+    [Fact]
+    public void FishingBackButtonLoses()
+    {
+        var fc = Play(3, Fishing()).GetComponent<FishingController>();
+        Engine.Run(6f);
+        fc.OnBackBtnClick();
+        Engine.Frame();
+        Assert.Equal(1, TaskNumber);
+        Ends(false);
+    }
+
+    GameObject FireFlies()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("FireFlies");
+            var ffc = task.AddComponent<FireFlyController>();
+            Transform panel = Make("Panel", Make("Canvas", task.transform).transform).transform;
+            panel.parent.localScale = Vector3.one * 0.01f;
+            ffc.capturedFlyTarget = Make("Jar", panel).transform;
+            ffc.capturedFlyTarget.localPosition = new Vector3(0, 300, 0);
+            Wire(ffc);
+            Wire(task.AddComponent<Timer>());
+            var copy = Prefab("CapturedFireFly", typeof(Rigidbody)).AddComponent<FireFlyMover>();
+            copy.capturedFly = true;
+            copy.movePoints = new Transform[2];
+            var fly = Make("FireFly", panel, typeof(Rigidbody)).AddComponent<FireFlyMover>();
+            fly.movePoints = new[] { Make("Home", panel).transform, Make("Next", panel).transform };
+            fly.capturedFireFly = copy.gameObject;
+            fly.ffc = ffc;
+        });
+        return task;
+    }
+
+    [Fact]
+    public void FireFliesCaughtAreCountedInTheJarAndTenWin()
+    {
+        var ffc = Play(5, FireFlies()).GetComponent<FireFlyController>();
+        var fly = ffc.GetComponentInChildren<FireFlyMover>();
+        Engine.Run(6f);
+
+        fly.CaptureFireFly();
+        Assert.Equal(0, ffc.fireFlyCaptured);
+        Engine.Run(4f);
+        Assert.Equal("FireFly Captured: 1/10", ffc.fireFlyCounterText.text);
+        Assert.Single(Object.FindObjectsOfType<FireFlyMover>());
+        for (int i = 1; i < 10; i++)
+        {
+            fly.CaptureFireFly();
+            Engine.Run(4f);
+        }
+        Assert.Equal(10, ffc.fireFlyCaptured);
+        Engine.Run(2f);
+        Assert.Equal(1, TaskNumber);
+        Ends(true);
+    }
+
+    [Fact]
+    public void FireFliesTimeRunsOutAfterSixtySeconds()
+    {
+        var ffc = Play(5, FireFlies()).GetComponent<FireFlyController>();
+        Engine.Run(6f);
+        ffc.GetComponentInChildren<FireFlyMover>().CaptureFireFly();
+        Engine.Run(59.9f);
+        Assert.Equal(0, TaskNumber);
+        Engine.Run(0.2f);
+        Assert.Equal(1, TaskNumber);
+        Ends(false);
+    }
+}
