@@ -12,16 +12,16 @@ public class MiniGamesATests : LevelTest
     /// <summary>Runs a one-task level holding the task prefab and returns its instance. The scene's
     /// menu bar has its two children, the main camera is References.mainCam and the sound manager
     /// plays its music from its own AudioSource.</summary>
-    GameObject Play(int level, GameObject task)
+    GameObject Play(int level, params GameObject[] tasks)
     {
-        Level(level, task);
+        Level(level, tasks);
         var bar = GameObject.FindWithTag("MenuBar").transform;
         Make("Menu", bar);
         Make("Controls", bar, typeof(CanvasGroup));
         refs.mainCam = GameObject.Find("Main Camera");
         refs.mainCam.AddComponent<ProtectFromWall>();
         Engine.Run(0.2f);
-        return GameObject.Find(task.name + "(Clone)");
+        return GameObject.Find(tasks[0].name + "(Clone)");
     }
 
     /// <summary>A click (press and release) at a world point seen by the camera.</summary>
@@ -236,6 +236,113 @@ public class MiniGamesATests : LevelTest
         Engine.Run(59.9f);
         Assert.Equal(0, TaskNumber);
         Engine.Run(0.2f);
+        Assert.Equal(1, TaskNumber);
+        Ends(false);
+    }
+
+    /// <summary>A football half: its controller, the ball, the score texts, the swipe reader and the goal.</summary>
+    static GameObject Football<T>(string name) where T : Component
+    {
+        var root = Make(name, null, typeof(Animator));
+        var c = root.AddComponent<T>();
+        var ball = Make("FootBall", root.transform, typeof(Rigidbody), typeof(SphereCollider)).AddComponent<GoalHitCount>();
+        ball.pc = root.transform;
+        ball.isKc = c is KickController;
+        Set(c, "footBall", ball.gameObject);
+        var texts = Make("GoalText", root.transform);
+        Make("Player", texts.transform, typeof(Text));
+        Make("Enemy", texts.transform, typeof(Text));
+        Make("Hit", texts.transform, typeof(Text), typeof(Animator));
+        Make("Miss", texts.transform, typeof(Text), typeof(Animator));
+        Make("SwipeManager", root.transform, typeof(SwipeManager));
+        Make("GoalHit", root.transform, typeof(BoxCollider));
+        Wire(c);
+        if (c is KickController)
+            Make("GoalKeeper", root.transform, typeof(Animator)).AddComponent<GoalKeeperController>().movePoints =
+                new[] { Make("Point0", root.transform, typeof(BoxCollider)).transform, Make("Point1", root.transform, typeof(BoxCollider)).transform };
+        if (c is DefendController d)
+        {
+            d.goalKicker.gameObject.AddComponent<Animator>();
+            d.movePoints = new[] { Make("PostL", root.transform).transform, Make("PostR", root.transform).transform };
+            d.movePoints[0].position = Vector3.left;
+            d.movePoints[1].position = Vector3.right;
+        }
+        return root;
+    }
+
+    /// <summary>A mouse swipe from one screen point to another.</summary>
+    static void Swipe(float fromX, float fromY, float toX, float toY)
+    {
+        Engine.MousePosition(new Vector3(fromX, fromY));
+        Engine.MouseDown(0);
+        Engine.Frame();
+        Engine.MousePosition(new Vector3(toX, toY));
+        Engine.MouseUp(0);
+        Engine.Frame();
+        Engine.Frame();
+    }
+
+    static void Goal(GameObject half)
+    {
+        half.transform.Find("FootBall").gameObject.SendMessage("OnCollisionEnter", new Collision(half.transform.Find("GoalHit").GetComponent<Collider>()));
+    }
+
+    [Fact]
+    public void FootballFiveKicksScoreThenTheKeeperSavesEveryShotAndWins()
+    {
+        GameObject kick = null, defend = null;
+        Build(() => { kick = Football<KickController>("Kick"); defend = Football<DefendController>("Defend"); });
+        var kc = Play(10, kick, defend).GetComponent<KickController>();
+        var ball = kc.footBall.GetComponent<Rigidbody>();
+        var keeper = kc.transform.Find("GoalKeeper").GetComponent<Animator>();
+        Engine.Frame();
+        Assert.True(keeper.GetBool("MoveR"));
+        keeper.SendMessage("OnTriggerEnter", kc.transform.Find("Point1").GetComponent<Collider>());
+        keeper.SendMessage("OnTriggerEnter", kc.transform.Find("Point0").GetComponent<Collider>());
+        Assert.True(keeper.GetBool("MoveL") && !keeper.GetBool("MoveR"));
+
+        Swipe(600, 100, 600, 130);
+        Assert.Equal(Vector3.zero, ball.velocity);
+        for (int i = 0; i < 5; i++)
+        {
+            Swipe(600, 100, 600 + 200 * (i % 3 - 1), 300);
+            Assert.NotEqual(Vector3.zero, ball.velocity);
+            if (i < 3) Goal(kc.gameObject);
+            Engine.Run(4.1f);
+        }
+        Assert.Equal("3/5", GameObject.Find("GoalText").transform.GetChild(0).GetComponent<Text>().text);
+        Engine.Run(2f);
+        Assert.Equal(3, refs.playerGoals);
+        Assert.Equal(1, TaskNumber);
+
+        Engine.Run(3.2f);
+        var dc = GameObject.Find("Defend(Clone)").GetComponent<DefendController>();
+        Engine.Run(8.1f);
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.NotEqual(Vector3.zero, dc.footBall.GetComponent<Rigidbody>().velocity);
+            Swipe(600, 300, 400 + 400 * (i % 2), 300);
+            Assert.True(dc.GetComponent<Animator>().GetBool(i % 2 == 0 ? "MoveL" : "MoveR"));
+            Engine.Run(6f);
+        }
+        Assert.Equal(2, TaskNumber);
+        Assert.True(dc.GetComponent<Animator>().GetBool("Victory"));
+        Ends(true);
+    }
+
+    [Fact]
+    public void FootballShotsThatAllGoInLoseTheDefendHalf()
+    {
+        GameObject defend = null;
+        Build(() => defend = Football<DefendController>("Defend"));
+        var dc = Play(10, defend).GetComponent<DefendController>();
+        Engine.Run(8.1f);
+        for (int i = 0; i < 5; i++)
+        {
+            Goal(dc.gameObject);
+            Engine.Run(6f);
+        }
+        Assert.Equal("5/5", GameObject.Find("GoalText").transform.GetChild(1).GetComponent<Text>().text);
         Assert.Equal(1, TaskNumber);
         Ends(false);
     }
