@@ -55,8 +55,8 @@ public class TennisPlayController : MonoBehaviour
                 Attack();
             }
         }
-        // Runs for the player too, so walk input set above is overwritten in the same frame.
-        MoveNPC();
+        else
+            MoveNPC();
     }
 
     public void RestartGame()

@@ -302,7 +302,7 @@ public class MiniGamesATests : LevelTest
         Assert.True(keeper.GetBool("MoveL") && !keeper.GetBool("MoveR"));
 
         Swipe(600, 100, 600, 130);
-        Assert.Equal(Vector3.zero, ball.velocity);
+        Assert.True(ball.velocity.z > 0);
         for (int i = 0; i < 5; i++)
         {
             Swipe(600, 100, 600 + 200 * (i % 3 - 1), 300);
@@ -345,5 +345,81 @@ public class MiniGamesATests : LevelTest
         Assert.Equal("5/5", GameObject.Find("GoalText").transform.GetChild(1).GetComponent<Text>().text);
         Assert.Equal(1, TaskNumber);
         Ends(false);
+    }
+
+    static TennisPlayController TennisPlayer(string name, bool player, float z, BallLauncher launcher)
+    {
+        var p = Make(name, null, typeof(Animator), typeof(CapsuleCollider)).AddComponent<TennisPlayController>();
+        p.PlayerControl = player;
+        p.ballLauncher = launcher;
+        p.ClampRange = new Vector2(76, 86);
+        p.targetStartPosition = Make(name + "Spot").transform;
+        p.targetStartPosition.position = new Vector3(81, 0, z);
+        p.transform.position = new Vector3(80, 0, z);
+        p.BallStartPosition = Make(name + "Serve").transform;
+        p.BallStartPosition.position = new Vector3(81, 1, z);
+        return p;
+    }
+
+    [Fact]
+    public void TennisRalliesUntilAMissSendsTheBallOutAndTheCountdownStartsAgain()
+    {
+        TennisGameManager game = null;
+        Build(() =>
+        {
+            game = Wire(Make("TennisGameManager").AddComponent<TennisGameManager>());
+            var launcher = Make("BallLauncher").AddComponent<BallLauncher>();
+            launcher.ball = Make("TennisBall", null, typeof(Rigidbody), typeof(SphereCollider)).GetComponent<Rigidbody>();
+            launcher.target = Make("Target").transform;
+            launcher.gravityRange = new Vector2(-18, -12);
+            game.launcher = launcher;
+            game.Player_Controller = TennisPlayer("Player", true, -61.5f, launcher);
+            game.NPC_Controller = TennisPlayer("Mom", false, -49.5f, launcher);
+            game.Player_Controller.OtherPlayer = game.NPC_Controller;
+            game.NPC_Controller.OtherPlayer = game.Player_Controller;
+            Make("Out", null, typeof(BoxCollider)).AddComponent<TennisBoundryDetection>().manager = game;
+        });
+        TennisPlayController player = game.Player_Controller, mom = game.NPC_Controller;
+        Rigidbody ball = game.launcher.ball;
+        var anim = player.GetComponent<Animator>();
+        Engine.Run(2f);
+        Assert.True(anim.GetBool("DoneStartWalk"));
+        Engine.ButtonHeld("Right", true);
+        Engine.Frame();
+        Assert.Equal(1, anim.GetInteger("Walk"));
+        Engine.ButtonHeld("Right", false);
+        Engine.ButtonHeld("Left", true);
+        Engine.Frame();
+        Assert.Equal(-1, anim.GetInteger("Walk"));
+        Engine.ButtonHeld("Left", false);
+
+        game.StartGamePlay();
+        Assert.Equal("3", game.countText.text);
+        Engine.Run(3.1f);
+        Assert.True(game.PlayUI.activeSelf && ball.gameObject.activeSelf);
+        Assert.True(ball.velocity.z < 0);
+
+        Engine.ButtonDown("Attack");
+        Engine.Frame();
+        Assert.True(anim.GetBool("AttackRight") || anim.GetBool("AttackLeft"));
+        player.SendMessage("DetectHitStart");
+        ball.position = player.transform.position + Vector3.up;
+        player.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+        player.SendMessage("DetectHitEnd");
+        Assert.True(ball.velocity.z > 0);
+        ball.position = mom.transform.position + Vector3.up;
+        mom.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+        Assert.True(ball.velocity.z < 0);
+
+        Vector3 serve = ball.velocity;
+        ball.position = player.transform.position + Vector3.up;
+        player.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+        Assert.Equal(serve, ball.velocity);
+        GameObject.Find("Out").SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+        Assert.False(ball.gameObject.activeSelf || game.PlayUI.activeSelf);
+        Assert.Equal("3", game.countText.text);
+        Engine.Run(3.1f);
+        Assert.True(ball.gameObject.activeSelf && ball.velocity.z < 0);
+        Assert.Empty(Engine.Exceptions);
     }
 }
