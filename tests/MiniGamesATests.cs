@@ -9,17 +9,18 @@ using Xunit;
 
 public class MiniGamesATests : LevelTest
 {
-    /// <summary>Runs a one-task level holding the task prefab and returns its instance. The scene's
-    /// menu bar has its two children, the main camera is References.mainCam and the sound manager
-    /// plays its music from its own AudioSource.</summary>
+    /// <summary>Runs a level of the given task prefabs and returns the first one's instance. As in the
+    /// scene, the menu bar has its two children, References.mainCam is the main camera (with its
+    /// ProtectFromWall) and the HUD panels have their CanvasGroups.</summary>
     GameObject Play(int level, params GameObject[] tasks)
     {
         Level(level, tasks);
         var bar = GameObject.FindWithTag("MenuBar").transform;
-        Make("Menu", bar);
+        Make("Pause", bar);
         Make("Controls", bar, typeof(CanvasGroup));
         refs.mainCam = GameObject.Find("Main Camera");
         refs.mainCam.AddComponent<ProtectFromWall>();
+        foreach (GameObject ui in new[] { refs.CT1, refs.CT2, refs.MiniMapUI }) ui.AddComponent<CanvasGroup>();
         Engine.Run(0.2f);
         return GameObject.Find(tasks[0].name + "(Clone)");
     }
@@ -43,6 +44,7 @@ public class MiniGamesATests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    /// <summary>The bird house game, or the kite game that reports through the same controller.</summary>
     GameObject BirdHouse(bool bird)
     {
         GameObject task = null;
@@ -52,7 +54,12 @@ public class MiniGamesATests : LevelTest
             var bhc = Wire(task.AddComponent<BirdHouseController>());
             bhc.isBirdLevel = bird;
             Wire(task.AddComponent<Timer>()).isBirdLevel = bird;
-            if (bird)
+            if (!bird)
+            {
+                Make("Bg", task.transform, typeof(BoxCollider));
+                Wire(Make("KiteBody", task.transform, typeof(Rigidbody), typeof(TriggerBehavior)).AddComponent<KiteBehavior>());
+            }
+            else
                 for (int i = 0; i < 8; i++)
                 {
                     var slot = Make("Slot" + i, bhc.cg.transform, typeof(RectTransform), typeof(Image)).AddComponent<BirdHouseSlot>();
@@ -302,7 +309,7 @@ public class MiniGamesATests : LevelTest
         Assert.True(keeper.GetBool("MoveL") && !keeper.GetBool("MoveR"));
 
         Swipe(600, 100, 600, 130);
-        Assert.True(ball.velocity.z > 0);
+        Assert.Equal(Vector3.zero, ball.velocity);
         for (int i = 0; i < 5; i++)
         {
             Swipe(600, 100, 600 + 200 * (i % 3 - 1), 300);
@@ -421,5 +428,82 @@ public class MiniGamesATests : LevelTest
         Engine.Run(3.1f);
         Assert.True(ball.gameObject.activeSelf && ball.velocity.z < 0);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    GameObject Golf()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("MiniGolf");
+            var g = task.AddComponent<MiniGolf>();
+            Transform t = task.transform;
+            Make("PotTrigger", t, typeof(BoxCollider));
+            g.data = Enumerable.Range(0, 4).Select(i => new MiniGolf.GolfData { forwardForceValue = 5, playerPosition = Make("Tee" + i, t).transform,
+                ballPosition = Make("Spot" + i, t).transform, camTarget = Make("Cam" + i, t).transform,
+                golfBall = Make("GolfBall" + i, t, typeof(Rigidbody), typeof(SphereCollider), typeof(BallBehavior)) }).ToArray();
+            Wire(g);
+        });
+        return task;
+    }
+
+    /// <summary>A putt: the Use button, the swing's animation event, and the ball rolling into the hole or not.</summary>
+    void Putt(MiniGolf g, bool pot)
+    {
+        Press("use", refs.Use);
+        Player.SendMessage("ChipGolfBall");
+        Assert.NotEqual(Vector3.zero, g.data[g.index].golfBall.GetComponent<Rigidbody>().velocity);
+        if (pot) g.data[g.index].golfBall.SendMessage("OnTriggerEnter", g.transform.Find("PotTrigger").GetComponent<Collider>());
+        Engine.Run(pot ? 2.6f : 8.6f);
+    }
+
+    [Fact]
+    public void MiniGolfPotsFourHolesAfterAMiss()
+    {
+        var g = Play(6, Golf()).GetComponent<MiniGolf>();
+        Engine.Run(0.5f);
+        Putt(g, false);
+        Assert.Equal("Tries Remaining : 2", g.triesRemainingText.text);
+        for (int i = 0; i < 4; i++) Putt(g, true);
+        Assert.Equal(1, TaskNumber);
+        Ends(true);
+    }
+
+    [Fact]
+    public void MiniGolfThreeMissesLose()
+    {
+        var g = Play(6, Golf()).GetComponent<MiniGolf>();
+        Engine.Run(0.5f);
+        for (int i = 0; i < 3; i++) Putt(g, false);
+        Assert.Equal("Better luck next time!", g.potText.text);
+        Ends(false);
+    }
+
+    [Fact]
+    public void KiteFlownThirtySecondsWins()
+    {
+        var kite = Play(11, BirdHouse(false)).GetComponentInChildren<KiteBehavior>();
+        Engine.Run(6f);
+        kite.OnButtonPressed("Right");
+        Assert.True(kite.GetComponent<Rigidbody>().velocity.y > 0);
+        Assert.False(kite.tutorial.activeSelf);
+        Engine.Run(29.9f);
+        Assert.Equal(0, TaskNumber);
+        Engine.Run(0.2f);
+        Assert.Equal(1, TaskNumber);
+        Ends(true);
+    }
+
+    [Fact]
+    public void KiteLeavingTheSkyLoses()
+    {
+        var kite = Play(11, BirdHouse(false)).GetComponentInChildren<KiteBehavior>();
+        Engine.Run(6f);
+        kite.OnButtonPressed("Left");
+        kite.SendMessage("OnTriggerExit", kite.transform.parent.Find("Bg").GetComponent<Collider>());
+        Assert.True(kite.GetComponent<Rigidbody>().isKinematic);
+        Engine.Run(2.1f);
+        Assert.Equal(1, TaskNumber);
+        Ends(false);
     }
 }
