@@ -22,6 +22,11 @@ public class ChoresBTests : LevelTest
     void Play(int level, params GameObject[] tasks)
     {
         Level(level, tasks);
+        Begin();
+    }
+
+    void Begin()
+    {
         Make("Bubble", SingletonForScripts<TutorialManager>.Instance.Dialog.transform);
         Engine.Run(0.2f);
         Player.GetComponent<HandPosition>().PositionforBowl = Make("BowlPoint", Player.transform).transform;
@@ -182,5 +187,136 @@ public class ChoresBTests : LevelTest
         Carry(Find("Daffodil Plant"), Find("Daffodil Plant Vase"));
         Engine.Run(3.1f);
         Assert.Equal(1, TaskNumber);
+    }
+
+    [Fact]
+    public void PartyRoomIsDecoratedItemByItemAndTheGiftEndsIt()
+    {
+        GameObject party = null;
+        Build(() =>
+        {
+            party = Make("Party", null, typeof(GoToDecorateRoom1));
+            var room = party.AddComponent<DecorateRoom>();
+            var place = Thing("CakePlace", party.transform, "dropPlace");
+            var gift = Thing("GiftPosition", party.transform, "dropPlace");
+            room.toys = new[] { Thing("Cake", party.transform, "PickupItem"), place, Thing("CandlePack", party.transform, "UseItem"),
+                Thing("BuyPosition", party.transform, "UseItem"), Thing("Gift", party.transform, "PickupItem") };
+            foreach (GameObject toy in room.toys) toy.GetComponent<BoxCollider>().enabled = false;
+            room.toys[0].AddComponent<DropTask>().DropPosition = place.transform;
+            room.toys[4].AddComponent<DropTask>().DropPosition = gift.transform;
+            room.cakeCandles = new[] { Make("Candle", place.transform) };
+            room.cakeCandles[0].SetActive(false);
+        });
+        Play(5, party, Make("Next"));
+        Assert.True(Find("Cake").GetComponent<BoxCollider>().enabled);
+
+        Carry(Find("Cake"), Find("CakePlace"), false);
+        string before = Objective;
+        Use(Find("CandlePack"));
+        Assert.True(Find("Candle").activeSelf);
+        Assert.NotEqual(before, Objective);
+        Use(Find("BuyPosition"));
+        Assert.Equal("Hello sir, I want to buy a gift.", SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text);
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(8.1f);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Carry(Find("Gift"), Find("GiftPosition"), false);
+        Assert.Equal(1, TaskNumber);
+        Engine.Run(3.1f);
+        Assert.True(refs.CamPosition.activeSelf);
+    }
+
+    [Fact]
+    public void DecorateWindowOpensHidesTheMenuAndTimesOut()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("DecorateRoom");
+            var main = Make("MainWindow", task.transform, typeof(Canvas), typeof(CanvasGroup));
+            main.SetActive(false);
+            Wire(task.AddComponent<Level_Start>()).MainWindow = main;
+            Wire(main.AddComponent<DecorateRoomMain>());
+            var room1 = Make("Room1", main.transform, typeof(Canvas), typeof(CanvasGroup)).AddComponent<DecorateRoom1>();
+            room1.Timer = Make("Clock", room1.transform, typeof(Text));
+        });
+        Play(1, task);
+        var bar = GameObject.FindWithTag("MenuBar").transform;
+        Make("Top", bar);
+        Make("Buttons", bar, typeof(CanvasGroup));
+
+        Engine.Run(3f);
+        Assert.False(bar.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(0, bar.GetChild(1).GetComponent<CanvasGroup>().alpha);
+        Assert.False(refs.populationManager.activeSelf);
+        var clock = Find("Clock").GetComponent<Text>();
+        Assert.Equal("02:00", clock.text);
+        Engine.Run(62f);
+        Assert.StartsWith("00:5", clock.text);
+        Engine.Run(64f);
+        Assert.True(Game.levelFailPanel.activeSelf);
+    }
+
+    [Fact]
+    public void CloversAreFoundThenTheQuizIsPassed()
+    {
+        GameObject clovers = null, quiz = null;
+        Build(() =>
+        {
+            clovers = Make("Clovers");
+            var room = Wire(clovers.AddComponent<CleanRoom>());
+            room.toys = new[] { Thing("Clover1", clovers.transform, "UseItem"), Thing("Clover1 (1)", clovers.transform, "UseItem") };
+            room.WindowsForCloverCollection = new GameObject[2];
+            for (int w = 0; w < 2; w++)
+            {
+                var window = room.WindowsForCloverCollection[w] = Make("Window" + w, clovers.transform);
+                window.transform.localScale = Vector3.forward;
+                for (int b = 0; b < 3; b++) Make("Flower" + b, window.transform, typeof(Image), typeof(Button));
+                Make("Right", window.transform).SetActive(false);
+                Make("Wrong", window.transform).SetActive(false);
+            }
+            quiz = Make("Quiz");
+            var math = Wire(Make("MathQuiz", quiz.transform, typeof(CanvasGroup)).AddComponent<MathQuiz>());
+            math.quizes = new[] { Make("Q1", math.transform), Make("Q2", math.transform), Make("Q3", math.transform), Make("Q4", math.transform) };
+            foreach (GameObject q in math.quizes) q.SetActive(false);
+        });
+        Level(1, clovers, quiz);
+        refs.players[0].name = "DAD";
+        refs.Objective.AddComponent<CanvasGroup>();
+        refs.HUD.AddComponent<CanvasGroup>();
+        refs.Fade.AddComponent<Image>();
+        refs.Fade.AddComponent<StartFade>().fadeSpeed = 1;
+        Begin();
+
+        var windows = UnityEngine.Object.FindObjectOfType<CleanRoom>().WindowsForCloverCollection;
+        Use(Find("Clover1"));
+        Engine.Run(1.6f);
+        Assert.Equal(Vector3.one, windows[0].transform.localScale);
+        Assert.False(Player.GetComponent<PlayerController>().enabled);
+        UnityEngine.Object.FindObjectOfType<CleanRoom>().CheckCorrectFlower("No");
+        Assert.True(windows[0].transform.Find("Wrong").gameObject.activeSelf);
+        Engine.Run(1.6f);
+        UnityEngine.Object.FindObjectOfType<CleanRoom>().CheckCorrectFlower("Yes");
+        Assert.True(windows[0].transform.Find("Right").gameObject.activeSelf);
+        Engine.Run(2.6f);
+        Assert.Equal(Vector3.forward, windows[0].transform.localScale);
+        Assert.True(Player.GetComponent<PlayerController>().enabled);
+        Use(Find("Clover1 (1)"));
+        UnityEngine.Object.FindObjectOfType<CleanRoom>().CheckCorrectFlower("Yes");
+        Engine.Run(3.1f);
+        Assert.Equal(1, TaskNumber);
+        Assert.Equal(0, UserPrefs.CounterForCloversWindows);
+
+        Engine.Run(6.1f);
+        var math = UnityEngine.Object.FindObjectOfType<MathQuiz>();
+        Assert.Equal(1, math.GetComponent<CanvasGroup>().alpha);
+        foreach (string answer in new[] { "1", "10", "5", "8" })
+        {
+            math.OnAnswerClick(answer);
+            Engine.Run(2f);
+        }
+        Assert.Equal("Correct Answers: 3/4", math.answerGivenText.text);
+        Engine.Run(2.1f);
+        Assert.Equal(3, UserPrefs.LevelsStars[1]);
     }
 }

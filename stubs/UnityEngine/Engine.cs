@@ -44,8 +44,10 @@ namespace StandIn
 
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+            // Objects made by OnDisable/OnDestroy while unloading belong to the unloaded scene too.
+            for (int pass = 0; pass < 8 && objects.Exists(go => !go.destroyed && go.transform.parent == null); pass++)
+                foreach (GameObject go in objects.ToArray())
+                    if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); loads.Clear();
             scenes.Clear(); resources.Clear(); Logs.Clear(); Exceptions.Clear();
             loading = 0; activeScene = "";
