@@ -3,6 +3,7 @@
 using System;
 using StandIn;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
@@ -33,6 +34,7 @@ public class ChoresBTests : LevelTest
     }
 
     static GameObject Find(string name) { return GameObject.Find(name); }
+    static T One<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
     string Objective { get { return SingletonForScripts<ObjectiveManager>.Instance.ObjectiveText.text; } }
 
     /// <summary>The player walks into o: physics tells both sides.</summary>
@@ -146,7 +148,7 @@ public class ChoresBTests : LevelTest
 
             litter = Make("CollectLitter", null, typeof(CollectGarbageTask), typeof(LevelTargets));
             litter.AddComponent<Level5_CleanPark>().initPos = litter.transform;
-            var cleaner = Make("Cleaner", litter.transform, typeof(UnityEngine.AI.NavMeshAgent), typeof(Animator)).AddComponent<CleanerMan_Level5>();
+            var cleaner = Make("Cleaner", litter.transform, typeof(NavMeshAgent), typeof(Animator)).AddComponent<CleanerMan_Level5>();
             cleaner.finalPos = litter.transform;
             Thing("Litter", litter.transform).AddComponent<GarbageTriggerScript>().transform.localPosition = Vector3.right;
         });
@@ -275,40 +277,38 @@ public class ChoresBTests : LevelTest
                 Make("Right", window.transform).SetActive(false);
                 Make("Wrong", window.transform).SetActive(false);
             }
-            quiz = Make("Quiz");
-            var math = Wire(Make("MathQuiz", quiz.transform, typeof(CanvasGroup)).AddComponent<MathQuiz>());
-            math.quizes = new[] { Make("Q1", math.transform), Make("Q2", math.transform), Make("Q3", math.transform), Make("Q4", math.transform) };
-            foreach (GameObject q in math.quizes) q.SetActive(false);
+            quiz = Quiz();
         });
         Level(1, clovers, quiz);
         refs.players[0].name = "DAD";
         refs.Objective.AddComponent<CanvasGroup>();
         refs.HUD.AddComponent<CanvasGroup>();
-        refs.Fade.AddComponent<Image>();
-        refs.Fade.AddComponent<StartFade>().fadeSpeed = 1;
+        var fade = refs.Fade.AddComponent<StartFade>();
+        fade.img = refs.Fade.AddComponent<Image>();
+        fade.fadeSpeed = 1;
         Begin();
 
-        var windows = UnityEngine.Object.FindObjectOfType<CleanRoom>().WindowsForCloverCollection;
+        var windows = One<CleanRoom>().WindowsForCloverCollection;
         Use(Find("Clover1"));
         Engine.Run(1.6f);
         Assert.Equal(Vector3.one, windows[0].transform.localScale);
         Assert.False(Player.GetComponent<PlayerController>().enabled);
-        UnityEngine.Object.FindObjectOfType<CleanRoom>().CheckCorrectFlower("No");
+        One<CleanRoom>().CheckCorrectFlower("No");
         Assert.True(windows[0].transform.Find("Wrong").gameObject.activeSelf);
         Engine.Run(1.6f);
-        UnityEngine.Object.FindObjectOfType<CleanRoom>().CheckCorrectFlower("Yes");
+        One<CleanRoom>().CheckCorrectFlower("Yes");
         Assert.True(windows[0].transform.Find("Right").gameObject.activeSelf);
         Engine.Run(2.6f);
         Assert.Equal(Vector3.forward, windows[0].transform.localScale);
         Assert.True(Player.GetComponent<PlayerController>().enabled);
         Use(Find("Clover1 (1)"));
-        UnityEngine.Object.FindObjectOfType<CleanRoom>().CheckCorrectFlower("Yes");
+        One<CleanRoom>().CheckCorrectFlower("Yes");
         Engine.Run(3.1f);
         Assert.Equal(1, TaskNumber);
         Assert.Equal(0, UserPrefs.CounterForCloversWindows);
 
         Engine.Run(6.1f);
-        var math = UnityEngine.Object.FindObjectOfType<MathQuiz>();
+        var math = One<MathQuiz>();
         Assert.Equal(1, math.GetComponent<CanvasGroup>().alpha);
         foreach (string answer in new[] { "1", "10", "5", "8" })
         {
@@ -318,5 +318,224 @@ public class ChoresBTests : LevelTest
         Assert.Equal("Correct Answers: 3/4", math.answerGivenText.text);
         Engine.Run(2.1f);
         Assert.Equal(3, UserPrefs.LevelsStars[1]);
+    }
+
+    /// <summary>The quiz task: four question panels on the quiz canvas.</summary>
+    static GameObject Quiz()
+    {
+        var quiz = Make("Quiz");
+        var math = Wire(Make("MathQuiz", quiz.transform, typeof(CanvasGroup)).AddComponent<MathQuiz>());
+        math.quizes = new GameObject[4];
+        for (int q = 0; q < 4; q++) (math.quizes[q] = Make("Q" + q, math.transform)).SetActive(false);
+        return quiz;
+    }
+
+    [Fact]
+    public void QuizWithTooFewRightAnswersFailsTheLevel()
+    {
+        GameObject quiz = null;
+        Build(() => quiz = Quiz());
+        Play(1, quiz);
+        Engine.Run(3f);
+        foreach (string answer in new[] { "2", "9", "5", "1" })
+        {
+            One<MathQuiz>().OnAnswerClick(answer);
+            Engine.Run(2f);
+        }
+        Assert.Equal("Correct Answers: 2/4", One<MathQuiz>().answerGivenText.text);
+        Engine.Run(6.1f);
+        Assert.True(Game.levelFailPanel.activeSelf);
+        Assert.Equal(0, UserPrefs.LevelsStars[1]);
+    }
+
+    [Fact]
+    public void GroceriesAreAskedForBoughtAndPaidFor()
+    {
+        GameObject ask = null, shop = null;
+        Build(() =>
+        {
+            ask = Make("AskFamily");
+            var family = ask.AddComponent<AskForGroceryTask>();
+            family.HitDist = 1;
+            (family.Man = Make("Man", ask.transform)).transform.position = 5 * Vector3.back;
+            (family.boy = Make("Boy", ask.transform)).transform.position = 5 * Vector3.right;
+            (family.girl = Make("Girl", ask.transform)).transform.position = 5 * Vector3.left;
+
+            shop = Make("Shop");
+            Thing("ShopEntry", shop.transform).AddComponent<PlayerReachedShop>();
+            var door = Thing("Doorway", shop.transform).AddComponent<DoorwayScript>();
+            var counter = Thing("Counter", shop.transform).AddComponent<GroceryCounter>();
+            counter.doorway = door.gameObject;
+            counter.GetComponent<BoxCollider>().enabled = false;
+            var basket = Thing("shopping_basket", shop.transform, "PickupItem").AddComponent<ShoppingBasket>();
+            basket.counter = counter.gameObject;
+            basket.Items = Make("Items", basket.transform);
+            basket.Items.SetActive(false);
+            for (int k = 0; k < 10; k++) Thing(k < 9 ? "Good" + k : "Bad" + k, shop.transform, "PickupItem");
+        });
+        Play(5, ask, shop);
+        foreach (string person in new[] { "Man", "Boy", "Girl" })
+        {
+            Player.transform.position = Find(person).transform.position;
+            Engine.Run(0.1f);
+        }
+        Engine.Run(2.1f);
+        Assert.Equal(1, TaskNumber);
+
+        Engine.Run(3.1f);
+        string before = Objective;
+        Touch(Find("ShopEntry"));
+        Assert.NotEqual(before, Objective);
+        Touch(Find("Doorway"));
+        Pickup(Find("shopping_basket"));
+        Assert.True(Find("Items").activeSelf);
+        for (int k = 0; k < 10; k++) Pickup(Find(k < 9 ? "Good" + k : "Bad" + k), false);
+        Assert.True(Find("Counter").GetComponent<BoxCollider>().enabled);
+        Engine.Run(30f);
+        Touch(Find("Doorway"));
+        Touch(Find("Doorway"));
+        Assert.StartsWith("You have either not bought all items or forgot to pay", SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text);
+        Touch(Find("Counter"));
+        Touch(Find("Doorway"));
+        Engine.Run(2.1f);
+        Assert.Equal(2, TaskNumber);
+    }
+
+    [Fact]
+    public void TvIsSwitchedOffAndDadFollowsMomOut()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("GoShopping");
+            var tv = Make("TV", task.transform, typeof(AudioSource)).AddComponent<TvTask>();
+            tv.TvImage = Make("Screen", tv.transform);
+            tv.TvImage.SetActive(false);
+            var dad = Make("Dad", task.transform, typeof(Animator), typeof(NavMeshAgent), typeof(NPCFollow));
+            dad.GetComponent<NavMeshAgent>().enabled = false;
+            dad.AddComponent<MomBehaviorShoppingTask>().david = dad;
+            var shopping = Thing("ShoppingList", task.transform, "UseItem").AddComponent<ShoppingTask>();
+            shopping.Dad = dad;
+            shopping.tvSwitch = Thing("TvSwitch", task.transform, "UseItem", typeof(TvSwitch));
+            shopping.tvSwitch.GetComponent<BoxCollider>().enabled = false;
+            shopping.pos1 = Thing("Pos1", task.transform);
+            shopping.pos2 = Thing("Pos2", task.transform);
+            shopping.pos1.transform.position = Vector3.right;
+            shopping.pos2.transform.position = Vector3.left;
+            shopping.pos1.SetActive(false);
+            shopping.pos2.SetActive(false);
+            Thing("EndTask", task.transform);
+        });
+        Play(5, task);
+        Make("GirlFollowPoint", Player.transform);
+        GameObject dad = Find("Dad");
+        Assert.True(Find("Screen").activeSelf);
+
+        string before = Objective;
+        Use(Find("ShoppingList"));
+        Assert.NotEqual(before, Objective);
+        Engine.Run(1f);
+        Assert.Equal(Vector3.right, dad.transform.position);
+        dad.SendMessage("OnTriggerEnter", Find("Pos1").GetComponent<Collider>());
+        before = Objective;
+        Use(Find("TvSwitch"));
+        Assert.NotEqual(before, Objective);
+        Engine.Run(4f);
+        Assert.Null(Find("Screen"));
+        Assert.Equal(Vector3.left, dad.transform.position);
+        dad.SendMessage("OnTriggerEnter", Find("Pos2").GetComponent<Collider>());
+        Engine.Run(5.1f);
+        Assert.True(dad.GetComponent<NPCFollow>().startWalking);
+        dad.SendMessage("OnTriggerEnter", Find("EndTask").GetComponent<Collider>());
+        Assert.Equal(1, TaskNumber);
+    }
+
+    [Fact]
+    public void LeakIsStoppedWithTheRightToolAndThePipePuzzleIsSolved()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("FixPipe");
+            var leak = Thing("LeakPipe", task.transform, "dropPlace", typeof(BoxCollider));
+            var fix = leak.AddComponent<FixPipe>();
+            fix.leakage = Make("Leak", leak.transform);
+            fix.hole = Make("Hole", leak.transform);
+            fix.glows = new[] { Make("ToolGlow", leak.transform), Make("PipeGlow", leak.transform) };
+            fix.glows[1].SetActive(false);
+            fix.MiniGame = Make("PipeGame", task.transform);
+            Wire(fix.MiniGame.AddComponent<PipeTaskCompletion>());
+            Make("Pipe", fix.MiniGame.transform, typeof(Image), typeof(Button)).AddComponent<PipeObject>().isPartOfPath = true;
+            fix.MiniGame.SetActive(false);
+            foreach (string item in new[] { "WrongTool", "CorrectTool", "CorrectPipe" })
+                Thing(item, task.transform, "PickupItem").AddComponent<DropTask>().DropPosition = leak.transform;
+        });
+        Play(5, task);
+
+        Pickup(Find("WrongTool"));
+        Pickup(Find("LeakPipe"), false);
+        Assert.Equal("Wrong tool...  Bring the right one.. ", SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text);
+        Pickup(Find("CorrectTool"));
+        Pickup(Find("LeakPipe"), false);
+        Assert.Null(Find("Leak"));
+        Pickup(Find("CorrectPipe"));
+        Assert.True(Find("PipeGlow").activeSelf);
+        Pickup(Find("LeakPipe"), false);
+        Assert.True(Find("PipeGame").activeSelf);
+        Engine.Frame();
+        var pipe = Find("Pipe").GetComponent<PipeObject>();
+        // A click also calls the electricity puzzle's handle_Connectivity, not in this scene: Unity's
+        // event system logs that and the click stands.
+        if (!pipe.isConnected) try { pipe.GetComponent<Button>().OnPointerClick(null); } catch (NullReferenceException) { }
+        Assert.True(pipe.isConnected);
+        Engine.Run(4.1f);
+        Assert.Null(Find("Hole"));
+        Assert.Equal(1, TaskNumber);
+    }
+
+    [Fact]
+    public void PianoOpensAfterGrandpaAndTheTuneIsPlayed()
+    {
+        GameObject task = null, free = null;
+        Build(() =>
+        {
+            task = Make("PianoLesson");
+            var piano = Thing("Piano", task.transform, "UseItem", typeof(AudioSource), typeof(PlaySequence));
+            Wire(piano.AddComponent<PianoTask>());
+            Thing("Grandpa", task.transform).AddComponent<AngryYoungMan>().piano = piano.GetComponent<PlaySequence>();
+            free = Make("FreePlay");
+            Wire(Thing("Piano", free.transform, "UseItem", typeof(AudioSource)).AddComponent<PlayPiano>());
+        });
+        Level(5, task, free);
+        var ui = One<MenuItemInteraction>().PianoUi = Make("PianoUi");
+        var keys = Wire(ui.AddComponent<PianoManager>());
+        keys.PianoNodes = new AudioClip[8];
+        var display = Make("Key", ui.transform, typeof(Text)).GetComponent<Text>();
+        display.tag = "KeyToPlay";
+        ui.SetActive(false);
+        Begin();
+
+        Touch(Find("Piano"));
+        Assert.False(refs.Use.activeSelf);
+        string before = Objective;
+        Touch(Find("Grandpa"));
+        Assert.NotEqual(before, Objective);
+        Use(Find("Piano"));
+        Assert.True(ui.activeSelf && Player.GetComponent<PlayerController>().isBusy);
+        var names = new[] { "C", "D", "E", "F", "G", "A", "B" };
+        keys.PlayPiano(6);
+        keys.BackButton();
+        Assert.True(ui.activeSelf);
+        for (int k = 0; k < 3; k++) keys.PlayPiano(Array.IndexOf(names, display.text) + 1);
+        Assert.Equal("Correct", display.text);
+        Engine.Run(2.1f);
+        Assert.False(ui.activeSelf);
+        Assert.Equal(1, TaskNumber);
+
+        Engine.Run(3.1f);
+        Use(Find("Piano"));
+        Assert.True(ui.activeSelf);
+        keys.BackButton();
+        Assert.False(ui.activeSelf || Player.GetComponent<PlayerController>().isBusy);
     }
 }
