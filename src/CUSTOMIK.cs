@@ -5,9 +5,9 @@ using UnityEngine;
 /// Moves the character along the way into or out of a car seat: SitInCar sets the sitInCar
 /// parameter of its animator, then over duration seconds it carries the character from P1 to P2,
 /// scales it to targetScale and, with useDirection, turns it to LookDirection's facing. At the end
-/// it calls onComplete, to which SitInCar adds its callback (callers clear it between runs). It
-/// works in Update, so disabling it stops the move. A missing P1 starts from where the character
-/// stands; a missing P2 keeps it there.
+/// it calls onComplete, to which SitInCar adds its callback, and clears it, so the next run calls
+/// only its own. It works in Update, so disabling it stops the move. A missing P1 starts from where
+/// the character stands; a missing P2 keeps it there.
 /// </summary>
 public class CUSTOMIK : MonoBehaviour
 {
@@ -53,8 +53,10 @@ public class CUSTOMIK : MonoBehaviour
         if (t >= 1)
         {
             moving = false;
-            if (onComplete != null)
-                onComplete();
+            Action done = onComplete;
+            onComplete = null;
+            if (done != null)
+                done();
         }
     }
 }

@@ -1,0 +1,295 @@
+// The world the player moves through: doors, guide arrows, the car, the shell's settings, the
+// mini-map and the pause map.
+using System.Collections.Generic;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class WorldTests : LevelTest
+{
+    static DoorOpener Door(string mesh, DoorOpener.DoorOpenCondition condition, DoorOpener.DoorOpenType type)
+    {
+        Make("Mesh", null, typeof(DoorMesh)).GetComponent<DoorMesh>().Name = mesh;
+        var door = Make(mesh + "Opener", null, typeof(BoxCollider)).AddComponent<DoorOpener>();
+        door.targetName = mesh;
+        door.TaskName = "";
+        door.openCondition = condition;
+        door.Type = type;
+        door.speed = 2;
+        Make("Open", door.transform).transform.SetPositionAndRotation(new Vector3(1, 0, 0), Quaternion.Euler(0, 90, 0));
+        Make("Close", door.transform);
+        return door;
+    }
+
+    // A task prefab is an asset: registered before the build ends, it gets no Awake or OnEnable.
+    static void Asset(GameObject prefab) { Engine.RegisterResource("Prefabs/" + prefab.name, prefab); }
+
+    static Collider Body(GameObject go) { return go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>(); }
+
+    // A bubble under the tutorial dialog, as the scene's dialog holds.
+    static GameObject Bubble()
+    {
+        var bubble = Make("Bubble", SingletonForScripts<TutorialManager>.Instance.Dialog.transform);
+        bubble.SetActive(false);
+        return bubble;
+    }
+
+    [Fact]
+    public void AutoDoorOpensForCharactersAndManualDoorOnCall()
+    {
+        DoorOpener front = null, back = null;
+        Build(() =>
+        {
+            front = Door("FrontDoor", DoorOpener.DoorOpenCondition.Auto, DoorOpener.DoorOpenType.Rotate);
+            back = Door("BackDoor", DoorOpener.DoorOpenCondition.Manual, DoorOpener.DoorOpenType.Slide);
+        });
+        Level(0, Make("Task"));
+        Engine.Run(0.2f);
+        var heard = new List<string>();
+        DoorOpener.OnDoorOpening opening = (task, door) => heard.Add(task + " opening");
+        DoorOpener.OnDoorOpen opened = (open, task) => heard.Add(task + (open ? " open" : " closed"));
+        DoorOpener.onDoorOpening += opening;
+        DoorOpener.onDoorOpen += opened;
+        try
+        {
+            Send(front, "OnTriggerEnter", Body(Make("Ball")));
+            Send(back, "OnTriggerEnter", Body(Player));
+            Engine.Run(1f);
+            Assert.Empty(heard);
+
+            Send(front, "OnTriggerEnter", Body(Player));
+            Engine.Run(1f);
+            Assert.Equal(90f, GameObject.Find("FrontDoor").transform.eulerAngles.y, 1);
+            Assert.True(front.doorMesh.isDoorOpen);
+
+            back.Open();
+            Engine.Run(1f);
+            Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("BackDoor").transform.position);
+            back.Close();
+            Engine.Run(1f);
+            Assert.Equal(Vector3.zero, GameObject.Find("BackDoor").transform.position);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal(new[] { "FrontDoor opening", "FrontDoor open", "BackDoor opening", "BackDoor open", "BackDoor closed" }, heard);
+        }
+        finally
+        {
+            DoorOpener.onDoorOpening -= opening;
+            DoorOpener.onDoorOpen -= opened;
+        }
+    }
+
+    [Fact]
+    public void OpenItemOpensOnTouch()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("FridgeTask");
+            var fridge = Make("Fridge", task.transform, typeof(BoxCollider));
+            fridge.tag = "OpenItem";
+            var open = fridge.AddComponent<OpenBehaviour>();
+            open.Object = Make("Leaf", fridge.transform).transform;
+            open.Target = Make("Target", fridge.transform).transform;
+            open.Target.SetPositionAndRotation(new Vector3(0, 0, 1), Quaternion.Euler(0, 80, 0));
+            Asset(task);
+        });
+        Level(0, task);
+        Engine.Run(0.2f);
+
+        Send(Player.GetComponent<InteractionManager>(), "OnTriggerEnter", GameObject.Find("Fridge").GetComponent<Collider>());
+        Engine.Run(5f);
+        Transform leaf = GameObject.Find("Leaf").transform;
+        Assert.Equal(1f, leaf.position.z, 1);
+        Assert.Equal(80f, leaf.localEulerAngles.y, 0);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void DoorwayEndsShoppingOnlyAfterTheBill()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("ShoppingTask");
+            var doorway = Make("Doorway", task.transform, typeof(BoxCollider), typeof(DoorwayScript));
+            Make("Counter", task.transform, typeof(BoxCollider)).AddComponent<GroceryCounter>().doorway = doorway;
+            Asset(task);
+        });
+        Level(13, task, Make("Next"));
+        Engine.Run(0.2f);
+        GameObject bubble = Bubble();
+        var doorway = GameObject.Find("Doorway").GetComponent<DoorwayScript>();
+        Collider player = Body(Player);
+
+        Send(doorway, "OnTriggerEnter", player);
+        Send(doorway, "OnTriggerEnter", player);
+        Engine.Run(30f);
+        Send(doorway, "OnTriggerEnter", player);
+        Assert.Equal(2, doorway.doorHit);
+        Engine.Run(30f);
+        Send(doorway, "OnTriggerEnter", player);
+        Assert.True(bubble.activeSelf);
+        Assert.StartsWith("You have either not bought", SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text);
+        Engine.Run(3f);
+
+        Send(GameObject.Find("Counter").GetComponent<GroceryCounter>(), "OnTriggerEnter", player);
+        Send(doorway, "OnTriggerEnter", player);
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(2.1f);
+        Assert.Equal(1, TaskNumber);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void GuideArrowsPointTheWayAndHideOnArrival()
+    {
+        GameObject task = null, pointer = null;
+        Build(() =>
+        {
+            pointer = Make("DirectionalCricle", null, typeof(DirectionalArrowController));
+            Make("Circle", pointer.transform);
+            task = Make("DogFoodTask");
+            var targets = task.AddComponent<LevelTargets>();
+            targets.targets = new[] { Make("Bowl", task.transform).transform };
+            targets.targets[0].position = new Vector3(10, 0, 0);
+            var arrows = task.AddComponent<ArrowsController>();
+            arrows.Arrows = new[] { Make("ToFood", task.transform), Make("ToBowl", task.transform) };
+            arrows.Arrows[1].SetActive(false);
+            Make("DogFood", task.transform, typeof(BoxCollider)).tag = "PickupItem";
+            Make("BowlTrigger", task.transform, typeof(BoxCollider)).AddComponent<trigger_arrow>().arrow = arrows.Arrows[1];
+            Make("HallTrigger", null, typeof(BoxCollider)).AddComponent<deactive>().arrow = pointer;
+            Asset(task);
+        });
+        Level(2, task);
+        Engine.Run(0.2f);
+        Assert.False(pointer.activeSelf);
+        Engine.Run(4.5f);
+        Assert.True(pointer.activeSelf);
+        Assert.Equal(90f, pointer.transform.eulerAngles.y, 0);
+
+        Send(Player.GetComponent<InteractionManager>(), "OnTriggerEnter", GameObject.Find("DogFood").GetComponent<Collider>());
+        Press("pickup", refs.PickUp);
+        Assert.False(GameObject.Find("ToFood"));
+        GameObject toBowl = GameObject.Find("ToBowl");
+        Assert.True(toBowl);
+        Send(GameObject.Find("BowlTrigger").GetComponent<trigger_arrow>(), "OnTriggerEnter", Body(Player));
+        Assert.False(toBowl.activeSelf);
+        Send(GameObject.Find("HallTrigger").GetComponent<deactive>(), "OnTriggerEnter", Body(Player));
+        Assert.False(pointer.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static Transform Point(string name, Transform parent, float x, float z = 0)
+    {
+        var t = Make(name, parent).transform;
+        t.localPosition = new Vector3(x, 0, z);
+        return t;
+    }
+
+    void EnterCar(SitInsideCar sit)
+    {
+        Send(Player.GetComponent<InteractionManager>(), "OnTriggerEnter", sit.GetComponent<Collider>());
+        Assert.True(refs.CarEnterButton.activeSelf);
+        Press("UseCar", refs.CarEnterButton);
+        Engine.Run(2.2f);
+        Assert.Same(sit.transform.parent, Player.transform.parent);
+        Assert.False(Player.GetComponent<PlayerController>().enabled);
+        Assert.True(refs.CarUI.activeSelf);
+    }
+
+    [Fact]
+    public void PlayerGetsIntoTheCarDrivesOutAndParks()
+    {
+        GameObject task = null, wall = null;
+        Build(() =>
+        {
+            Make("Traffic", null, typeof(ITSCarSpawnerController));
+            task = Make("level6_DRIVEthome");
+            var car = Make("player_car", task.transform, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource));
+            car.transform.position = new Vector3(0, 0, 5);
+            car.GetComponent<Rigidbody>().isKinematic = true;
+            car.GetComponent<AudioSource>().enabled = false;
+            car.AddComponent<TSSimpleCar>().enabled = false;
+            Make("Detection", car.transform, typeof(BoxCollider), typeof(PlayerDetection));
+            var door = Make("DriverDoor", car.transform, typeof(BoxCollider));
+            door.tag = "UseCarEnter";
+            door.transform.localPosition = new Vector3(1, 0, 0);
+            Make("Mesh", door.transform, typeof(DoorMesh)).GetComponent<DoorMesh>().Name = "DadCarDoor";
+            var opener = door.AddComponent<DoorOpener>();
+            opener.targetName = "DadCarDoor";
+            opener.TaskName = "SitInSideTheCar";
+            opener.Type = DoorOpener.DoorOpenType.Rotate;
+            opener.speed = 2;
+            Make("Open", door.transform).transform.localEulerAngles = new Vector3(0, 60, 0);
+            Make("Close", door.transform);
+            var sit = door.AddComponent<SitInsideCar>();
+            sit.DoorOpenPosition = sit.carOutPos = Point("Out", door.transform, 0.5f);
+            sit.carInPos = Point("In", door.transform, -0.6f);
+            sit.handle_pos = sit.targetPos = door.transform;
+            sit.cam_follow = Point("CarCam", car.transform, 0, -4);
+            sit.sitAnimator = new RuntimeAnimatorController();
+            sit.radious = 0.3f;
+            sit.maxDistance = 2;
+            wall = Make("Wall", null, typeof(BoxCollider));
+            wall.transform.position = new Vector3(2.5f, 0, 8);
+            var spot = Make("ParkingSpot", task.transform).AddComponent<isParked>();
+            spot.transform.position = new Vector3(0, 0, 20);
+            spot.car = car.GetComponent<Rigidbody>();
+            spot.tolerate_rate = 4;
+            spot.arrow = Make("ParkArrow", task.transform);
+            Make("parking_glow", task.transform);
+            Make("Fireworks", Make("LevelCompleteFirework2").transform).SetActive(false);
+            Asset(task);
+        });
+        Level(5, task);
+        Engine.Run(0.2f);
+        var sitIn = GameObject.Find("DriverDoor").GetComponent<SitInsideCar>();
+        var body = sitIn.GetComponentInParent<Rigidbody>();
+        Send(GameObject.Find("Detection").GetComponent<PlayerDetection>(), "OnTriggerExit", Body(Player));
+        Assert.False(body.isKinematic);
+        Send(GameObject.Find("Detection").GetComponent<PlayerDetection>(), "OnTriggerEnter", Body(Player));
+        Assert.True(body.isKinematic);
+
+        EnterCar(sitIn);
+        Assert.False(body.isKinematic);
+        Assert.Equal(sitIn.cam_follow, Object.FindObjectOfType<SmoothFollow>().target);
+        var gears = Wire(refs.CarUI.AddComponent<CarDriveUI>());
+        gears.ToggleDrive(-1);
+        Assert.True(gears.reverseSelected.activeSelf && !gears.driveSelected.activeSelf);
+        gears.ToggleDrive(1);
+        Assert.True(gears.driveSelected.activeSelf && !gears.reverseSelected.activeSelf);
+        Engine.Axis("Vertical", 1);
+        Engine.Run(0.2f);
+        Engine.Axis("Vertical", 0);
+        sitIn.OnExitFromCar();
+        Engine.Run(3.5f);
+        Assert.True(refs.CarUI.activeSelf);
+        wall.SetActive(false);
+        sitIn.OnExitFromCar();
+        Assert.False(refs.CarUI.activeSelf);
+        Engine.Run(3.5f);
+        Assert.Null(Player.transform.parent);
+        Assert.True(new Vector3(1.5f, 0, 8) == Player.transform.position);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Assert.True(refs.GamePlayUI.activeSelf);
+
+        EnterCar(sitIn);
+        ITSCarSpawnerController.Instance.RemoveAllCars(1);
+        Assert.Equal(10000f, GameObject.Find("Traffic").transform.position.x);
+        Engine.Axis("Vertical", 1);
+        Engine.Run(0.4f);
+        Send(GameObject.Find("ParkingSpot").GetComponent<isParked>(), "OnTriggerEnter", body.GetComponent<Collider>());
+        Engine.Run(0.4f);
+        Engine.Axis("Vertical", 0);
+        Engine.Run(0.5f);
+        Assert.Equal(0, TaskNumber);
+        Assert.Equal(Vector3.zero, GameObject.Find("Traffic").transform.position);
+        Engine.Run(0.3f);
+        Assert.Equal(1, TaskNumber);
+        Assert.True(body.isKinematic);
+        Assert.False(refs.CarUI.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
