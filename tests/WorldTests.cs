@@ -202,7 +202,7 @@ public class WorldTests : LevelTest
     [Fact]
     public void PlayerGetsIntoTheCarDrivesOutAndParks()
     {
-        GameObject task = null, wall = null;
+        GameObject task = null, wall = null, fireworks = null;
         Build(() =>
         {
             Make("Traffic", null, typeof(ITSCarSpawnerController));
@@ -211,6 +211,7 @@ public class WorldTests : LevelTest
             car.transform.position = new Vector3(0, 0, 5);
             car.GetComponent<Rigidbody>().isKinematic = true;
             car.GetComponent<AudioSource>().enabled = false;
+            car.GetComponent<AudioSource>().clip = new AudioClip();
             car.AddComponent<TSSimpleCar>().enabled = false;
             Make("Detection", car.transform, typeof(BoxCollider), typeof(PlayerDetection));
             var door = Make("DriverDoor", car.transform, typeof(BoxCollider));
@@ -240,7 +241,8 @@ public class WorldTests : LevelTest
             spot.tolerate_rate = 4;
             spot.arrow = Make("ParkArrow", task.transform);
             Make("parking_glow", task.transform);
-            Make("Fireworks", Make("LevelCompleteFirework2").transform).SetActive(false);
+            fireworks = Make("Fireworks", Make("LevelCompleteFirework2").transform);
+            fireworks.SetActive(false);
             Asset(task);
         });
         Level(5, task);
@@ -266,6 +268,7 @@ public class WorldTests : LevelTest
         sitIn.OnExitFromCar();
         Engine.Run(3.5f);
         Assert.True(refs.CarUI.activeSelf);
+        Assert.True(body.GetComponent<AudioSource>().isPlaying);
         wall.SetActive(false);
         sitIn.OnExitFromCar();
         Assert.False(refs.CarUI.activeSelf);
@@ -274,6 +277,7 @@ public class WorldTests : LevelTest
         Assert.True(new Vector3(1.5f, 0, 8) == Player.transform.position);
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Assert.True(refs.GamePlayUI.activeSelf);
+        Assert.False(body.GetComponent<AudioSource>().isPlaying);
 
         EnterCar(sitIn);
         ITSCarSpawnerController.Instance.RemoveAllCars(1);
@@ -290,6 +294,156 @@ public class WorldTests : LevelTest
         Assert.Equal(1, TaskNumber);
         Assert.True(body.isKinematic);
         Assert.False(refs.CarUI.activeSelf);
+        Assert.True(fireworks.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ShellSetsQualityKeepsQuietFadesInAndEscapesToTheMenu()
+    {
+        Engine.RegisterScene("BPK_MainMenu", () => Make("MainMenu"));
+        AudioSource music = null, piano = null;
+        StartFade fade = null;
+        var click = new AudioClip();
+        Build(() =>
+        {
+            Make("Quality", null, typeof(QualitySettingsScript));
+            music = Make("Music", null, typeof(AudioSource), typeof(soundcheck)).GetComponent<AudioSource>();
+            music.clip = click;
+            piano = Make("PianoSource", null, typeof(AudioSource)).GetComponent<AudioSource>();
+            Make("Piano", null, typeof(PianoManager)).GetComponent<PianoManager>().Source = piano;
+            var sounds = Make("SoundManager", null, typeof(AudioSource)).AddComponent<SoundManager>();
+            sounds.gamePlayEffectsSource = sounds.GetComponent<AudioSource>();
+            sounds.sounds = new[] { new SoundManager.Sound { state = GameManager.SoundState.DOOR_OPENING_SOUND, clip = click } };
+            fade = Make("Fade", null, typeof(RectTransform), typeof(Image), typeof(StartFade)).GetComponent<StartFade>();
+            fade.img = fade.GetComponent<Image>();
+            fade.fadeSpeed = 2;
+            Make("Back", null, typeof(toMainMenu));
+        });
+        Assert.True(music.isPlaying);
+        Assert.Equal(Color.black, fade.img.color);
+        UserPrefs.isSound = UserPrefs.isMusic = false;
+        try
+        {
+            Engine.Frame();
+            Assert.Equal(SystemInfo.systemMemorySize < 1600 ? 0 : 1, QualitySettings.GetQualityLevel());
+            Assert.False(music.isPlaying);
+            Assert.True(piano.mute);
+            SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.DOOR_OPENING_SOUND);
+            Assert.Null(SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.lastPlayed);
+            UserPrefs.isSound = true;
+            SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.DOOR_OPENING_SOUND);
+            Assert.Same(click, SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.lastPlayed);
+        }
+        finally { UserPrefs.isSound = UserPrefs.isMusic = true; }
+
+        Engine.Run(0.9f);
+        Assert.True(fade.gameObject.activeSelf);
+        Engine.Run(0.2f);
+        Assert.False(fade.gameObject.activeSelf);
+        Assert.True(fade.img.color.a <= 0);
+        Object.FindObjectOfType<QualitySettingsScript>().StartCoroutine(fade.StartFading(1f));
+        Assert.True(fade.gameObject.activeSelf);
+        Assert.Equal(1f, fade.img.color.a);
+        Engine.Run(1.6f);
+        Assert.False(fade.gameObject.activeSelf);
+
+        Engine.KeyDown(KeyCode.Escape);
+        Engine.Frame();
+        Assert.NotNull(GameObject.Find("MainMenu"));
+        Assert.Null(GameObject.Find("Back"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static RectTransform Rect(string name, Transform parent, float size, params System.Type[] components)
+    {
+        var rect = (RectTransform)Make(name, parent, typeof(RectTransform)).transform;
+        foreach (var c in components) rect.gameObject.AddComponent(c);
+        rect.sizeDelta = Vector2.one * size;
+        return rect;
+    }
+
+    [Fact]
+    public void MiniMapFollowsThePlayerUpToItsEdge()
+    {
+        RectTransform group = null, arrow = null;
+        Build(() =>
+        {
+            var map = Make("MiniMapUI", null, typeof(Canvas)).AddComponent<MapCanvasController>();
+            map.mapScale = 2;
+            var inner = Rect("InnerMap", map.transform, 100, typeof(Image), typeof(InnerMap));
+            group = Rect("MarkerGroup", inner, 400, typeof(MarkerGroup));
+            arrow = Rect("MapArrow", inner, 10, typeof(Image), typeof(MapArrow));
+        });
+        Level(4, Make("Task"));
+        Engine.Run(0.2f);
+        Assert.Same(Player.transform, MapCanvasController.Instance.playerTransform);
+
+        Player.transform.SetPositionAndRotation(new Vector3(10, 0, 20), Quaternion.Euler(0, 90, 0));
+        Engine.Frame();
+        Assert.Equal(new Vector2(-20, -40), group.anchoredPosition);
+        Assert.Equal(Vector2.zero, arrow.anchoredPosition);
+        Assert.Equal(270f, arrow.eulerAngles.z, 1);
+
+        Player.transform.position = new Vector3(100, 0, 0);
+        Engine.Frame();
+        Assert.Equal(new Vector2(-150, 0), group.anchoredPosition);
+        Assert.Equal(new Vector2(50, 0), arrow.anchoredPosition);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void PauseMapShowsThePlayerAndTheMarkedPlaces()
+    {
+        MenuManager menu = null;
+        PauseMapCanvas map = null;
+        Sprite shopIcon = Blank();
+        Build(() =>
+        {
+            menu = Make("Menu Manager").AddComponent<MenuManager>();
+            menu.pausePanel = Make("PausePanel", null, typeof(RectTransform));
+            menu.pausePanel.SetActive(false);
+            map = Rect("PauseMap", menu.pausePanel.transform, 1000).gameObject.AddComponent<PauseMapCanvas>();
+            Set(map, "Area", new Vector2(100, 100));
+            Set(map, "MapTextureSize", new Vector2(1000, 1000));
+            Set(map, "PlayermMarker", Rect("PlayerMarker", map.transform, 20, typeof(Image)).GetComponent<Image>());
+            Set(map, "MarkersParent", Rect("Markers", map.transform, 1000));
+            Set(map, "MarkerPrefab", Prefab("Marker", typeof(RectTransform), typeof(Image)));
+            var shop = Make("Shop").AddComponent<PauseMapMarker>();
+            shop.transform.position = new Vector3(20, 0, 10);
+            shop.markerSprite = shopIcon;
+            shop.markerSize = 10;
+            Make("Bank").AddComponent<PauseMapMarker>().transform.position = new Vector3(-30, 0, 0);
+        });
+        Level(4, Make("Task"));
+        Engine.Run(0.2f);
+        Player.transform.SetPositionAndRotation(new Vector3(10, 0, -20), Quaternion.Euler(0, 45, 0));
+
+        menu.OnButtonPress("Pause");
+        Engine.Frame();
+        Assert.Equal(0f, Time.timeScale);
+        var player = (RectTransform)Get<Image>(map, "PlayermMarker").transform;
+        Assert.Equal(new Vector2(50, -100), player.anchoredPosition);
+        Assert.Equal(315f, player.localEulerAngles.z, 1);
+        var markers = Get<Transform>(map, "MarkersParent");
+        Assert.Equal(new Vector2(-50, 100), ((RectTransform)markers).anchoredPosition);
+        Assert.Equal(2, markers.childCount);
+        var shopMarker = (RectTransform)markers.GetChild(0);
+        Assert.Equal(new Vector2(100, 50), shopMarker.anchoredPosition);
+        Assert.Equal(new Vector2(10, 10), shopMarker.sizeDelta);
+        Assert.Same(shopIcon, shopMarker.GetComponent<Image>().sprite);
+        Assert.Null(Object.FindObjectOfType<PauseMapMarker>());
+
+        menu.OnButtonPress("Resume");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(menu.pausePanel.activeSelf);
+        GameObject.Find("Shop").transform.position = new Vector3(0, 0, 50);
+        GameObject.Find("Bank").SetActive(false);
+        menu.OnButtonPress("Pause");
+        Engine.Frame();
+        Assert.Equal(2, markers.childCount);
+        Assert.Equal(new Vector2(0, 250), shopMarker.anchoredPosition);
+        Assert.False(markers.GetChild(1).gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 }

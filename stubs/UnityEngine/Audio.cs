@@ -1,5 +1,6 @@
 // Stand-in for Unity's audio: no sound is made; an AudioSource keeps its clip, volume and whether
-// it plays, and AudioClip is a named placeholder.
+// it plays (a playOnAwake source with a clip starts when it becomes active and enabled, and stops
+// when it is disabled), and AudioClip is a named placeholder.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -27,6 +28,7 @@ namespace UnityEngine
         public void Pause() { playing = false; }
         public void UnPause() { playing = true; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+        internal void EnabledChanged(bool on) { if (!on) playing = false; else if (playOnAwake && clip != null) Play(); }
     }
 
     public class AudioListener : Behaviour

@@ -157,6 +157,7 @@ namespace StandIn
         {
             if (c.awoken || c.destroyed) return;
             c.awoken = true;
+            if (c is AudioSource a && a.enabled) a.EnabledChanged(true);
             if (!(c is MonoBehaviour mb)) return;
             CallMessage(mb, "Awake", null, false);
             if (mb.enabledField && !mb.destroyed && mb.gameObject.activeInHierarchy) CallMessage(mb, "OnEnable", null, false);
@@ -168,6 +169,7 @@ namespace StandIn
             foreach (Component c in go.components.ToArray())
             {
                 if (nowActive && !c.awoken) Awaken(c);
+                else if (c is AudioSource a && c.awoken && a.enabled) a.EnabledChanged(nowActive);
                 else if (c is MonoBehaviour mb && c.awoken && mb.enabledField)
                 {
                     if (!nowActive) StopCoroutines(mb, co => true);
@@ -181,6 +183,7 @@ namespace StandIn
         internal static void EnabledChanged(Behaviour b, bool value)
         {
             if (b is MonoBehaviour mb && !b.gameObject.isAsset) CallMessage(mb, value ? "OnEnable" : "OnDisable", null, false);
+            if (b is AudioSource a && !b.gameObject.isAsset) a.EnabledChanged(value);
         }
 
         static void RunStarts()
