@@ -68,6 +68,7 @@ public class ChatBehaviour : MonoBehaviour
 		random_Help_No = Random.Range (0, Number_Of_Help_Dialouges);
 		myDialouge = Help.Help_Replies[Constants.selectedLevel].help_String [helpIndex];
 		ChatManager.Instance.ShowDialog (gameObject, myDialouge, PositionSet.right, 5);
+		Invoke ("ResetBusy", 5.0f);
 	}
 
 	public void StopNPCForChat()

@@ -225,7 +225,7 @@ public class InteractionManager : MonoBehaviour
         if (c.gameObject.CompareTag("NPC") && ToTalk == null && !talking && c.GetComponent<ChatBehaviour>() && !c.GetComponent<ChatBehaviour>().isBully)
         {
             References.Instance.ShowHideButton(ButtonType.TalkButton, true);
-            ToTalk = c.gameObject;
+            ToTalk = ToHelp = c.gameObject;
         }
 
         if (c.gameObject.CompareTag("Family") && ToTalk == null && !talking && c.GetComponent<ChatBehaviour>() && !c.GetComponent<ChatBehaviour>().isBully)

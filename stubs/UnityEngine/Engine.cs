@@ -46,6 +46,8 @@ namespace StandIn
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+            // What the teardown's OnDestroy spawned is cleaned up too, as Unity does on closing a scene.
+            foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); loads.Clear();
             scenes.Clear(); resources.Clear(); Logs.Clear(); Exceptions.Clear();
             loading = 0; activeScene = "";

@@ -60,6 +60,11 @@ namespace UnityEngine
         internal void CopyLocalTo(Transform t)
         {
             t.m_LocalPosition = m_LocalPosition; t.m_LocalRotation = m_LocalRotation; t.m_LocalScale = m_LocalScale;
+            if (this is RectTransform r && t is RectTransform c)
+            {
+                c.anchorMin = r.anchorMin; c.anchorMax = r.anchorMax; c.sizeDelta = r.sizeDelta;
+                c.pivot = r.pivot; c.offsetMin = r.offsetMin; c.offsetMax = r.offsetMax;
+            }
         }
         internal void AdoptFrom(Transform old)
         {
