@@ -139,4 +139,92 @@ public class PeopleTests : LevelTest
         Assert.False(refs.Talk.activeSelf);
         Assert.Null(Im.ToTalk);
     }
+
+    [Fact]
+    public void FamilySpawnsAtItsPointsWithoutTheCharacterPlayed()
+    {
+        GameObject task = null;
+        FamilyManager family = null;
+        Build(() =>
+        {
+            task = Make("Task");
+            Engine.RegisterResource("FamilyTask", task);
+            family = Make("FamilyManager").AddComponent<FamilyManager>();
+            family.populationObject = new[] { "Boy", "Girl", "Dad", "Mom" }.Select(n =>
+            {
+                var npc = Make("VirtualKids" + n);
+                Engine.RegisterResource(n, npc);
+                return new PopulationObject { NPC = npc, Frequency = 1 };
+            }).ToArray();
+            family.spawnPositions = Enumerable.Range(0, 3).Select(i => Make("Spawn" + i).transform).ToList();
+            for (int i = 0; i < 3; i++) family.spawnPositions[i].position = new Vector3(i, 0, 5);
+        });
+        Level(2, task);
+        quest.AllLevels[0].current_player = PlayerTypes.Dad;
+        Engine.Run(2.9f);
+        Assert.Empty(family.family);
+
+        Engine.Run(0.2f);
+        Assert.Equal(2, PlayerPrefs.GetInt("PlayerChar"));
+        Assert.Equal(new[] { "VirtualKidsBoy(Clone)", "VirtualKidsGirl(Clone)", "VirtualKidsMom(Clone)" }, family.family.Select(m => m.name));
+        Assert.Equal(new float[] { 0, 1, 2 }, family.family.Select(m => m.transform.position.x).OrderBy(x => x));
+        Assert.Empty(family.spawnPositions);
+    }
+
+    [Fact]
+    public void TownPeopleSpawnWanderAndStopAwayFromThePlayer()
+    {
+        PopulationManager town = null;
+        GameObject area = null, point = null;
+        Build(() =>
+        {
+            var townsman = Person("Townsman", "NPC", Vector3.zero, typeof(NPCPopulation));
+            Make("Flag", townsman.transform);
+            townsman.GetComponent<NPCPopulation>().xLimmits = townsman.GetComponent<NPCPopulation>().yLimmits = new Vector2(20, 30);
+            var walker = Person("Walker", "NPC", Vector3.zero, typeof(WanderingAI), typeof(TriggerEnterScript));
+            walker.GetComponent<WanderingAI>().enableNavmesh = true;
+            walker.GetComponent<WanderingAI>().wanderRadius = 10;
+            Engine.RegisterResource("Townsman", townsman);
+            Engine.RegisterResource("Walker", walker);
+            var spawner = Make("Spawner").AddComponent<PopulationSpawner>();
+            spawner.targetPositions = Enumerable.Range(0, 3).Select(i => Make("Point" + i).transform).ToList();
+            for (int i = 0; i < 3; i++) spawner.targetPositions[i].position = new Vector3(5 * i, 0, 0);
+            town = Make("Population").AddComponent<PopulationManager>();
+            town.populationObject = new[] { new PopulationObject { NPC = townsman, Frequency = 2 }, new PopulationObject { NPC = walker, Frequency = 1 } };
+            area = Make("PlayerArea", null, typeof(SphereCollider), typeof(NPCSpawner));
+            point = Make("PointAndTrigger", null, typeof(BoxCollider));
+        });
+        Engine.Frame();
+        var people = town.GetComponentsInChildren<NPCPopulation>();
+        var wanderer = town.GetComponentInChildren<WanderingAI>();
+        Assert.Equal(2, people.Length);
+        Assert.Empty(Object.FindObjectOfType<PopulationSpawner>().targetPositions);
+        Assert.Subset(new[] { 0f, 5f, 10f }.ToHashSet(), people.Select(p => p.transform.position.x).ToHashSet());
+        Assert.NotEqual(people[0].transform.position, people[1].transform.position);
+
+        // The player's area meets one townsman: he walks to a point within the town's limits.
+        Send(area.GetComponent<NPCSpawner>(), "OnTriggerEnter", people[0].GetComponent<Collider>());
+        Vector3 start = people[1].transform.position, goal = Get<Vector3>(wanderer, "newPos");
+        Engine.Run(3.1f);
+        Vector3 flag = GameObject.Find(people[0].name.Replace("Townsman(Clone)", "Flag")).transform.position;
+        Assert.InRange(flag.x, 20, 30);
+        Assert.InRange(flag.z, 20, 30);
+        Engine.Run(13f);
+        Assert.True(Vector3.Distance(people[0].transform.position, flag) < 0.1f);
+        Assert.Equal(start, people[1].transform.position);
+        Assert.NotEqual(goal, Get<Vector3>(wanderer, "newPos"));
+
+        // Leaving the area stops him; a walker reaching its point stands idle.
+        Send(area.GetComponent<NPCSpawner>(), "OnTriggerExit", people[0].GetComponent<Collider>());
+        Assert.False(people[0].GetComponent<NavMeshAgent>().enabled);
+        Assert.False(people[0].GetComponent<Animator>().enabled);
+        Send(wanderer, "OnTriggerEnter", point.GetComponent<Collider>());
+        Vector3 stood = wanderer.transform.position;
+        Engine.Run(1f);
+        Assert.Equal(stood, wanderer.transform.position);
+        Assert.True(wanderer.GetComponent<Animator>().GetBool("Idle"));
+
+        Send(people[1].GetComponent<LookBehaviour>(), "OnTriggerEnter", people[0].GetComponent<Collider>());
+        Assert.Equal(people[0].transform, people[1].GetComponent<LookBehaviour>().target);
+    }
 }
