@@ -124,7 +124,7 @@ public class PeopleTests : LevelTest
         Assert.Equal(Lines.Girl_Ques[2].girl_Questions, Bubble(Player)._text.text);
         Engine.Run(3f);
         Assert.Equal(Lines.Girl_Ans2[2].girl_Questions, Bubble(girl)._text.text);
-        Assert.Equal(Player.transform.position.x, girl.GetComponent<LookBehaviour>().target.position.x);
+        Assert.Equal(Player.transform, girl.GetComponent<LookBehaviour>().target);
         Engine.Run(5.1f);
         Assert.False(girl.GetComponent<ChatBehaviour>().isBusy);
         Assert.False(Im.talking);
@@ -226,5 +226,146 @@ public class PeopleTests : LevelTest
 
         Send(people[1].GetComponent<LookBehaviour>(), "OnTriggerEnter", people[0].GetComponent<Collider>());
         Assert.Equal(people[0].transform, people[1].GetComponent<LookBehaviour>().target);
+    }
+
+    static GameObject Walker(string name, Transform parent, params System.Type[] more)
+    {
+        var go = Make(name, parent, typeof(Animator), typeof(NavMeshAgent), typeof(CapsuleCollider));
+        foreach (var t in more) go.AddComponent(t);
+        return go;
+    }
+
+    [Fact]
+    public void TheGirlWalksToHerStartThenFollowsThePlayer()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("WinterTask");
+            var girl = Walker("Girl", task.transform, typeof(NPCFollow));
+            girl.transform.position = new Vector3(0, 0, 8);
+            Make("CamPosition", girl.transform);
+            girl.GetComponent<NPCFollow>().startTarget = Make("StartPoint", task.transform, typeof(BoxCollider)).transform;
+            girl.GetComponent<NPCFollow>().startTarget.position = new Vector3(0, 0, 3);
+            Engine.RegisterResource("WinterTask", task);
+        });
+        Level(0, task);
+        Make("GirlFollowPoint", refs.players[0].transform).transform.localPosition = new Vector3(-1, 0, 0);
+        Engine.RegisterResource("Player", refs.players[0]);
+        var tutorial = SingletonForScripts<TutorialManager>.Instance;
+        Make("Box", tutorial.Dialog.transform);
+        Engine.Run(0.2f);
+        var girlFollow = Object.FindObjectOfType<NPCFollow>();
+        Transform girlT = girlFollow.transform;
+        Assert.Equal(girlT.Find("CamPosition"), Camera.main.GetComponent<SmoothFollow>().target);
+
+        Engine.Run(1.5f);
+        Assert.Equal(new Vector3(0, 0, 3), girlT.position);
+        Send(girlFollow, "OnTriggerEnter", GameObject.Find("StartPoint").GetComponent<Collider>());
+        Assert.Equal("Mom its cold outside. Get me some warm clothes", tutorial.Dialog_Text.text);
+        Engine.Run(4.1f);
+        Assert.Null(girlFollow.startTarget);
+
+        Player.transform.position = new Vector3(10, 0, 3);
+        Engine.Run(0.5f);
+        Vector3 was = girlT.position;
+        Engine.Run(1f);
+        Assert.True(girlT.GetComponent<Animator>().GetBool("ToWalking"));
+        Assert.Equal(1.4f, Vector3.Distance(was, girlT.position), 3);
+        Player.GetComponent<PlayerController>().isRun = true;
+        was = girlT.position;
+        Engine.Run(1f);
+        Assert.True(girlT.GetComponent<Animator>().GetBool("ToRunning"));
+        Assert.Equal(3.5f, Vector3.Distance(was, girlT.position), 3);
+        Engine.Run(2f);
+        Assert.Equal(Player.transform.Find("GirlFollowPoint").position, girlT.position);
+        Assert.False(girlT.GetComponent<Animator>().GetBool("ToRunning"));
+    }
+
+    [Fact]
+    public void AParkNeighbourFollowsWalkingOrRunningAsThePlayerDoes()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("ParkTask");
+            Walker("Neighbour", task.transform, typeof(NPC_Follow_Level5)).GetComponent<NPC_Follow_Level5>().target = Make("ParkPos", task.transform).transform;
+            task.transform.Find("ParkPos").position = new Vector3(10, 0, 0);
+            Engine.RegisterResource("ParkTask", task);
+        });
+        Level(4, task);
+        Engine.Run(0.2f);
+        var neighbour = Object.FindObjectOfType<NPC_Follow_Level5>();
+        var anim = neighbour.GetComponent<Animator>();
+        neighbour.follow = true;
+        Engine.Run(1f);
+        Assert.True(anim.GetBool("Walk"));
+        Assert.Equal(2f, neighbour.transform.position.x, 2);
+
+        Player.GetComponent<PlayerController>().isRun = true;
+        Engine.Run(1f);
+        Assert.True(anim.GetBool("Run"));
+        Assert.Equal(5.5f, neighbour.transform.position.x, 2);
+        Engine.Run(2f);
+        Assert.False(anim.GetBool("Run"));
+        Assert.InRange(neighbour.transform.position.x, 9.5f, 10f);
+    }
+
+    [Fact]
+    public void ANeighbourWalksHisPointsAndCallsOutAtTheLast()
+    {
+        NpcWalk walker = null;
+        Build(() =>
+        {
+            walker = Walker("OldMan", null, typeof(AudioSource), typeof(NpcWalk)).GetComponent<NpcWalk>();
+            walker.Positions = new[] { new Vector3(0, 0, 2), new Vector3(4, 0, 2) }.Select(p => { var t = Make("Point").transform; t.position = p; return t; }).ToArray();
+        });
+        Engine.Run(0.5f);
+        Assert.Equal(1f, walker.GetComponent<Animator>().GetFloat("motion"));
+        Engine.Run(3f);
+        Assert.InRange(Vector3.Distance(walker.transform.position, new Vector3(4, 0, 2)), 0, 0.3f);
+        Assert.Equal(0f, walker.GetComponent<Animator>().GetFloat("motion"));
+        Assert.True(walker.GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void MomWalksHerPathIntoTheBusWhichLeavesAndEndsTheTask()
+    {
+        GameObject task = null;
+        Build(() =>
+        {
+            task = Make("BusTask");
+            var manager = Make("Level18Manager", task.transform).AddComponent<Level18Manager>();
+            manager.lookatCam = Make("LookCam", task.transform).AddComponent<UnityStandardAssets.Cameras.LookatTarget>();
+            manager.bus = Make("Bus", task.transform);
+            var bus = manager.bus.AddComponent<BusController>();
+            bus.speed = 1;
+            bus.curve = new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
+            bus.tyres = new Transform[0];
+            bus.StartPosition = Make("BusStart", task.transform).transform;
+            bus.MidPositionPosition = Make("BusStop", task.transform).transform;
+            bus.EndPosition = Make("BusEnd", task.transform).transform;
+            bus.StartPosition.position = new Vector3(-10, 0, 0);
+            bus.EndPosition.position = new Vector3(20, 0, 0);
+            manager.NpcMom = Make("Mom", task.transform, typeof(Animator));
+            var path = manager.NpcMom.AddComponent<MoveAtPath>();
+            path.speed = 2;
+            path.path = new[] { new Vector3(0, 0, 4), new Vector3(0, 0, 0) }.Select(p => { var t = Make("Path", task.transform).transform; t.position = p; return t; }).ToArray();
+            manager.NpcMom.transform.position = new Vector3(4, 0, 4);
+            Engine.RegisterResource("BusTask", task);
+        });
+        Level(17, task);
+        Engine.Run(1.3f);
+        var mom = Object.FindObjectOfType<MoveAtPath>();
+        Assert.True(mom.enableMove);
+        Assert.True(mom.GetComponent<Animator>().GetBool("Walk"));
+
+        Engine.Run(4f);
+        Assert.False(mom.enableMove);
+        Assert.Equal(GameObject.Find("Bus").transform, mom.transform.parent);
+        Assert.Equal(0, TaskNumber);
+        Engine.Run(3f);
+        Assert.Equal(1, TaskNumber);
+        Assert.True(mom.transform.position.x > 5);
     }
 }
