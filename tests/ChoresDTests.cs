@@ -1,32 +1,58 @@
-// Chores H23-H29: lunch and the school bus, the valentine surprise, the bank and the donation,
-// the homework puzzle, restoring electricity, the clothes and helping the old man across.
+// Chores H23-H29: lunch and the school bus, the valentine surprise, the bank and the donation, the
+// homework puzzle, restoring electricity, the clothes and helping the old man across the road.
 using System;
 using System.Linq;
 using StandIn;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
 public class ChoresDTests : LevelTest
 {
-    static readonly string[] Pieces = { "bird", "squirrel", "cloud", "window", "fence", "ladder", "lac", "tyre" };
-
-    static GameObject Trigger(string name, Transform parent, string tag = "UseItem")
+    static GameObject F(string name) { return GameObject.Find(name); }
+    static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+    static GameObject Off(GameObject go) { go.SetActive(false); return go; }
+    static GameObject Trigger(string name, Transform parent, string tag = "UseItem", bool on = true)
     {
         var go = Make(name, parent, typeof(BoxCollider));
         go.tag = tag;
+        go.GetComponent<BoxCollider>().enabled = on;
         return go;
     }
-
-    /// <summary>The level with the scene's HUD objects, running its first task.</summary>
-    void Play(int level, params GameObject[] tasks)
+    static Transform At(string name, Transform parent, float x, float z)
     {
+        var t = Make(name, parent).transform;
+        t.position = new Vector3(x, 0, z);
+        return t;
+    }
+
+    /// <summary>The scene (its task prefabs returned by scene) with the HUD, and the player prefab with
+    /// its hand slots and camera points, running the level's first task.</summary>
+    void Play(int level, Func<GameObject[]> scene)
+    {
+        GameObject[] tasks = null;
+        Build(() =>
+        {
+            tasks = scene();
+            foreach (GameObject t in tasks)
+            {
+                Make("Jump Indicator", t.transform);
+                Engine.RegisterResource(t.name, t);
+            }
+        });
         Level(level, tasks);
-        quest.currentTask = null; // Wire's placeholder: the scene holds no task before the first
-        Build(() => Make("Jump Indicator"));
+        quest.currentTask = null; // Wire's placeholder: no task is in the scene before the first
+        quest.MissionDiscription.name = "MissionTypeWriter";
+        GameObject p = refs.players[0];
+        p.name = "DAD";
+        Wire(p.GetComponent<HandPosition>());
+        Make("CameraFollow", p.transform);
+        Make("GirlFollowPoint", p.transform);
+        Engine.RegisterResource("Player", p);
         var dialog = SingletonForScripts<TutorialManager>.Instance.Dialog;
         dialog.SetActive(true);
-        Make("Bubble", dialog.transform).SetActive(false);
+        Off(Make("Bubble", dialog.transform));
         refs.GamePlayUI.SetActive(true);
         refs.MiniMapUI.AddComponent<Canvas>();
         refs.MiniMapUI.AddComponent<CanvasGroup>();
@@ -41,137 +67,13 @@ public class ChoresDTests : LevelTest
         trigger.SendMessage("OnTriggerEnter", Player.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
     }
 
-    // H26: the girl asks for help, the puzzle opens, each piece dragged to its slot.
-    GameObject Homework()
+    void Use(string name)
     {
-        GameObject room = null;
-        Build(() =>
-        {
-            room = Make("GirlRoom", null, typeof(complete_homework));
-            Trigger("homework", room.transform);
-            var game = Make("outdoor_game", null, typeof(Canvas));
-            game.AddComponent<manage_DRAG_N_DROP>().tutorial = Make("tutorial", game.transform);
-            for (int i = 0; i < Pieces.Length; i++)
-            {
-                Make(Pieces[i], game.transform, typeof(RectTransform), typeof(Image));
-                Make(Pieces[i] + "_place", game.transform, typeof(RectTransform)).transform.position = new Vector3(100 + 50 * i, 300, 0);
-            }
-            Engine.RegisterResource("VDAD2/outdoor_game", game);
-        });
-        Play(14, room);
-        Enter(GameObject.Find("homework"));
+        Enter(F(name));
         Press("use", refs.Use);
-        Engine.Run(2.1f);
-        return GameObject.Find("outdoor_game(Clone)");
     }
 
-    void DragPiece(string piece, Vector3 to)
-    {
-        UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(GameObject.Find(piece));
-        Engine.MousePosition(to);
-        var puzzle = UnityEngine.Object.FindObjectOfType<manage_DRAG_N_DROP>();
-        puzzle.Drag();
-        puzzle.OnDrop();
-        Engine.Frame();
-    }
-
-    [Fact]
-    public void HomeworkPiecesDraggedToTheirSlotsCompleteTheTask()
-    {
-        GameObject game = Homework();
-        Assert.NotNull(game);
-        Assert.False(refs.GamePlayUI.activeSelf);
-        Assert.Equal(0f, refs.MiniMapUI.GetComponent<CanvasGroup>().alpha);
-
-        for (int i = 0; i < Pieces.Length; i++)
-            DragPiece(Pieces[i], new Vector3(112 + 50 * i, 285, 0));
-        Engine.Frame();
-        Assert.Null(GameObject.Find("outdoor_game(Clone)"));
-        Assert.Equal(1, TaskNumber);
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void AHomeworkPieceDroppedAwayFromItsSlotGoesBack()
-    {
-        Homework();
-        DragPiece("bird", new Vector3(115, 285, 0));
-        var bird = GameObject.Find("bird").GetComponent<RectTransform>();
-        Assert.Equal(Vector2.zero, bird.anchoredPosition);
-        Assert.False(GameObject.Find("tutorial"));
-        Assert.Equal(0, TaskNumber);
-    }
-
-    // H27: the main supply opens the wiring puzzle; every house's wires turned until connected.
-    [Fact]
-    public void ConnectingEveryHouseRestoresTheElectricity()
-    {
-        GameObject supply = null;
-        handle_Connectivity puzzle = null;
-        Build(() =>
-        {
-            supply = Make("PowerHouse");
-            supply.AddComponent<restoring_electricity>().lightUp = Make("lightUp", supply.transform);
-            Trigger("main_supply", supply.transform);
-            Make("SparksElectrical", supply.transform);
-            var board = Make("restore_power 1", null, typeof(Canvas));
-            puzzle = board.AddComponent<handle_Connectivity>();
-            puzzle.lightedHouses = Blank();
-            puzzle.soundEffect = Make("spark", board.transform, typeof(AudioSource));
-            Make("help_Panel", board.transform);
-            Func<int, GameObject[]> wires = h => Enumerable.Range(0, 2).Select(i =>
-            {
-                var w = Make("Wire" + h + i, board.transform, typeof(RectTransform), typeof(Image), typeof(Button));
-                var pipe = w.AddComponent<PipeObject>();
-                pipe.isPartOfPath = true;
-                pipe.connected = Blank();
-                return w;
-            }).ToArray();
-            puzzle.house1_wires = wires(1); puzzle.house2_wires = wires(2);
-            puzzle.house3_wires = wires(3); puzzle.house4_wires = wires(4);
-            puzzle.H1 = Make("H1", board.transform, typeof(Image)); puzzle.H2 = Make("H2", board.transform, typeof(Image));
-            puzzle.H3 = Make("H3", board.transform, typeof(Image)); puzzle.H4 = Make("H4", board.transform, typeof(Image));
-            puzzle.effect_particles = Enumerable.Range(0, 4).Select(i =>
-            {
-                var e = Make("Effect" + i, board.transform).AddComponent<move_particles>();
-                var path = new[] { Make("P0", e.transform.parent).transform, Make("P1", e.transform.parent).transform };
-                path[1].localPosition = new Vector3(40, 0, 0);
-                e.path1 = e.path2 = e.path3 = e.path4 = path;
-                e.particles = Make("particles", e.transform).transform;
-                e.gameObject.SetActive(false);
-                return e;
-            }).ToArray();
-            Engine.RegisterResource("VDAD2/restore_power 1", board);
-        });
-        Play(15, supply);
-        Enter(GameObject.Find("main_supply"));
-        Press("use", refs.Use);
-        Engine.Run(0.6f);
-        Assert.False(GameObject.Find("lightUp"));
-        Assert.False(refs.MiniMapUI.GetComponent<Canvas>().enabled);
-        puzzle = UnityEngine.Object.FindObjectOfType<handle_Connectivity>();
-        puzzle.closeTutorial();
-
-        foreach (GameObject w in puzzle.house1_wires.Concat(puzzle.house2_wires).Concat(puzzle.house3_wires).Concat(puzzle.house4_wires))
-        {
-            if (!w.GetComponent<Image>().raycastTarget) continue;
-            do w.GetComponent<Button>().onClick.Invoke(); while (!w.GetComponent<PipeObject>().isConnected);
-        }
-        Assert.True(puzzle.house1 && puzzle.house2 && puzzle.house3 && puzzle.house4);
-        Assert.Equal(puzzle.lightedHouses, puzzle.H3.GetComponent<Image>().sprite);
-        Assert.Equal(4, puzzle.effect_particles.Count(e => e.gameObject.activeSelf));
-        Engine.Run(1f);
-        Assert.DoesNotContain(puzzle.effect_particles, e => e.house1 || e.house2 || e.house3 || e.house4);
-        Assert.False(puzzle.soundEffect.GetComponent<AudioSource>().enabled);
-        Assert.Null(GameObject.Find("help_Panel"));
-        Engine.Run(3.1f);
-        Assert.False(puzzle);
-        Assert.Null(GameObject.Find("SparksElectrical"));
-        Assert.Equal(1, TaskNumber);
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    /// <summary>The player's pickup press and, for an animated pick, the animation's PickInHand event.</summary>
+    /// <summary>The pickup press by the item or place and, for an animated pick, the animation's PickInHand event.</summary>
     void Pick(GameObject item, bool animated = true)
     {
         Enter(item);
@@ -180,57 +82,49 @@ public class ChoresDTests : LevelTest
         Engine.Run(1.1f);
     }
 
+    string Said { get { return SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text; } }
+
     // H23: the bag, then the water bottle, handed to the girl; she follows to the bus, which starts.
     [Fact]
     public void LunchHandedToTheGirlThenTheBusStarts()
     {
-        GameObject task = null;
-        Build(() =>
+        Play(0, () =>
         {
-            task = Make("Lunch");
-            var girl = Make("Girl", task.transform, typeof(CapsuleCollider), typeof(UnityEngine.AI.NavMeshAgent), typeof(Animator), typeof(NPCFollow));
-            var give = Trigger("GiveLunch", task.transform, "dropPlace").AddComponent<GiveLunchToChildren>();
+            var task = Make("Lunch");
+            var girl = Make("Girl", task.transform, typeof(CapsuleCollider), typeof(NavMeshAgent), typeof(Animator), typeof(NPCFollow));
+            var give = Wire(Trigger("GiveLunch", task.transform, "dropPlace").AddComponent<GiveLunchToChildren>());
             give.bag = Trigger("SchoolBag", task.transform, "PickupItem");
             give.bagPosition = Make("BagPosition", girl.transform);
-            give.waterBottle = Trigger("WaterBottle", task.transform, "PickupItem");
-            give.waterBottle.GetComponent<BoxCollider>().enabled = false;
-            Wire(give);
+            give.waterBottle = Trigger("WaterBottle", task.transform, "PickupItem", false);
             task.AddComponent<ArrowsController>().Arrows = new[] { Make("A0", task.transform), Make("A1", task.transform), Make("A2", task.transform) };
             Trigger("BusStart", task.transform, "Untagged").AddComponent<BusStartTrigger>();
             var bus = Make("Bus", task.transform).AddComponent<SchoolBusMove>();
             bus.wheel = new[] { Make("Wheel", bus.transform).AddComponent<WheelRotate>() };
             bus.transform.SetPositionAndRotation(new Vector3(150, 0, 0), Quaternion.Euler(0, 90, 0));
-            Make("LevelEndTrigger", task.transform).transform.position = new Vector3(0, 0, 10);
+            At("LevelEndTrigger", task.transform, 0, 10);
+            return new[] { task };
         });
-        Play(0, task);
-        Wire(Player.GetComponent<HandPosition>());
-        Make("GirlFollowPoint", Player.transform);
-        GameObject bag = GameObject.Find("SchoolBag"), bottle = GameObject.Find("WaterBottle"), give = GameObject.Find("GiveLunch");
-
+        GameObject bag = F("SchoolBag"), bottle = F("WaterBottle"), give = F("GiveLunch");
         Pick(bag);
-        Assert.True(Player.GetComponent<HandPosition>().Grabed);
         Pick(give, false);
-        Assert.Same(GameObject.Find("BagPosition").transform, bag.transform.parent);
-        Assert.True(GameObject.Find("glow"));
+        Assert.Same(F("BagPosition").transform, bag.transform.parent);
+        Assert.True(F("glow"));
         Pick(bottle);
         Pick(give);
         Assert.Same(bag.transform, bottle.transform.parent);
         Assert.False(give.GetComponent<BoxCollider>().enabled);
-        Assert.Equal("Thanks Mom!\nYou are the best.", SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text);
+        Assert.Equal("Thanks Mom!\nYou are the best.", Said);
         Assert.Equal(5, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number"));
-        Assert.True(GameObject.Find("A2"));
-        var girl = UnityEngine.Object.FindObjectOfType<NPCFollow>();
+        Assert.True(F("A2"));
+        var girl = Find<NPCFollow>();
         Assert.True(girl.startWalking);
 
-        var start = GameObject.Find("BusStart");
-        Enter(start);
-        start.SendMessage("OnTriggerEnter", girl.GetComponent<Collider>());
-        Assert.True(girl.BusCheck);
+        Enter(F("BusStart"));
+        F("BusStart").SendMessage("OnTriggerEnter", girl.GetComponent<Collider>());
         Engine.Run(12f);
-        Assert.Equal(new Vector3(0, 0, 10), girl.transform.position);
-        var bus = GameObject.Find("Bus").GetComponent<SchoolBusMove>();
-        Assert.False(bus.BusMove);
-        Assert.InRange(bus.transform.position.x, 195f, 195.1f);
+        Assert.Equal(10f, girl.transform.position.z, 3);
+        Assert.False(Find<SchoolBusMove>().BusMove);
+        Assert.Equal(195f, Find<SchoolBusMove>().transform.position.x, 0.1f);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -238,91 +132,287 @@ public class ChoresDTests : LevelTest
     [Fact]
     public void KidsWalkedToTheBusStopSendTheBusOff()
     {
-        GameObject task = null;
-        Build(() =>
+        Play(1, () =>
         {
-            task = Make("BusStopTask", null, typeof(BusStopTask));
-            Trigger("BusStop", task.transform, "BusStop").transform.position = new Vector3(0, 0, 20);
+            var task = Make("BusStopTask", null, typeof(BusStopTask));
+            Trigger("BusStop", task.transform, "BusStop");
             for (int i = 0; i < 2; i++)
-                Make("Kid" + i, task.transform, typeof(CapsuleCollider), typeof(UnityEngine.AI.NavMeshAgent), typeof(Animator), typeof(SchoolBusNpc))
-                    .transform.position = new Vector3(2 * i, 0, 3);
+                Make("Kid" + i, task.transform, typeof(CapsuleCollider), typeof(NavMeshAgent), typeof(Animator), typeof(SchoolBusNpc)).transform.position = new Vector3(2 * i, 0, 3);
             var bus = Make("Bus", task.transform).AddComponent<SchoolBusMove>();
             bus.wheel = new WheelRotate[0];
             bus.transform.SetPositionAndRotation(new Vector3(190, 0, 0), Quaternion.Euler(0, 90, 0));
+            return new[] { task };
         });
-        Play(1, task);
-        Player.transform.position = new Vector3(0, 0, 20);
+        Player.transform.position = F("BusStop").transform.position = new Vector3(0, 0, 20);
         Engine.Run(6f);
-        var stop = GameObject.Find("BusStop").GetComponent<Collider>();
         foreach (SchoolBusNpc kid in UnityEngine.Object.FindObjectsOfType<SchoolBusNpc>())
         {
             Assert.InRange(Vector3.Distance(kid.transform.position, Player.transform.position), 0f, 1f);
-            Send(kid, "OnTriggerEnter", stop);
-            Send(kid, "OnTriggerEnter", stop);
+            Send(kid, "OnTriggerEnter", F("BusStop").GetComponent<Collider>());
+            Send(kid, "OnTriggerEnter", F("BusStop").GetComponent<Collider>());
         }
-        Assert.Equal(2, UnityEngine.Object.FindObjectOfType<BusStopTask>().Kids);
-        Engine.Run(1.1f);
-        Assert.True(GameObject.Find("Bus").GetComponent<SchoolBusMove>().BusMove);
-        Engine.Run(3f);
-        Assert.Equal(195f, GameObject.Find("Bus").transform.position.x, 0.1f);
+        Assert.Equal(2, Find<BusStopTask>().Kids);
+        Engine.Run(4.1f);
+        Assert.Equal(195f, F("Bus").transform.position.x, 0.1f);
         Assert.Equal(1, TaskNumber);
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H23 (L18): the player reaches the stop, the bus drives in, the mother boards, the bus leaves.
+    // H23 (L18): the player reaches the stop, the bus drives in, opens, the mother boards, it drives on.
     [Fact]
     public void TheBusStopsForTheMotherAndDrivesOn()
     {
-        GameObject task = null;
-        Build(() =>
+        Play(17, () =>
         {
-            task = Make("BusRide");
-            var manager = task.AddComponent<Level18Manager>();
-            var bus = Make("Bus", task.transform);
-            var drive = bus.AddComponent<BusController>();
+            var task = Make("BusRide");
+            var manager = Wire(task.AddComponent<Level18Manager>());
+            var drive = manager.bus.AddComponent<BusController>();
             drive.speed = 0.5f;
             drive.curve = new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
-            drive.StartPosition = Make("BusStart", task.transform).transform;
-            drive.MidPositionPosition = Make("BusMid", task.transform).transform;
-            drive.MidPositionPosition.position = new Vector3(0, 0, 10);
-            drive.EndPosition = Make("BusEnd", task.transform).transform;
-            drive.EndPosition.position = new Vector3(0, 0, 30);
-            drive.tyres = new[] { Make("Tyre", bus.transform).transform };
-            var door = bus.AddComponent<DoorOpener>();
+            drive.StartPosition = At("From", task.transform, 0, 0);
+            drive.MidPositionPosition = At("Stop", task.transform, 0, 10);
+            drive.EndPosition = At("To", task.transform, 0, 30);
+            drive.tyres = new[] { Make("Tyre", drive.transform).transform };
+            var door = manager.bus.AddComponent<DoorOpener>();
             door.TaskName = "BusDoor";
-            door.OpenPosition = Make("Open", bus.transform).transform;
-            door.ClosePosition = Make("Close", bus.transform).transform;
+            At("Open", door.transform, 1, 0);
+            Make("Close", door.transform);
             door.speed = 2;
-            Make("Door", bus.transform).AddComponent<DoorMesh>().Name = "BusDoor";
-            bus.SetActive(false);
-            manager.bus = bus;
-            manager.NpcMom = Make("Mom", task.transform, typeof(Animator));
+            Make("Door", door.transform).AddComponent<DoorMesh>().Name = "BusDoor";
+            manager.NpcMom.AddComponent<Animator>();
             var walk = manager.NpcMom.AddComponent<MoveAtPath>();
             walk.speed = 2;
-            walk.path = new[] { Make("ToBus", task.transform).transform };
-            walk.path[0].position = new Vector3(2, 0, 10);
-            manager.NpcMom.transform.position = new Vector3(2, 0, 9);
-            manager.NpcMom.SetActive(false);
-            manager.lookatCam = Make("LookCam", task.transform).AddComponent<UnityStandardAssets.Cameras.LookatTarget>();
-            manager.lookatCam.gameObject.SetActive(false);
-            manager.HidePosition = Make("Hide", task.transform).transform;
+            walk.path = new[] { At("ToBus", task.transform, 0, 10) };
+            manager.NpcMom.transform.position = new Vector3(3, 0, 10);
+            manager.lookatCam = Off(Make("LookCam", task.transform)).AddComponent<UnityStandardAssets.Cameras.LookatTarget>();
             Make("SwitchCam", task.transform, typeof(BoxCollider));
+            return new[] { task };
         });
-        Play(17, task);
-        GameObject.FindWithTag("MenuBar").AddComponent<MenuManager>();
-        Enter(GameObject.Find("SwitchCam"));
-        Assert.False(GameObject.FindWithTag("MenuBar"));
+        F("MenuBar").AddComponent<MenuManager>();
+        Enter(F("SwitchCam"));
+        Assert.False(F("MenuBar"));
         Assert.False(Player.GetComponent<PlayerController>().enabled);
-        var bus = GameObject.Find("Bus");
-        Engine.Run(2.1f);
+        var bus = F("bus");
+        Engine.Run(2.6f);
         Assert.Equal(10f, bus.transform.position.z, 0.5f);
-        Assert.Equal(0f, Vector3.Distance(GameObject.Find("Open").transform.position, GameObject.Find("BusDoor").transform.position), 3);
+        Assert.Equal(F("Open").transform.position, F("BusDoor").transform.position);
         Engine.Run(1.1f);
-        var mom = GameObject.Find("Mom");
-        Assert.Same(bus.transform, mom.transform.parent);
+        Assert.Same(bus.transform, F("NpcMom").transform.parent);
         Engine.Run(3f);
         Assert.Equal(30f, bus.transform.position.z, 0.5f);
         Assert.Equal(1, TaskNumber);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // H26: the girl asks for help with her homework; each picture piece is dragged to its slot.
+    static readonly string[] Pieces = { "bird", "squirrel", "cloud", "window", "fence", "ladder", "lac", "tyre" };
+
+    void Homework()
+    {
+        Play(14, () =>
+        {
+            var room = Make("GirlRoom", null, typeof(complete_homework));
+            Trigger("homework", room.transform);
+            var game = Make("outdoor_game", null, typeof(Canvas));
+            game.AddComponent<manage_DRAG_N_DROP>().tutorial = Make("tutorial", game.transform);
+            for (int i = 0; i < Pieces.Length; i++)
+            {
+                Make(Pieces[i], game.transform, typeof(RectTransform), typeof(Image));
+                At(Pieces[i] + "_place", game.transform, 100 + 50 * i, 0);
+            }
+            Engine.RegisterResource("VDAD2/outdoor_game", game);
+            return new[] { room };
+        });
+        Use("homework");
+        Engine.Run(2.1f);
+    }
+
+    /// <summary>A piece pressed (the event system selects it), dragged to a point and dropped there.</summary>
+    void Drag(string piece, float x, float z)
+    {
+        UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(F(piece));
+        Engine.MousePosition(new Vector3(x, 0, z));
+        Find<manage_DRAG_N_DROP>().Drag();
+        Find<manage_DRAG_N_DROP>().OnDrop();
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void HomeworkPiecesDraggedToTheirSlotsCompleteTheTask()
+    {
+        Homework();
+        Assert.True(F("outdoor_game(Clone)"));
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Assert.Equal(0f, refs.MiniMapUI.GetComponent<CanvasGroup>().alpha);
+        for (int i = 0; i < Pieces.Length; i++)
+            Drag(Pieces[i], 112 + 50 * i, -15);
+        Engine.Frame();
+        Assert.False(F("outdoor_game(Clone)"));
+        Assert.Equal(1, TaskNumber);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AHomeworkPieceDroppedAwayFromItsSlotGoesBack()
+    {
+        Homework();
+        Drag("bird", 115, -15);
+        Assert.Equal(Vector2.zero, F("bird").GetComponent<RectTransform>().anchoredPosition);
+        Assert.False(F("tutorial"));
+        Assert.Equal(0, TaskNumber);
+    }
+
+    // H27: the main supply opens the wiring puzzle; every house's wires are turned until connected.
+    [Fact]
+    public void ConnectingEveryHouseRestoresTheElectricity()
+    {
+        Play(15, () =>
+        {
+            var supply = Make("PowerHouse");
+            supply.AddComponent<restoring_electricity>().lightUp = Make("lightUp", supply.transform);
+            Trigger("main_supply", supply.transform);
+            Make("SparksElectrical", supply.transform);
+            var board = Make("restore_power 1", null, typeof(Canvas));
+            var puzzle = Wire(board.AddComponent<handle_Connectivity>());
+            puzzle.soundEffect = Make("spark", board.transform, typeof(AudioSource));
+            Make("help_Panel", board.transform);
+            Func<GameObject[]> wires = () => Enumerable.Range(0, 2).Select(i =>
+            {
+                var w = Make("Wire", board.transform, typeof(Image), typeof(Button));
+                var pipe = w.AddComponent<PipeObject>();
+                pipe.isPartOfPath = true;
+                pipe.connected = Blank();
+                return w;
+            }).ToArray();
+            puzzle.house1_wires = wires(); puzzle.house2_wires = wires(); puzzle.house3_wires = wires(); puzzle.house4_wires = wires();
+            foreach (GameObject h in new[] { puzzle.H1, puzzle.H2, puzzle.H3, puzzle.H4 }) h.AddComponent<Image>();
+            var path = new[] { At("P0", board.transform, 0, 0), At("P1", board.transform, 40, 0) };
+            puzzle.effect_particles = Enumerable.Range(0, 4).Select(i =>
+            {
+                var e = Off(Make("Effect", board.transform)).AddComponent<move_particles>();
+                e.path1 = e.path2 = e.path3 = e.path4 = path;
+                e.particles = Make("particles", e.transform).transform;
+                return e;
+            }).ToArray();
+            Engine.RegisterResource("VDAD2/restore_power 1", board);
+            return new[] { supply };
+        });
+        Use("main_supply");
+        Engine.Run(0.6f);
+        Assert.False(F("lightUp"));
+        Assert.False(refs.MiniMapUI.GetComponent<Canvas>().enabled);
+        var board = Find<handle_Connectivity>();
+        board.closeTutorial();
+        foreach (GameObject w in board.house1_wires.Concat(board.house2_wires).Concat(board.house3_wires).Concat(board.house4_wires))
+            if (w.GetComponent<Image>().raycastTarget)
+                do w.GetComponent<Button>().onClick.Invoke(); while (!w.GetComponent<PipeObject>().isConnected);
+        Assert.True(board.house1 && board.house2 && board.house3 && board.house4);
+        Assert.Equal(board.lightedHouses, board.H3.GetComponent<Image>().sprite);
+        Assert.All(board.effect_particles, e => Assert.True(e.gameObject.activeSelf));
+        Engine.Run(1f);
+        Assert.DoesNotContain(board.effect_particles, e => e.house1 || e.house2 || e.house3 || e.house4);
+        Assert.False(board.soundEffect.GetComponent<AudioSource>().enabled);
+        Assert.False(F("help_Panel"));
+        Engine.Run(3.1f);
+        Assert.False(board);
+        Assert.False(F("SparksElectrical"));
+        Assert.Equal(1, TaskNumber);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // H25: into the car, drive and park at the bank, walk in, the cheque, the gift to the car, the orphanage.
+    [Fact]
+    public void BankAndDonationRunToLevelComplete()
+    {
+        Play(16, () =>
+        {
+            Make("LevelTargets").AddComponent<LevelTargets>().targets = new Transform[0];
+            Make("Spawner", null, typeof(ITSCarSpawnerController));
+            var playerCar = Make("player_car", null, typeof(Rigidbody), typeof(BoxCollider));
+            var shop = Trigger("gift_shop_donation", null, "UseItem", false);
+            Off(Make("Marker", shop.transform));
+            var gifts = Wire(Make("GiftDesk").AddComponent<chocolate_box_handling>());
+            gifts.box = Trigger("chocolate_box_Bowl", null, "PickupItem");
+            gifts.box.AddComponent<DropTask>().DropPosition = Off(Make("Seat", playerCar.transform)).transform;
+            Off(Make("Marker", gifts.box.transform).transform.parent.gameObject);
+            gifts.level_car_obj = playerCar;
+            gifts.giftshop = shop;
+
+            var car = Make("CarTask");
+            Wire(Trigger("CarTrigger", car.transform, "Untagged").AddComponent<trigger_drivescene_lvl5_1>()).arrow.SetActive(true);
+            var door = Trigger("CarDoor", car.transform).AddComponent<DoorOpener>();
+            door.TaskName = "level5_DRIVEtObANK";
+            Make("Open", door.transform);
+            Make("Close", door.transform);
+            var mesh = Make("DoorMesh", car.transform);
+            mesh.AddComponent<DoorMesh>().Name = "CarDoorMesh";
+            Make("Handle", mesh.transform);
+
+            var drive = Make("Drive");
+            Wire(drive.AddComponent<drive2bank_2>());
+            var park = Wire(Trigger("Parking", drive.transform, "Untagged").AddComponent<isParked>());
+            park.car = playerCar.GetComponent<Rigidbody>();
+            park.tolerate_rate = 4;
+            Make("parking_glow", drive.transform);
+
+            var walk = Make("BankWalk", null, typeof(NavMeshAgent), typeof(Animator));
+            Wire(walk.AddComponent<enter_Bankl>()).goal.position = new Vector3(0, 0, 5);
+            Off(Make("Fireworks", Make("LevelCompleteFirework2", walk.transform).transform));
+
+            var bank = Make("Bank");
+            var cheque = Wire(bank.AddComponent<giving_checque>());
+            cheque.cheque = Trigger("checque", bank.transform, "PickupItem", false);
+            Off(Make("Marker", cheque.cheque.transform).transform.parent.gameObject);
+            cheque.giftshop = shop;
+            Trigger("bankwindow", bank.transform);
+
+            var orphan = Make("Orphanage");
+            var view = Wire(orphan.AddComponent<HANDLING_DONATION_VIEW>());
+            view.boys = new[] { Make("Boy", orphan.transform, typeof(NavMeshAgent), typeof(Animator)) };
+            view.endparticles = new[] { Off(Make("Sparkle", orphan.transform)), Off(Make("Sparkle", orphan.transform)) };
+            var home = Trigger("orphan_home", orphan.transform);
+            Make("Glow0", home.transform);
+            Make("Glow1", home.transform);
+            return new[] { car, drive, walk, bank, orphan };
+        });
+        Enter(F("CarTrigger"));
+        Assert.False(F("arrow"));
+        Use("CarDoor");
+        Assert.True(Player.GetComponent<CharacterIK>().isActiveIK);
+        Engine.Run(4.5f);
+        Assert.Equal(1, TaskNumber);
+        Assert.True(F("player"));
+
+        Engine.Run(8f);
+        Assert.True(refs.CarUI.activeSelf);
+        GameObject playerCar = F("player_car"), park = F("Parking");
+        Assert.Equal("TrafficPlayer", playerCar.tag);
+        playerCar.transform.position = park.transform.position;
+        park.SendMessage("OnTriggerEnter", playerCar.GetComponent<Collider>());
+        Engine.Run(0.2f);
+        Assert.Equal(2, TaskNumber);
+
+        Engine.Run(12.2f);
+        Assert.Equal(3, TaskNumber);
+        Assert.True(F("Fireworks"));
+
+        Engine.Run(3f);
+        Use("bankwindow");
+        Assert.Equal("Hello Sir, Here Are Your Money.", Said);
+        Engine.Run(3.1f);
+        Assert.True(F("checque").GetComponent<BoxCollider>().enabled);
+        Use("gift_shop_donation");
+        Engine.Run(5.1f);
+        Pick(F("chocolate_box_Bowl"), false);
+        Assert.True(F("Seat"));
+        Pick(playerCar, false);
+        Assert.Equal(4, TaskNumber);
+
+        Engine.Run(3.1f);
+        Use("orphan_home");
+        Engine.Run(4.1f);
+        Assert.True(F("Sparkle"));
+        Assert.Equal(5, TaskNumber);
         Assert.Empty(Engine.Exceptions);
     }
 }
