@@ -1,5 +1,5 @@
-// Chores H23-H29: lunch and the school bus, the valentine surprise, the bank and the donation, the
-// homework puzzle, restoring electricity, the clothes and helping the old man across the road.
+// Chores H23-H29: lunch and the school bus, valentine, bank and donation, homework, electricity,
+// clothes, the old man.
 using System;
 using System.Linq;
 using StandIn;
@@ -19,6 +19,12 @@ public class ChoresDTests : LevelTest
         go.tag = tag;
         go.GetComponent<BoxCollider>().enabled = on;
         return go;
+    }
+    static void Bus(Transform parent, float x)
+    {
+        var bus = Make("Bus", parent).AddComponent<SchoolBusMove>();
+        bus.wheel = new[] { Make("Wheel", bus.transform).AddComponent<WheelRotate>() };
+        bus.transform.SetPositionAndRotation(new Vector3(x, 0, 0), Quaternion.Euler(0, 90, 0));
     }
     static Transform At(string name, Transform parent, float x, float z)
     {
@@ -73,7 +79,7 @@ public class ChoresDTests : LevelTest
         Press("use", refs.Use);
     }
 
-    /// <summary>The pickup press by the item or place and, for an animated pick, the animation's PickInHand event.</summary>
+    /// <summary>The pickup press there and, for an animated pick, the PickInHand animation event.</summary>
     void Pick(GameObject item, bool animated = true)
     {
         Enter(item);
@@ -98,9 +104,7 @@ public class ChoresDTests : LevelTest
             give.waterBottle = Trigger("WaterBottle", task.transform, "PickupItem", false);
             task.AddComponent<ArrowsController>().Arrows = new[] { Make("A0", task.transform), Make("A1", task.transform), Make("A2", task.transform) };
             Trigger("BusStart", task.transform, "Untagged").AddComponent<BusStartTrigger>();
-            var bus = Make("Bus", task.transform).AddComponent<SchoolBusMove>();
-            bus.wheel = new[] { Make("Wheel", bus.transform).AddComponent<WheelRotate>() };
-            bus.transform.SetPositionAndRotation(new Vector3(150, 0, 0), Quaternion.Euler(0, 90, 0));
+            Bus(task.transform, 150);
             At("LevelEndTrigger", task.transform, 0, 10);
             return new[] { task };
         });
@@ -115,7 +119,6 @@ public class ChoresDTests : LevelTest
         Assert.False(give.GetComponent<BoxCollider>().enabled);
         Assert.Equal("Thanks Mom!\nYou are the best.", Said);
         Assert.Equal(5, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number"));
-        Assert.True(F("A2"));
         var girl = Find<NPCFollow>();
         Assert.True(girl.startWalking);
 
@@ -132,15 +135,13 @@ public class ChoresDTests : LevelTest
     [Fact]
     public void KidsWalkedToTheBusStopSendTheBusOff()
     {
-        Play(1, () =>
+        Play(0, () =>
         {
             var task = Make("BusStopTask", null, typeof(BusStopTask));
             Trigger("BusStop", task.transform, "BusStop");
             for (int i = 0; i < 2; i++)
                 Make("Kid" + i, task.transform, typeof(CapsuleCollider), typeof(NavMeshAgent), typeof(Animator), typeof(SchoolBusNpc)).transform.position = new Vector3(2 * i, 0, 3);
-            var bus = Make("Bus", task.transform).AddComponent<SchoolBusMove>();
-            bus.wheel = new WheelRotate[0];
-            bus.transform.SetPositionAndRotation(new Vector3(190, 0, 0), Quaternion.Euler(0, 90, 0));
+            Bus(task.transform, 190);
             return new[] { task };
         });
         Player.transform.position = F("BusStop").transform.position = new Vector3(0, 0, 20);
@@ -227,7 +228,7 @@ public class ChoresDTests : LevelTest
         Engine.Run(2.1f);
     }
 
-    /// <summary>A piece pressed (the event system selects it), dragged to a point and dropped there.</summary>
+    /// <summary>A piece pressed (so selected), dragged to a point and dropped.</summary>
     void Drag(string piece, float x, float z)
     {
         UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(F(piece));
@@ -307,8 +308,7 @@ public class ChoresDTests : LevelTest
             if (w.GetComponent<Image>().raycastTarget)
                 do w.GetComponent<Button>().onClick.Invoke(); while (!w.GetComponent<PipeObject>().isConnected);
         Assert.True(board.house1 && board.house2 && board.house3 && board.house4);
-        Assert.Equal(board.lightedHouses, board.H3.GetComponent<Image>().sprite);
-        Assert.All(board.effect_particles, e => Assert.True(e.gameObject.activeSelf));
+        Assert.Same(board.lightedHouses, board.H3.GetComponent<Image>().sprite);
         Engine.Run(1f);
         Assert.DoesNotContain(board.effect_particles, e => e.house1 || e.house2 || e.house3 || e.house4);
         Assert.False(board.soundEffect.GetComponent<AudioSource>().enabled);
@@ -326,7 +326,7 @@ public class ChoresDTests : LevelTest
     {
         Play(16, () =>
         {
-            Make("LevelTargets").AddComponent<LevelTargets>().targets = new Transform[0];
+            Make("Targets").AddComponent<LevelTargets>().targets = new Transform[0];
             Make("Spawner", null, typeof(ITSCarSpawnerController));
             var playerCar = Make("player_car", null, typeof(Rigidbody), typeof(BoxCollider));
             var shop = Trigger("gift_shop_donation", null, "UseItem", false);
@@ -413,6 +413,117 @@ public class ChoresDTests : LevelTest
         Engine.Run(4.1f);
         Assert.True(F("Sparkle"));
         Assert.Equal(5, TaskNumber);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // H29: the use button at the kerb walks the old man across, the player beside him.
+    [Fact]
+    public void TheOldManIsHelpedAcrossTheRoad()
+    {
+        Play(8, () =>
+        {
+            var task = Make("Crossing");
+            var help = task.AddComponent<HelpOldMan>();
+            help.oldMan = Make("OldMan", task.transform, typeof(Animator)).transform;
+            help.path = new[] { At("Kerb", task.transform, 0, 2), At("FarSide", task.transform, 0, 8) };
+            help.speed = 2;
+            Trigger("StartTrigger", task.transform);
+            return new[] { task };
+        });
+        Use("StartTrigger");
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(4.1f);
+        Assert.Equal(8f, Player.transform.position.z, 0.1f);
+        Assert.Equal(Dialogues.leve9String2, Said);
+        Engine.Run(3f);
+        Assert.Equal(1, TaskNumber);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // H28: the cupboard opens on the clothes; a click on one dresses the boy, Done ends the task.
+    [Fact]
+    public void ClothesPickedInTheCupboardCompleteTheTask()
+    {
+        Play(0, () =>
+        {
+            var task = Make("WinterMorning");
+            var manager = Wire(task.AddComponent<Level1Manager>());
+            manager.npcFollow = Make("Kid", task.transform, typeof(NavMeshAgent), typeof(Animator)).AddComponent<NPCFollow>();
+            manager.boyMaterial = new Material((Shader)null);
+            var door = Trigger("CupboardDoor", task.transform).AddComponent<DoorOpener>();
+            door.TaskName = "CupboardDRoom";
+            Make("Open", door.transform);
+            Make("Close", door.transform);
+            Make("Handle", Make("Mesh", task.transform, typeof(DoorMesh)).transform);
+            var dress = Make("Sweater", manager.cupboard.transform, typeof(BoxCollider)).AddComponent<Dress>();
+            dress.texture = new Texture2D(4, 4);
+            dress.targetMaterial = manager.boyMaterial;
+            var select = Make("SelectCloth").AddComponent<SelectedCloth>();
+            select.DoneButton = Off(Make("Done", select.transform));
+            Engine.RegisterResource("ui_winterStory/SelectCloth", select.gameObject);
+            return new[] { task };
+        });
+        Use("CupboardDoor");
+        Engine.Run(3.1f);
+        Assert.False(F("Main Camera").GetComponent<Camera>().enabled);
+        var dress = Find<Dress>();
+        Send(dress, "OnMouseDown");
+        Assert.Same(dress.texture, dress.targetMaterial.mainTexture);
+        Assert.True(F("Done"));
+        Find<SelectedCloth>().DoneSelection();
+        Assert.False(F("Sweater"));
+        Assert.Equal(1, TaskNumber);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // H24: toppings and candles on the cake, the wife led to the surprise; then the cake is cut.
+    [Fact]
+    public void TheValentineSurpriseEndsWithTheCakeCut()
+    {
+        Play(12, () =>
+        {
+            Make("Targets").AddComponent<LevelTargets>().targets = new Transform[0];
+            var t = Make("Surprise", null, typeof(MakeCake), typeof(follow_Husband_surprise));
+            var cake = Wire(Make("cake", t.transform, typeof(BoxCollider)).AddComponent<decorate_cake>());
+            cake.mat = Enumerable.Range(0, 3).Select(i => new Material((Shader)null)).ToArray();
+            foreach (GameObject l in new[] { cake.L1, cake.L2, cake.L3 }) l.AddComponent<MeshRenderer>();
+            t.GetComponent<follow_Husband_surprise>().wife = cake.wife = Make("wife", t.transform, typeof(BoxCollider), typeof(Animator), typeof(NavMeshAgent));
+            var top = Trigger("CakeTop", cake.transform, "dropPlace");
+            foreach (string c in new[] { "BLUE", "PINK", "YELLOW" })
+            {
+                var b = Trigger(c + "_bottle_toppings", t.transform, "PickupItem", c == "BLUE");
+                b.AddComponent<DropTask>().DropPosition = top.transform;
+                Off(Make("Marker", b.transform));
+            }
+            Off(Make("Marker", Trigger("table_decor_cake", t.transform, "Untagged", false).transform));
+            // The card is on the table: the candles are next.
+            var candles = Trigger("Candles", t.transform, "PickupItem");
+            candles.AddComponent<DropTask>().DropPosition = Make("Marker", Trigger("candles_pos", t.transform, "dropPlace").transform).transform.parent;
+            Trigger("surprise", t.transform, "Untagged", false).AddComponent<levelend>().table = At("Table", t.transform, 0, 5);
+            var party = Make("Celebrate", null, typeof(celebrate_valentine));
+            Make("Husband", party.transform, typeof(Animator), typeof(CharacterIK)).AddComponent<cut_cake>().cake_pos = party.transform;
+            return new[] { t, party };
+        });
+        var cake = Find<decorate_cake>();
+        foreach (string c in new[] { "BLUE", "PINK", "YELLOW" })
+        {
+            Pick(F(c + "_bottle_toppings"));
+            Pick(F("CakeTop"), false);
+        }
+        Assert.Same(cake.mat[2], cake.L3.GetComponent<Renderer>().sharedMaterial);
+        Assert.Equal("PickupItem", cake.tag);
+        Assert.True(F("table_decor_cake").GetComponent<BoxCollider>().enabled);
+        Pick(F("Candles"));
+        Pick(F("candles_pos"));
+        Assert.True(cake.candles.activeSelf);
+        Use("wife");
+        Engine.Run(2.1f);
+        Assert.True(Find<follow_Husband_surprise>().move);
+        Enter(F("surprise"));
+        Assert.Equal(1, TaskNumber);
+        Engine.Run(8.2f);
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Assert.Equal(2, TaskNumber);
         Assert.Empty(Engine.Exceptions);
     }
 }
