@@ -25,11 +25,10 @@ public class JunkPile : MonoBehaviour {
                     Invoke("HideVacuumair", 1);
                     Invoke("OnEnd", 1.6f);
                 }
-            }
-            else
-            {
-                // Non-player colliders entering the trigger also show this prompt.
-                SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "clean this dirt patch", 3);
+                else
+                {
+                    SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "clean this dirt patch", 3);
+                }
             }
         }
     }

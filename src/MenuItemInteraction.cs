@@ -356,6 +356,10 @@ public class MenuItemInteraction : MonoBehaviour
             GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
             ItManager.ToUse.GetComponent<PostTask>().PastePoster();
         }
+        else if (ItManager.ToUse.GetComponent<DogWalk>())
+        {
+            ItManager.ToUse.GetComponent<DogWalk>().SetBehavior();
+        }
         else if (ItManager.ToUse.GetComponent<Animator>())
         {
             ItManager.ToUse.GetComponent<Animator>().enabled = true;
@@ -434,9 +438,6 @@ public class MenuItemInteraction : MonoBehaviour
         else if (ItManager.ToUse.name.Contains("AntsPosition"))
         {
             FindObjectOfType<AntInfestation>().KillAnts(ItManager.ToUse);
-        }else if (ItManager.ToUse.GetComponent<DogWalk>())
-        {
-            ItManager.ToUse.GetComponent<DogWalk>().SetBehavior();
         }
         else if (ItManager.ToUse.GetComponent<UseBottle>())
         {
