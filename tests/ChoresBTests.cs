@@ -28,9 +28,7 @@ public class ChoresBTests : LevelTest
 
     void Begin()
     {
-        Make("Bubble", SingletonForScripts<TutorialManager>.Instance.Dialog.transform);
         Engine.Run(0.2f);
-        Player.GetComponent<HandPosition>().PositionforBowl = Make("BowlPoint", Player.transform).transform;
     }
 
     static GameObject Find(string name) { return GameObject.Find(name); }

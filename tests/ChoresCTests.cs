@@ -13,7 +13,6 @@ public class ChoresCTests : LevelTest
     void Begin(int level, params Func<GameObject>[] tasks)
     {
         Build(() => Level(level, tasks.Select(f => f()).ToArray()));
-        Make("Bubble", SingletonForScripts<TutorialManager>.Instance.Dialog.transform);
         refs.GamePlayUI.SetActive(true);
         refs.MiniMapUI.AddComponent<CanvasGroup>();
         Engine.Run(0.2f);

@@ -56,7 +56,7 @@ public abstract class LevelTest : SceneTest
     {
         var p = new GameObject("Player", typeof(CharacterController), typeof(Animator)) { tag = "Player" };
         var pc = p.AddComponent<PlayerController>();
-        p.AddComponent<HandPosition>();
+        var hands = p.AddComponent<HandPosition>();
         p.AddComponent<InteractionManager>();
         p.AddComponent<CharacterIK>();
         Wire(p.AddComponent<PlayerParticleSystem>());
@@ -64,6 +64,7 @@ public abstract class LevelTest : SceneTest
         foreach (GameObject m in pc.players) m.SetActive(false);
         pc.playerAvatar = new Avatar[3];
         pc.handPos = Enumerable.Range(0, 6).Select(i => Make("Hand" + i, p.transform).transform).ToArray();
+        hands.PositionforBowl = Make("PositionforBowl", pc.handPos[1]).transform;
         pc.CamFollow = Make("CamFollow", p.transform).transform;
         pc.handArrow = Make("HandArrow", p.transform);
         Engine.RegisterResource("Player", p);
@@ -97,7 +98,10 @@ public abstract class LevelTest : SceneTest
             refs = Wire(Make("References").AddComponent<References>());
             refs.players = new[] { player };
             refs.playerPositions = new[] { Make("Start").transform };
-            Wire(Make("TutorialManager").AddComponent<TutorialManager>());
+            var hints = Make("TutorialManager").AddComponent<TutorialManager>();
+            hints.Dialog = Make("Dialog", hints.transform);
+            Make("Bubble", hints.Dialog.transform).SetActive(false);
+            Wire(hints);
             var objectives = Make("ObjectiveManager", null, typeof(RectTransform), typeof(ITweenMagic)).AddComponent<ObjectiveManager>();
             objectives.closeButton = Make("Close", objectives.transform, typeof(RectTransform), typeof(Image), typeof(Animator));
             Wire(objectives);

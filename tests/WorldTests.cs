@@ -30,9 +30,7 @@ public class WorldTests : LevelTest
     // A bubble under the tutorial dialog, as the scene's dialog holds.
     static GameObject Bubble()
     {
-        var bubble = Make("Bubble", SingletonForScripts<TutorialManager>.Instance.Dialog.transform);
-        bubble.SetActive(false);
-        return bubble;
+        return SingletonForScripts<TutorialManager>.Instance.Dialog.transform.GetChild(0).gameObject;
     }
 
     [Fact]

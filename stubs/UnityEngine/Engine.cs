@@ -66,7 +66,7 @@ namespace StandIn
             resources[path] = obj;
             if (obj is GameObject go) MakeAsset(go);
         }
-        static void MakeAsset(GameObject go)
+        internal static void MakeAsset(GameObject go)
         {
             go.isAsset = true;
             objects.Remove(go);

@@ -47,6 +47,8 @@ namespace UnityEngine
             m_Parent?.children.Remove(this);
             m_Parent = newParent;
             m_Parent?.children.Add(this);
+            // What is put into a prefab is part of that asset.
+            if (m_Parent != null && m_Parent.gameObject.isAsset && !gameObject.isAsset) StandIn.Engine.MakeAsset(gameObject);
             if (worldPositionStays)
             {
                 position = pos; rotation = rot;
