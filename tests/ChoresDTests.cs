@@ -48,17 +48,12 @@ public class ChoresDTests : LevelTest
             }
         });
         Level(level, tasks);
-        quest.currentTask = null; // Wire's placeholder: no task is in the scene before the first
-        quest.MissionDiscription.name = "MissionTypeWriter";
         GameObject p = refs.players[0];
         p.name = "DAD";
         Wire(p.GetComponent<HandPosition>());
         Make("CameraFollow", p.transform);
         Make("GirlFollowPoint", p.transform);
         Engine.RegisterResource("Player", p);
-        var dialog = SingletonForScripts<TutorialManager>.Instance.Dialog;
-        dialog.SetActive(true);
-        Off(Make("Bubble", dialog.transform));
         refs.GamePlayUI.SetActive(true);
         refs.MiniMapUI.AddComponent<Canvas>();
         refs.MiniMapUI.AddComponent<CanvasGroup>();

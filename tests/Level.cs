@@ -108,7 +108,8 @@ public abstract class LevelTest : SceneTest
             objectives.Objective.SetActive(true);
             Make("Menu").AddComponent<MenuItemInteraction>();
             quest = Wire(Make("QuestSystem").AddComponent<QuestSystem>());
-            var description = Make("Description", null, typeof(Canvas));
+            quest.currentTask = null;
+            var description = Make("MissionTypeWriter", null, typeof(Canvas));
             Set(Wire(description.AddComponent<MissionTypeWriterController>()), "levelPrintText", Make("Text").AddComponent<Text>());
             Engine.RegisterResource("Description", description);
             quest.MissionDiscription = description;

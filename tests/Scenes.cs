@@ -14,7 +14,7 @@ public abstract class SceneTest : IDisposable
         Engine.Reset();
         Constants.selectedLevel = 0;
         Constants.newLevelOrder = 0;
-        UserPrefs.LevelsStars = new int[18];
+        UserPrefs.LevelsStars = new int[19];
     }
 
     public void Dispose() { }
