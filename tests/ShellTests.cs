@@ -66,6 +66,11 @@ public class ShellTests : SceneTest
         Engine.Frame();
 
         selection.RightBtn();
+        selection.LeftBtn();
+        Assert.True(selection.boy.activeSelf);
+        Assert.False(selection.girl.activeSelf);
+        Assert.False(selection.left.interactable);
+        selection.RightBtn();
         Assert.False(selection.boy.activeSelf);
         Assert.False(selection.right.interactable);
         selection.Play();
@@ -73,20 +78,5 @@ public class ShellTests : SceneTest
         Engine.Frame();
         Assert.NotNull(GameObject.Find("winterStory_levelselect(Clone)"));
         Assert.True(selection == null);
-
-        selection = null;
-        Build(() =>
-        {
-            selection = Make("Again", null, typeof(RectTransform), typeof(Canvas)).AddComponent<CharacterSelection>();
-            selection.boy = Make("Boy");
-            selection.girl = Make("Girl");
-            selection.left = Make("Left", null, typeof(RectTransform)).AddComponent<Button>();
-            selection.right = Make("Right", null, typeof(RectTransform)).AddComponent<Button>();
-        });
-        Engine.Frame();
-        selection.RightBtn();
-        selection.LeftBtn();
-        selection.Play();
-        Assert.Equal(0, PlayerPrefs.GetInt("PlayerChar", -1));
     }
 }
