@@ -87,6 +87,7 @@ public class StrawberryController : MonoBehaviour
         if (callOnce)
         {
             callOnce = false;
+            CancelInvoke("SpawnStrawberry");
 
             canvasGroup.alpha = 0;
             canvasGroup.interactable = false;
