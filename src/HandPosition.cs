@@ -662,6 +662,10 @@ public class HandPosition : MonoBehaviour {
 					}
 					if (FindObjectOfType<Level12aManager> ())
 						FindObjectOfType<Level12aManager> ().OnBookPicked ();
+					if (FindObjectOfType<Level11bManager> ())
+						FindObjectOfType<Level11bManager> ().ItemPicked ();
+					if (FindObjectOfType<Level13_NeighborShift> ())
+						FindObjectOfType<Level13_NeighborShift> ().BoxPicked ();
 					if (GetComponent<InteractionManager> ().ToPickUp.name.Contains ("CupboardKey"))
 					{
 						GetComponent<InteractionManager> ().ToPickUp.transform.SetParent (RightHand.transform);

@@ -59,13 +59,15 @@ public class Level12bManager : MonoBehaviour
     }
     void ChangeDialog()
     {
-        // Before the antenna falls Dad refuses and the player is freed; afterwards he agrees and
-        // the level ends 4 s later.
+        // Before the antenna falls Dad refuses, the player is freed and Dad can be asked again;
+        // afterwards he agrees and the level ends 4 s later.
         if (!antennaDropped)
         {
             SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Not now! Can't you see I'm watching TV. ", 3);
             Invoke("deleteDialog", 2);
             FindObjectOfType<PlayerController>().isBusy = false;
+            Dad.tag = "UseItem";
+            Dad.GetComponent<BoxCollider>().enabled = true;
         }
         else
         {

@@ -19,7 +19,7 @@ public class Level14_Gym : MonoBehaviour
     /// Index order matters: excercise is 1-based, so exercise N uses animations[N - 1] to clear its
     /// bool when done.
     /// </summary>
-    private string[] animations = { "\u0010Jogging", "Pushup", "WeightLift", "Boxing" };
+    private string[] animations = { "Jogging", "Pushup", "WeightLift", "Boxing" };
 
     Transform playerCam, RightHand;
     GameObject equipements1, equipements2;
