@@ -160,9 +160,7 @@ public class PlayerTests : LevelTest
         });
         Play(0, task);
         var hints = SingletonForScripts<TutorialManager>.Instance;
-        hints.Dialog.SetActive(true);
-        var dialog = Make("Bubble", hints.Dialog.transform);
-        dialog.SetActive(false);
+        var dialog = hints.Dialog.transform.GetChild(0).gameObject;
         var honey = GameObject.Find("Honey(Clone)");
         var socks = honey.transform.Find("Socks");
 

@@ -46,6 +46,8 @@ namespace StandIn
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+            // What the teardown's OnDestroy spawned is cleaned up too, as Unity does on closing a scene.
+            foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); loads.Clear();
             scenes.Clear(); resources.Clear(); Logs.Clear(); Exceptions.Clear();
             loading = 0; activeScene = "";
@@ -64,7 +66,7 @@ namespace StandIn
             resources[path] = obj;
             if (obj is GameObject go) MakeAsset(go);
         }
-        static void MakeAsset(GameObject go)
+        internal static void MakeAsset(GameObject go)
         {
             go.isAsset = true;
             objects.Remove(go);
@@ -157,6 +159,7 @@ namespace StandIn
         {
             if (c.awoken || c.destroyed) return;
             c.awoken = true;
+            if (c is AudioSource a && a.enabled) a.EnabledChanged(true);
             if (!(c is MonoBehaviour mb)) return;
             CallMessage(mb, "Awake", null, false);
             if (mb.enabledField && !mb.destroyed && mb.gameObject.activeInHierarchy) CallMessage(mb, "OnEnable", null, false);
@@ -168,6 +171,7 @@ namespace StandIn
             foreach (Component c in go.components.ToArray())
             {
                 if (nowActive && !c.awoken) Awaken(c);
+                else if (c is AudioSource a && c.awoken && a.enabled) a.EnabledChanged(nowActive);
                 else if (c is MonoBehaviour mb && c.awoken && mb.enabledField)
                 {
                     if (!nowActive) StopCoroutines(mb, co => true);
@@ -181,6 +185,7 @@ namespace StandIn
         internal static void EnabledChanged(Behaviour b, bool value)
         {
             if (b is MonoBehaviour mb && !b.gameObject.isAsset) CallMessage(mb, value ? "OnEnable" : "OnDisable", null, false);
+            if (b is AudioSource a && !b.gameObject.isAsset) a.EnabledChanged(value);
         }
 
         static void RunStarts()

@@ -47,6 +47,8 @@ namespace UnityEngine
             m_Parent?.children.Remove(this);
             m_Parent = newParent;
             m_Parent?.children.Add(this);
+            // What is put into a prefab is part of that asset.
+            if (m_Parent != null && m_Parent.gameObject.isAsset && !gameObject.isAsset) StandIn.Engine.MakeAsset(gameObject);
             if (worldPositionStays)
             {
                 position = pos; rotation = rot;
@@ -60,6 +62,11 @@ namespace UnityEngine
         internal void CopyLocalTo(Transform t)
         {
             t.m_LocalPosition = m_LocalPosition; t.m_LocalRotation = m_LocalRotation; t.m_LocalScale = m_LocalScale;
+            if (this is RectTransform r && t is RectTransform c)
+            {
+                c.anchorMin = r.anchorMin; c.anchorMax = r.anchorMax; c.sizeDelta = r.sizeDelta;
+                c.pivot = r.pivot; c.offsetMin = r.offsetMin; c.offsetMax = r.offsetMax;
+            }
         }
         internal void AdoptFrom(Transform old)
         {
