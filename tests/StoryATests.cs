@@ -21,13 +21,12 @@ public class StoryATests : LevelTest
             refs.DigitalClockSprite.AddComponent<RectTransform>();
             Make("DadCar");
         });
-        Make("Bubble", Hints.Dialog.transform, typeof(RectTransform)).SetActive(false);
         Run(0.2f);
         if (!Player) return;
         var pc = Player.GetComponent<PlayerController>();
         pc.CamFollow.name = "CameraFollow";
         var hand = Player.GetComponent<HandPosition>();
-        hand.Hand = pc.handPos[0]; hand.RightHand = pc.handPos[1]; hand.LeftHand = pc.handPos[2]; hand.PositionforBowl = pc.handPos[3];
+        hand.Hand = pc.handPos[0]; hand.RightHand = pc.handPos[1]; hand.LeftHand = pc.handPos[2];
     }
 
     static Func<GameObject> Task(string name, Action<GameObject> fill) => () => { var task = Make(name); fill(task); return task; };
@@ -165,6 +164,7 @@ public class StoryATests : LevelTest
         fade.img = refs.Fade.AddComponent<Image>();
         fade.fadeSpeed = 1;
         Hints.Dialog.AddComponent<RectTransform>();
+        Hints.Dialog.transform.GetChild(0).gameObject.AddComponent<RectTransform>();
         refs.CamPosition.AddComponent<Camera>();
         Run(4.2f);
         Assert.False(Player || G("VirtualKidsGirl(Clone)"));
