@@ -54,7 +54,7 @@ namespace StandIn
             Time.ResetClock();
             PlayerPrefs.DeleteAll();
             Input.Clear(true);
-            Physics.Reset(); Screen.Reset(); QualitySettings.Reset();
+            Physics.Reset(); Screen.Reset(); QualitySettings.Reset(); UnityEngine.Random.InitState(0);
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }

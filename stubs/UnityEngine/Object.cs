@@ -153,7 +153,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) list.Add(CloneValue(item, map, done, false));
                 return list;
             }
-            if (!forceClone && !type.IsSerializable && type.GetCustomAttribute<SerializableAttribute>() == null) return value;
+            if (!forceClone && (type.Attributes & TypeAttributes.Serializable) == 0) return value;
             object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             done[value] = clone;
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
