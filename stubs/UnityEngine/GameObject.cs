@@ -165,22 +165,14 @@ namespace UnityEngine
             }
             return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        // A primitive as Unity makes it: its mesh (bounds, and the triangles of a Plane or Quad), a
-        // MeshRenderer with the default material and the matching collider.
+        // A primitive as Unity makes it: its mesh (its bounds), a MeshRenderer with the default
+        // material and the matching collider.
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
             Vector3 size = type == PrimitiveType.Plane ? new Vector3(10f, 0f, 10f) : type == PrimitiveType.Quad ? new Vector3(1f, 1f, 0f)
                 : type == PrimitiveType.Capsule || type == PrimitiveType.Cylinder ? new Vector3(1f, 2f, 1f) : Vector3.one;
-            var mesh = new Mesh { name = type.ToString() };
-            if (type == PrimitiveType.Plane || type == PrimitiveType.Quad)
-            {
-                Vector3 u = type == PrimitiveType.Plane ? new Vector3(5f, 0f, 0f) : new Vector3(0.5f, 0f, 0f);
-                Vector3 v = type == PrimitiveType.Plane ? new Vector3(0f, 0f, 5f) : new Vector3(0f, 0.5f, 0f);
-                mesh.vertices = new[] { -u - v, u - v, -u + v, u + v };
-                mesh.triangles = type == PrimitiveType.Plane ? new[] { 0, 2, 1, 2, 3, 1 } : new[] { 0, 1, 2, 2, 1, 3 };
-            }
-            else mesh.bounds = new Bounds(Vector3.zero, size);
+            var mesh = new Mesh { name = type.ToString(), bounds = new Bounds(Vector3.zero, size) };
             go.AddComponent<MeshFilter>().sharedMesh = mesh;
             go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Default-Material" };
             switch (type)
