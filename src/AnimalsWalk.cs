@@ -18,7 +18,19 @@ public class AnimalsWalk : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
-
+        // Walking until the point is reached; then it stands for randomwait seconds and walks to a
+        // new random point within 10 units, sampled on the NavMesh as WanderingAI does.
+        if (_agent.remainingDistance > _agent.stoppingDistance + 0.1f)
+            return;
+        _ani.SetFloat("motion", 0);
+        randomwait -= Time.deltaTime;
+        if (randomwait > 0)
+            return;
+        randomwait = Random.Range(2f, 5f);
+        NavMeshHit hit;
+        NavMesh.SamplePosition(transform.position + Random.insideUnitSphere * 10f, out hit, 10f, -1);
+        RandomPoint = hit.position;
+        _agent.SetDestination(RandomPoint);
+        _ani.SetFloat("motion", 1);
     }
 }

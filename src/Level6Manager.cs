@@ -82,6 +82,7 @@ public class Level6Manager : MonoBehaviour {
 
         else if (init == true)
         {
+            SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, true);
             // The flag lets the rolling sound start at most once every 2.6 s, however often the
             // button is pressed.
             if(snowCollectSound==false)

@@ -36,8 +36,10 @@ public class PipeObject : MonoBehaviour {
         // RotateButton.
         transform.localEulerAngles += Vector3.forward * 90;
         CheckPipeConnected();
-        FindObjectOfType<handle_Connectivity>().check_houses();
-        FindObjectOfType<handle_Connectivity>().isPuzzleDone();
+        if(FindObjectOfType<handle_Connectivity>()) {
+            FindObjectOfType<handle_Connectivity>().check_houses();
+            FindObjectOfType<handle_Connectivity>().isPuzzleDone();
+        }
     }
 
     IEnumerator RotateButton() {

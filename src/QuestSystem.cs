@@ -310,7 +310,7 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
                 CamShow.transform.position =  AllLevels[Constants.newLevelOrder].LevelTask[taskNumber - 1].finalCam.position;
                 CamShow.transform.localEulerAngles = AllLevels[Constants.newLevelOrder].LevelTask[taskNumber - 1].finalCam.localEulerAngles;
                 SingeltonBase<SoundManager>.Instance.GetComponent<AudioSource>().Stop();
-                SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.LEVELCOMPLETIONSOUND);
+                SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.LEVELFAIL);
                 // Steps the index back to the failed task, so it points at that task again, for
                 // example for RestartCurrentTask.
                 taskNumber--;

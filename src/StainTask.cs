@@ -113,6 +113,7 @@ public class StainTask : MonoBehaviour
     {
         show = false;
         SingletonForScripts<TutorialManager>.Instance.DialogBox(false, "Thank you for your help!", 3);
+        GetComponent<BoxCollider>().enabled = true;
     }
     /// <summary>
     /// The objective advances here as well as in ResetMom, so a full wash advances it twice.

@@ -48,6 +48,7 @@ public class WatchTask : MonoBehaviour {
 	void resetDialog(){
 		dialog = false;
 		SingletonForScripts<TutorialManager>.Instance.DialogBox(false,"Switch on Tv",3f);
+		GetComponent<BoxCollider>().enabled = true;
 	}
 
 	public void Stand(){

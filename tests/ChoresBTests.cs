@@ -482,10 +482,7 @@ public class ChoresBTests : LevelTest
         Assert.True(Find("PipeGame").activeSelf);
         Engine.Frame();
         var pipe = Find("Pipe").GetComponent<PipeObject>();
-        // A click also calls the electricity puzzle's handle_Connectivity, not in this scene: Unity's
-        // event system logs that and the click stands.
-        if (!pipe.isConnected) try { pipe.GetComponent<Button>().OnPointerClick(null); } catch (NullReferenceException) { }
-        Assert.True(pipe.isConnected);
+        do pipe.GetComponent<Button>().OnPointerClick(null); while (!pipe.isConnected);
         Engine.Run(4.1f);
         Assert.Null(Find("Hole"));
         Assert.Equal(1, TaskNumber);

@@ -126,6 +126,10 @@ public class ChoresCTests : LevelTest
         }));
         var stainTask = G("WashingMachine").GetComponent<StainTask>();
 
+        Enter("WashingMachine");
+        Use();
+        Assert.Equal("Thank you for your help!", Said);
+        Engine.Run(3.1f);
         Enter("cloths");
         Pick();
         Enter("WashingMachine");
@@ -160,20 +164,20 @@ public class ChoresCTests : LevelTest
         Done();
     }
 
-    static Func<GameObject> TvTask()
+    [Fact]
+    public void SittingWithTheTvOffAsksToSwitchItOnThenTheShowIsWatched()
     {
-        return Task("TvTask", t =>
+        Begin(4, Task("TvTask", t =>
         {
             Wire(Item("TV", t, "UseItem", typeof(AudioSource), typeof(TvTask)).GetComponent<TvTask>());
             Wire(Item("Sofa", t, "UseItem", typeof(WatchTask)).GetComponent<WatchTask>());
-        });
-    }
+        }));
 
-    [Fact]
-    public void TvSwitchedOnThenSittingWatchesAndCompletes()
-    {
-        Begin(4, TvTask());
-
+        Enter("Sofa");
+        Use();
+        Assert.Equal("Switch on Tv", Said);
+        Engine.Run(8.1f);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Enter("TV");
         Use();
         Assert.True(G("TV").GetComponent<TvTask>().TvImage.activeSelf);
@@ -182,19 +186,6 @@ public class ChoresCTests : LevelTest
         Assert.True(Player.GetComponent<PlayerController>().isBusy);
         Engine.Run(8.1f);
         Done();
-    }
-
-    [Fact]
-    public void SittingWithTheTvOffAsksToSwitchItOn()
-    {
-        Begin(4, TvTask());
-
-        Enter("Sofa");
-        Use();
-        Assert.Equal("Switch on Tv", Said);
-        Engine.Run(8.1f);
-        Assert.False(Player.GetComponent<PlayerController>().isBusy);
-        Done(0);
     }
 
     [Fact]

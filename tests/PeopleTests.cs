@@ -90,16 +90,16 @@ public class PeopleTests : LevelTest
     [Fact]
     public void HelpButtonAsksTheLevelsQuestionAndTheNpcAnswersIt()
     {
-        GameObject npc = ChatLevel(1, "Gardener", "NPC");
+        GameObject npc = ChatLevel(18, "Gardener", "NPC");
         Send(Im, "OnTriggerEnter", npc.GetComponent<Collider>());
         refs.HelpButton.SetActive(true);
 
         Press("help", refs.HelpButton);
         Assert.False(refs.HelpButton.activeSelf);
         Engine.Frame();
-        Assert.Equal("Where can I find some clovers?", Bubble(Player)._text.text);
+        Assert.Equal("I want to make breakfast for the family. Where do I start?", Bubble(Player)._text.text);
         Engine.Run(3f);
-        Assert.Equal("Look near the plants. Clovers grow there.", Bubble(npc)._text.text);
+        Assert.Equal("Put the pan on the stove and cook, then take the breakfast to the table.", Bubble(npc)._text.text);
         Engine.Run(5.1f);
         Assert.False(Im.talking);
     }
@@ -326,6 +326,23 @@ public class PeopleTests : LevelTest
         Assert.InRange(Vector3.Distance(walker.transform.position, new Vector3(4, 0, 2)), 0, 0.3f);
         Assert.Equal(0f, walker.GetComponent<Animator>().GetFloat("motion"));
         Assert.True(walker.GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void AnAnimalWalksToARandomPointNearItWaitsThenWalksOn()
+    {
+        GameObject cat = null;
+        Build(() => cat = Walker("Cat", null, typeof(AnimalsWalk)));
+        Engine.Frame();
+        var anim = cat.GetComponent<Animator>();
+        Vector3 goal = cat.GetComponent<NavMeshAgent>().destination;
+        Assert.Equal(1f, anim.GetFloat("motion"));
+        Assert.InRange(goal.magnitude, 0.5f, 10f);
+        Engine.Run(goal.magnitude / 3.5f + 0.1f);
+        Assert.Equal(goal, cat.transform.position);
+        Assert.Equal(0f, anim.GetFloat("motion"));
+        Engine.Run(5f);
+        Assert.NotEqual(goal, cat.GetComponent<NavMeshAgent>().destination);
     }
 
     [Fact]

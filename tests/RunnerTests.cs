@@ -33,12 +33,14 @@ public class RunnerTests : LevelTest
         Build(() => { first = Make("FirstTask"); second = Make("SecondTask"); });
         Level(4, first, second);
         quest.showTaskOnStart = false;
+        AudioClip fail = new AudioClip(), won = new AudioClip();
+        SoundManager sounds = SingeltonBase<SoundManager>.Instance;
+        sounds.sounds = new[] { new SoundManager.Sound { state = GameManager.SoundState.LEVELFAIL, clip = fail },
+            new SoundManager.Sound { state = GameManager.SoundState.LEVELCOMPLETIONSOUND, clip = won } };
         Engine.Run(0.2f);
 
-        quest.TaskComplete(true);
-        Engine.Run(3.1f);
-        Assert.NotNull(GameObject.Find("SecondTask(Clone)"));
         quest.TaskComplete(false);
+        Assert.Same(fail, sounds.gamePlayEffectsSource.lastPlayed);
         Engine.Run(4.1f);
         Assert.True(Game.levelFailPanel.activeSelf);
         Assert.False(Game.levelCompletePanel.activeSelf);

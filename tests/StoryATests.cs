@@ -443,11 +443,9 @@ public class StoryATests : LevelTest
         }));
         Enter("SnowmanPos"); Use();
         Run(1f);
-        Use();
-        var snow = Find<Level6Manager>();
-        for (int i = 0; i < 3; i++) snow.OnSnowmanMaking();
+        for (int i = 0; i < 4; i++) Use();
         Press("OkButton", refs.OkButton);
-        for (int i = 0; i < 4; i++) snow.OnSnowmanMaking();
+        for (int i = 0; i < 4; i++) Use();
         Press("OkButton", refs.OkButton);
         Transform spot = G("SnowmanPos").transform;
         Assert.InRange(spot.GetChild(0).localScale.x - spot.GetChild(1).localScale.x, 0.39f, 0.41f);
@@ -480,7 +478,10 @@ public class StoryATests : LevelTest
     static Func<GameObject> Window() => Story("WindowTask", t =>
     {
         Item("DoorOpenerGarage", null);
-        Wire(Item("Stove", t, null, typeof(BoilWater)).GetComponent<BoilWater>()).jug = Item("Jug", t);
+        var jug = Wire(Item("Stove", t, "UseItem", typeof(BoilWater)).GetComponent<BoilWater>()).jug = Item("Jug", t, "PickupItem");
+        Make("HandPostion", jug.transform);
+        Wire(Item("WaterBottle", t, "UseItem", typeof(Animator), typeof(UseBottle)).GetComponent<UseBottle>());
+        Item("Screen", t, "dropPlace");
         var manager = t.AddComponent<Level7Manager>();
         manager.Door = Item("CarDoor", t, "UseItem");
         manager.toolObjects = new[] { Make("Towel", t.transform, typeof(RectTransform)) };
@@ -489,10 +490,17 @@ public class StoryATests : LevelTest
         manager.paintingScript.enabled = false;
     });
 
-    // The water chore's end: the water lands on the window.
+    // The water chore: water in the pan, the stove on, the boiled jug thrown on the screen.
     void ThrowWater()
     {
-        Find<BoilWater>().WaterDroppedOnScreen();
+        Enter("WaterBottle"); Use();
+        Run(4.6f);
+        Enter("Stove"); Use();
+        Run(5.1f);
+        Enter("Jug"); Pick(false);
+        Run(1.6f);
+        Enter("Screen"); Pick(false);
+        Event("WaterThrow"); Event("WaterThrow");
         Run(3f);
         Assert.True(G("CleanUI").activeSelf && !refs.GamePlayUI.activeSelf && !Camera.main);
     }

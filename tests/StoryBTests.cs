@@ -504,10 +504,7 @@ public class StoryBTests : LevelTest
         Begin(14, Electricity(true));
         OpenBoard();
         var pipe = G("Pipe").GetComponent<PipeObject>();
-        // A click also calls the power puzzle's handle_Connectivity, not in this scene: Unity's
-        // event system logs that and the click stands.
-        if (!pipe.isConnected) try { pipe.GetComponent<Button>().OnPointerClick(null); } catch (NullReferenceException) { }
-        Assert.True(pipe.isConnected);
+        do pipe.GetComponent<Button>().OnPointerClick(null); while (!pipe.isConnected);
         Engine.Run(4.1f);
         Ends(true);
     }
