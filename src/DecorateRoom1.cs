@@ -56,6 +56,13 @@ public class DecorateRoom1 : MonoBehaviour
         // At 15 placed items the clock freezes, so the timeout loss can no longer fire.
         if (References.Instance.CounterForRoomDecorate >= 15)
         {
+            // The running clock reports the finished room once and closes as on the time-out.
+            if (Starttime == true)
+            {
+                GetComponent<Canvas>().enabled = false;
+                GetComponent<CanvasGroup>().alpha = 0;
+                FindObjectOfType<QuestSystem>().TaskComplete(true);
+            }
             Starttime = false;
         }
     }

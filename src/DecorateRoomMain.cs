@@ -64,6 +64,13 @@ public class DecorateRoomMain : MonoBehaviour
         // out.
         if (References.Instance.CounterForRoomDecorate >=15)
         {
+            // The running clock reports the finished room once and closes as on the time-out.
+            if (Starttime == true)
+            {
+                GetComponent<Canvas>().enabled = false;
+                GetComponent<CanvasGroup>().alpha = 0;
+                FindObjectOfType<QuestSystem>().TaskComplete(true);
+            }
             Starttime = false;
         }
     }

@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// One decoration of the snowman mini-game (Level6Manager.UIItems). It follows the finger while
-/// dragged; let go within snapDistance of target it snaps there and counts as placed, anywhere
-/// else it goes back to where the drag began.
+/// One decoration of the snowman mini-game (Level6Manager.UIItems) or of the decorating window. It
+/// follows the finger while dragged; let go within snapDistance of target it snaps there and counts
+/// as placed, anywhere else it goes back to where the drag began.
 /// </summary>
 public class TouchDragListener : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
@@ -37,8 +37,11 @@ public class TouchDragListener : MonoBehaviour, IBeginDragHandler, IDragHandler,
             transform.position = target.position;
             placed = true;
             SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.PICKUPITEMSOUND);
+            // Counts toward a finished room in the decorating window (DecorateRoom1).
+            References.Instance.CounterForRoomDecorate++;
             // Level6Manager holds the effect shown for a right placement.
-            FindObjectOfType<Level6Manager>().correct.Play();
+            if (FindObjectOfType<Level6Manager>())
+                FindObjectOfType<Level6Manager>().correct.Play();
         }
         else
         {

@@ -226,8 +226,9 @@ public class ChoresBTests : LevelTest
         Assert.True(refs.CamPosition.activeSelf);
     }
 
-    [Fact]
-    public void DecorateWindowOpensHidesTheMenuAndTimesOut()
+    /// <summary>The decorating window's task: the window, its clock and fifteen decorations, each
+    /// with its place 100 px to the right.</summary>
+    void DecorateWindow()
     {
         GameObject task = null;
         Build(() =>
@@ -239,13 +240,25 @@ public class ChoresBTests : LevelTest
             Wire(main.AddComponent<DecorateRoomMain>());
             var room1 = Make("Room1", main.transform, typeof(Canvas), typeof(CanvasGroup)).AddComponent<DecorateRoom1>();
             room1.Timer = Make("Clock", room1.transform, typeof(Text));
+            for (int i = 0; i < 15; i++)
+            {
+                var item = Make("Decoration" + i, room1.transform).AddComponent<TouchDragListener>();
+                item.target = Make("Place" + i, room1.transform).transform;
+                item.target.position = new Vector3(100, 0, 0);
+            }
         });
         Play(1, task);
         var bar = GameObject.FindWithTag("MenuBar").transform;
         Make("Top", bar);
         Make("Buttons", bar, typeof(CanvasGroup));
+    }
 
+    [Fact]
+    public void DecorateWindowOpensHidesTheMenuAndTimesOut()
+    {
+        DecorateWindow();
         Engine.Run(3f);
+        var bar = GameObject.FindWithTag("MenuBar").transform;
         Assert.False(bar.GetChild(0).gameObject.activeSelf);
         Assert.Equal(0, bar.GetChild(1).GetComponent<CanvasGroup>().alpha);
         Assert.False(refs.populationManager.activeSelf);
@@ -255,6 +268,22 @@ public class ChoresBTests : LevelTest
         Assert.StartsWith("00:5", clock.text);
         Engine.Run(64f);
         Assert.True(Game.levelFailPanel.activeSelf);
+    }
+
+    [Fact]
+    public void DecorateWindowIsWonWhenFifteenDecorationsArePlaced()
+    {
+        DecorateWindow();
+        Engine.Run(3f);
+        var items = UnityEngine.Object.FindObjectsOfType<TouchDragListener>();
+        Drag(items[0], 20);
+        Assert.False(items[0].placed);
+        foreach (var item in items) Drag(item, 90);
+        Engine.Run(130f);
+        Assert.False(Find("Room1").GetComponent<Canvas>().enabled);
+        Assert.True(Game.levelCompletePanel.activeSelf);
+        Assert.False(Game.levelFailPanel.activeSelf);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

@@ -48,6 +48,13 @@ public abstract class LevelTest : SceneTest
         UnityEngine.Object.FindObjectOfType<MenuItemInteraction>().OnButtonPress(action);
     }
 
+    /// <summary>A finger drags the item to (x, 0) on the screen and lets go.</summary>
+    protected static void Drag(TouchDragListener item, float x)
+    {
+        var e = new PointerEventData(null) { position = new Vector2(x, 0) };
+        item.OnBeginDrag(e); item.OnDrag(e); item.OnEndDrag(e);
+    }
+
     /// <summary>
     /// The player prefab: the three character models, hand slots, animator, controller and the
     /// interaction scripts.

@@ -409,12 +409,6 @@ public class StoryATests : LevelTest
         End();
     }
 
-    static void Drag(TouchDragListener item, float x)
-    {
-        var e = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(x, 0) };
-        item.OnBeginDrag(e); item.OnDrag(e); item.OnEndDrag(e);
-    }
-
     [Fact]
     public void L6SnowmanBuiltThenTheFlatTyreChanged()
     {
