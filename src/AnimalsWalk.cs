@@ -19,7 +19,7 @@ public class AnimalsWalk : MonoBehaviour
     void Update()
     {
         // Walking until the point is reached; then it stands for randomwait seconds and walks to a
-        // new random point within 10 units, sampled on the NavMesh as WanderingAI does.
+        // new random point within 10 units, picked as WanderingAI picks one.
         if (_agent.remainingDistance > _agent.stoppingDistance + 0.1f)
             return;
         _ani.SetFloat("motion", 0);
@@ -27,9 +27,7 @@ public class AnimalsWalk : MonoBehaviour
         if (randomwait > 0)
             return;
         randomwait = Random.Range(2f, 5f);
-        NavMeshHit hit;
-        NavMesh.SamplePosition(transform.position + Random.insideUnitSphere * 10f, out hit, 10f, -1);
-        RandomPoint = hit.position;
+        RandomPoint = WanderingAI.RandomNavSphere(transform.position, 10f, -1);
         _agent.SetDestination(RandomPoint);
         _ani.SetFloat("motion", 1);
     }

@@ -58,7 +58,7 @@ public class WanderingAI : MonoBehaviour
 
     }
 
-    public Vector3 RandomNavSphere(Vector3 origin, float dist, int layermask)
+    public static Vector3 RandomNavSphere(Vector3 origin, float dist, int layermask)
     {
         // The random point lies inside a sphere of radius dist around origin, so it can be above
         // or below the mesh before sampling.
