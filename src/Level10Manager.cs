@@ -39,6 +39,8 @@ public class Level10Manager : MonoBehaviour
             if (Vector3.Distance(MovingFire.transform.position, target.position) < 1f)
             {
                 fireMoving = false;
+                // The fire got through: the level is lost, so the big-fire phase does not start.
+                once = true;
                 fire2.SetActive(true);
                 Invoke("EndLost", 2);
             }

@@ -122,7 +122,7 @@ public class Level14_Gym : MonoBehaviour
         // localPosition here is the same as world position.
         weights.localPosition = initPosWeight;
         FindObjectOfType<PlayerController>().isBusy = false;
-        FindObjectOfType<Animator>().SetFloat("motion", 0);
+        anim.SetFloat("motion", 0);
 
         FindObjectOfType<SmoothFollow>().target = playerCam;
         FindObjectOfType<SmoothFollow>().protectFromWall.enableYaxis = true;

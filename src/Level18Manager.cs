@@ -58,7 +58,7 @@ public class Level18Manager : MonoBehaviour {
 		}	
 
 		// CarUI may still be null here if showCarUI was never set in any instance.
-		if (hideCarUI) {
+		if (hideCarUI && CarUI) {
             CarUI.SetActive(false);
 		}
         FindObjectOfType<QuestSystem>().ShowTaskFailPanel = true;

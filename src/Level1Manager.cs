@@ -132,6 +132,7 @@ public class Level1Manager : MonoBehaviour
     public void OnEndTask()
     {
         cupboard.SetActive(false);
+        mainCamera.enabled = true;
         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
         FindObjectOfType<QuestSystem>().TaskComplete(isComplete: true);
     }

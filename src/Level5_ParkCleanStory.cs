@@ -71,7 +71,7 @@ public class Level5_ParkCleanStory : MonoBehaviour
     public void End()
     {
         FindObjectOfType<PlayerController>().isBusy = true;
-        FindObjectOfType<Animator>().SetFloat("motion", 0);
+        GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);
         Invoke("EndTask", 3);
     }
     void EndTask()

@@ -9,6 +9,7 @@ public class Level8Controller_New : MonoBehaviour {
     public GameObject snow;
     public GameObject item;
     string itemName;
+    bool asked;
 
     void Start()
     {
@@ -48,13 +49,15 @@ public class Level8Controller_New : MonoBehaviour {
     public void OnNeighbourUsed()
     {
         SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, false);
-        // With nothing carried, the neighbour asks for the item. Carrying a non-matching item does
-        // nothing.
+        // With nothing carried, the neighbour asks for the item; only the first request moves the
+        // objective on. Carrying a non-matching item does nothing.
         if (FindObjectOfType<InteractionManager>().ToPickUp == null)
         {
             SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Sir can you please get me some " + itemName, 3f);
             item.SetActive(true);
-            SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
+            if (!asked)
+                SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
+            asked = true;
             Invoke("deleteDialog", 3f);
         }
         else if (FindObjectOfType<InteractionManager>().ToPickUp.name.Contains(itemName))

@@ -7,7 +7,7 @@ public class celebrate_valentine : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         Player = GameObject.FindGameObjectWithTag("Player");
-        Player.transform.localScale = new Vector3(0.02f, -6.89f, 0.67f);
+        Player.transform.localScale = Vector3.one;
 
         FindObjectOfType<SmoothFollow>().target = GameObject.Find("CamPosition1").transform;
         

@@ -518,6 +518,7 @@ public class ChoresDTests : LevelTest
         Assert.Equal(1, TaskNumber);
         Engine.Run(8.2f);
         Assert.False(refs.GamePlayUI.activeSelf);
+        Assert.Equal(Vector3.one, Player.transform.localScale);
         Assert.Equal(2, TaskNumber);
         Assert.Empty(Engine.Exceptions);
     }

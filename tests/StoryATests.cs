@@ -139,7 +139,7 @@ public class StoryATests : LevelTest
         Find<Dress>().OnMouseDown();
         Assert.True(boy.mainTexture == chosen && G("Done").activeSelf);
         Find<SelectedCloth>().DoneSelection();
-        Assert.False(G("CupboardView"));
+        Assert.True(!G("CupboardView") && Camera.main);
         End();
     }
 
@@ -571,6 +571,9 @@ public class StoryATests : LevelTest
         Make("man", Player.transform, typeof(MeshRenderer));
         Enter("Neighbour"); Use();
         Assert.True(Said == "Sir can you please get me some Drinks" && G("snow"));
+        int objective = Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number");
+        Enter("Neighbour"); Use();
+        Assert.Equal(objective, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number"));
         Run(5f);
         Enter("Drinks"); Pick();
         Enter("Neighbour"); Use();

@@ -182,7 +182,8 @@ public class StoryBTests : LevelTest
         Begin(9, Fire(3));
         var fire = G("FireTask(Clone)").GetComponent<Level10Manager>();
         Engine.Run(1.5f);
-        Assert.True(fire.fire2.activeSelf);
+        Assert.True(fire.fire2.activeSelf && !fire.SprayPoint.enabled);
+        Assert.Equal("Spreading Fire", refs.BarText.text);
         Engine.Run(2f);
         Assert.Equal(fire.finalCamPos.position, fire.finalCam.position);
         Ends(false);
@@ -601,7 +602,8 @@ public class StoryBTests : LevelTest
         Begin(17, Task("BusToOffice", t =>
         {
             var ride = t.AddComponent<Level18Manager>();
-            ride.isMomInBus = ride.showDialog = ride.enableBusAtStart = true;
+            Set(ride, "CarUI", null); // a fresh game: no car UI made yet
+            ride.isMomInBus = ride.showDialog = ride.enableBusAtStart = ride.hideCarUI = true;
             ride.bus = Make("Bus", t.transform);
             var bus = ride.bus.AddComponent<BusController>();
             bus.speed = 1;
@@ -624,6 +626,7 @@ public class StoryBTests : LevelTest
             ride.HidePosition.position = Vector3.down * 50;
         }), DrivingTest(), Task("Arrival", t => t.AddComponent<Level18Manager>().CompleteLevelonStart = true));
         Assert.False(GameObject.FindWithTag("MenuBar"));
+        Assert.True(quest.ShowTaskFailPanel);
         Assert.False(Me.GetComponent<PlayerController>().enabled);
         Assert.Equal(Vector3.down * 50, Me.transform.position);
         var bubble = Hints.Dialog.transform.GetChild(0);
