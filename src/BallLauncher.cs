@@ -126,8 +126,9 @@ public class BallLauncher : MonoBehaviour
             Vector3 targetPosition = new Vector3(0, 0, ZRange.x);
             targetPosition.x = (Random.Range(-1, 2) * 2) + 81;  //XRange_Target
             target.transform.position = targetPosition;
-            // On this branch h stays an absolute height and is not reduced by the ball's y.
+            // Height above the ball, as on the other branch.
             h = Random.Range(heightRange.x, heightRange.y);
+            h -= ball.transform.position.y;
             TennisPlayController.targetX = targetPosition.x;
         }
     }

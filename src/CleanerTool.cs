@@ -250,7 +250,7 @@ public partial class CleanerTool : MonoBehaviour
         // The fraction of pixels with alpha under 128. For example, 900 of 1000 pixels gives 0.9.
         percentageDone = (float)opaque / (float)colors.Length;
         if (progressFill)
-            progressFill.fillAmount = percentageDone / 0.8f;
+            progressFill.fillAmount = percentageDone / 0.9f;
         return percentageDone > 0.9f;
     }
 

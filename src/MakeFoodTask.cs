@@ -70,6 +70,7 @@ public class MakeFoodTask : MonoBehaviour {
             SingletonForScripts<TutorialManager>.Instance.ShowOrHide(_tutorial.timer, true);
             // The bar restarts from empty every time the stove is lit.
             SingletonForScripts<References>.Instance.TimerImage.fillAmount = 0;
+            CancelInvoke("Timer");
             Invoke("Timer", 1f);
             SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.GRILL);
         }

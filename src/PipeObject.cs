@@ -64,8 +64,8 @@ public class PipeObject : MonoBehaviour {
             isConnected = isPartOfPath ? Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * Mathf.Deg2Rad)) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * Mathf.Deg2Rad))) < 0.1f : true;
         }
         else {
-            // A curve needs its own angle. A squared distance under 225 means within 15 degrees.
-            isConnected = isPartOfPath ? (targetRotation - transform.localEulerAngles).sqrMagnitude < 225f : true;
+            // A curve needs its own angle, within 15 degrees either way round 0/360.
+            isConnected = isPartOfPath ? Mathf.Abs(Mathf.DeltaAngle(targetRotation.z, transform.localEulerAngles.z)) < 15f : true;
         }
     }
 }

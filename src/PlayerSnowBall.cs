@@ -127,21 +127,20 @@ public class PlayerSnowBall : MonoBehaviour {
 
     public void PlayerThrowSnowBall() {
         snow.transform.parent = null;
-        // Keeps the magnitude, about 11.2 on the first throw, and redirects it along the player's
-        // facing, then adds 2 upward.
-        speed = speed.magnitude * GameObject.FindGameObjectWithTag("Player").transform.forward;
-        speed.y += 2;
+        // Keeps the magnitude, about 11.2, and redirects it along the player's facing, then adds 2
+        // upward.
+        Vector3 force = speed.magnitude * GameObject.FindGameObjectWithTag("Player").transform.forward;
+        force.y += 2;
         snow.GetComponent<Rigidbody>().useGravity = true;
-        snow.GetComponent<Rigidbody>().AddForce(speed, ForceMode.Impulse);
+        snow.GetComponent<Rigidbody>().AddForce(force, ForceMode.Impulse);
         isThrowing = false;
     }
 
     public void SnowballHit() {
         if(!isDuck && health > 0) {
             health--;
-            // Health 6 gives 1.2, which shows as full because fillAmount clamps to 1. Health 5
-            // gives 1.0 and health 4 gives 0.8.
-            bar.fillAmount = health * 2 / 10f;
+            // The bar shows health out of the 6 it starts with.
+            bar.fillAmount = health / 6f;
             if(health == 0) {
                 Invoke("EndTaskLost", 2f);
             }

@@ -66,12 +66,11 @@ public class ScavengerHunt : MonoBehaviour
     {
         if (openCupboard)
         {
-            // With t = 3 Vector3.Lerp clamps to 1, so the door jumps to y = -0.67 in one frame
-            // instead of easing.
+            // Eases the door toward y = -0.67 a little each frame.
             SingletonForScripts<References>.Instance.RoomCupboardDoor.transform.localPosition
             = Vector3.Lerp(SingletonForScripts<References>.Instance.RoomCupboardDoor.transform.localPosition,
                 new Vector3(SingletonForScripts<References>.Instance.RoomCupboardDoor.transform.localPosition.x, -0.67f, SingletonForScripts<References>.Instance.RoomCupboardDoor.transform.localPosition.z),
-                3f);
+                3f * Time.deltaTime);
         }
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Opponent that throws every 4 to 6 seconds, since the integer Range excludes 7, until the
-/// player's health drops to 1.
+/// player's health drops to 1 or it is knocked out.
 /// </summary>
 public class SnowBallFight : MonoBehaviour {
 
@@ -44,11 +44,11 @@ public class SnowBallFight : MonoBehaviour {
         snow.transform.parent = null;
         hand.transform.LookAt(GameObject.FindGameObjectWithTag("Player").transform);
         // Aims at the player with a magnitude of about 11.2 (from 0, 5, -10), plus 4.5 upward.
-        speed = speed.magnitude * hand.forward;
-        speed.y += 4.5f;
+        Vector3 force = speed.magnitude * hand.forward;
+        force.y += 4.5f;
         snow.GetComponent<Rigidbody>().useGravity = true;
-        snow.GetComponent<Rigidbody>().AddForce(speed, ForceMode.Impulse);
-        if(player.health > 1){
+        snow.GetComponent<Rigidbody>().AddForce(force, ForceMode.Impulse);
+        if(player.health > 1 && hit < 2){
             int time = UnityEngine.Random.Range(4, 7);
         
             Invoke("ThrowBallInit",time);
@@ -59,6 +59,7 @@ public class SnowBallFight : MonoBehaviour {
         hit++;
         // The second hit knocks this opponent out: the player is told and it runs to RunPos.
         if (hit == 2) {
+        CancelInvoke("ThrowBallInit");
         GameObject.Find("SnowPlayer").GetComponent<PlayerSnowBall>().EnemyKilled();
         GetComponent<Animator>().SetTrigger("Run");
         GetComponent<UnityEngine.AI.NavMeshAgent>().destination = RunPos.position;

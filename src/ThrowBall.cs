@@ -24,9 +24,9 @@ public class ThrowBall : MonoBehaviour
             throwActive = true;
             gameObject.transform.SetParent(null);
             GetComponent<Rigidbody>().isKinematic = false;
-            // The ball is unparented and made physical, then given an impulse equal to Direction's
-            // world position scaled by Force.
-            GetComponent<Rigidbody>().AddForce(Direction.position * Force,ForceMode.Impulse);
+            // The ball is unparented and made physical, then given an impulse along Direction's
+            // forward scaled by Force.
+            GetComponent<Rigidbody>().AddForce(Direction.forward * Force,ForceMode.Impulse);
         }
     }
 }

@@ -536,6 +536,7 @@ public class ChoresATests : LevelTest
             var play = task.AddComponent<PlayTask>();
             play.direction = Make("Direction", task.transform).transform;
             play.direction.position = Vector3.forward;
+            play.direction.localEulerAngles = new Vector3(0, 90, 0);
             play.cat = Make("Cat", task.transform, typeof(Animator), typeof(NavMeshAgent));
             play.cat.transform.position = new Vector3(5, 0, 0);
             play.cat.AddComponent<CatBallTask>().mouth = Make("Mouth", play.cat.transform).transform;
@@ -552,7 +553,7 @@ public class ChoresATests : LevelTest
         Engine.Run(2.1f);
         Assert.True(Player.GetComponent<Animator>().GetBool("throw"));
         Assert.Null(ball.parent);
-        Assert.Equal(new Vector3(0, 0, 2), ball.GetComponent<Rigidbody>().velocity);
+        Assert.True(ball.GetComponent<Rigidbody>().velocity == new Vector3(2, 0, 0));
         Engine.Run(3f);
         Assert.Same(play.cat.GetComponent<CatBallTask>().mouth, ball.parent);
         Assert.True(play.BallBroughtBack);

@@ -492,7 +492,10 @@ public class ChoresBTests : LevelTest
             fix.glows[1].SetActive(false);
             fix.MiniGame = Make("PipeGame", task.transform);
             Wire(fix.MiniGame.AddComponent<PipeTaskCompletion>());
-            Make("Pipe", fix.MiniGame.transform, typeof(Image), typeof(Button)).AddComponent<PipeObject>().isPartOfPath = true;
+            var p = Make("Pipe", fix.MiniGame.transform, typeof(Image), typeof(Button)).AddComponent<PipeObject>();
+            p.isPartOfPath = true;
+            p.type = PipeObject.PipeType.curve;
+            p.transform.localEulerAngles = new Vector3(0, 0, -1); // solved just short of 0/360
             fix.MiniGame.SetActive(false);
             foreach (string item in new[] { "WrongTool", "CorrectTool", "CorrectPipe" })
                 Thing(item, task.transform, "PickupItem").AddComponent<DropTask>().DropPosition = leak.transform;
@@ -511,7 +514,7 @@ public class ChoresBTests : LevelTest
         Assert.True(Find("PipeGame").activeSelf);
         Engine.Frame();
         var pipe = Find("Pipe").GetComponent<PipeObject>();
-        do pipe.GetComponent<Button>().OnPointerClick(null); while (!pipe.isConnected);
+        for (int i = 0; i < 4 && !pipe.isConnected; i++) pipe.GetComponent<Button>().OnPointerClick(null);
         Engine.Run(4.1f);
         Assert.Null(Find("Hole"));
         Assert.Equal(1, TaskNumber);

@@ -99,24 +99,30 @@ public class MiniGamesBTests : LevelTest
         Assert.True(sp.enabled && refs.ThrowBallButton.activeSelf && count.text == "12");
         Assert.False(SingletonForScripts<ObjectiveManager>.Instance.Objective.activeSelf);
 
-        // A boy's throws (4 to 6 s apart, made and thrown by its animation's events): the player
-        // ducks the first, the second hits.
+        // A boy's throws (4 to 6 s apart, made and thrown by its animation's events), each as
+        // strong as the first: the player ducks the first, the second hits; the player hits back.
         var boy = fight.Find("Boy1").GetComponent<SnowBallFight>();
         var duck = refs.DuckButton.GetComponent<DuckThrowListener>();
+        Vector3 first = Vector3.zero;
         for (int i = 0; i < 2; i++)
         {
             Engine.Run(6.1f);
             Send(boy, "MakeSnowBall");
             Engine.Run(3f);
             Send(boy, "ThrowSnowBall");
+            if (i == 0) first = GameObject.Find("CloneBoy").GetComponent<Rigidbody>().velocity;
+            Assert.True(GameObject.Find("CloneBoy").GetComponent<Rigidbody>().velocity == first);
             if (i == 0) duck.OnPointerDown(Pointer());
             Engine.Run(0.6f);
             Hit("CloneBoy", Col(fight, "SnowPlayer"));
             duck.OnPointerUp(Pointer());
             Assert.Equal(6 - i, sp.health);
+            Throw(Col(fight, "Boy1"));
         }
 
-        foreach (string b in new[] { "Boy1", "Boy1", "Boy2", "Boy2", "Boy3" }) Throw(Col(fight, b));
+        // Knocked out before its next throw, the boy throws no more.
+        foreach (string b in new[] { "Boy2", "Boy2", "Boy3" }) Throw(Col(fight, b));
+        Assert.Equal(new Vector3(0, 0.8f, 0), boy.GetComponent<BoxCollider>().center);
         Assert.Equal(0, TaskNumber);
         Throw(Col(fight, "Boy3"));
         Assert.Equal("6", count.text);
