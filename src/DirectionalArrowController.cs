@@ -5,7 +5,7 @@ public class DirectionalArrowController : MonoBehaviour
     public Transform target;
 
     private Transform arrow;
-    private bool isArrowAllowed;
+    private bool isArrowAllowed = true;
 
     void Awake()
     {

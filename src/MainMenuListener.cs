@@ -11,7 +11,7 @@ public class MainMenuListener : MonoBehaviour
     /// </summary>
     public Image [] BrightStarsForAllLevels;
 
-    float OneStarValue=1f, TwoStarValue=1f, ThreeStarValue = 1f;
+    float OneStarValue=0.33f, TwoStarValue=0.66f, ThreeStarValue = 1f;
     void Awake()
     {
         ApplyStarValues();
@@ -47,13 +47,14 @@ public class MainMenuListener : MonoBehaviour
 
     IEnumerator FillStarBars(float limit, int index)
     {
-        while (BrightStarsForAllLevels[index].fillAmount <= limit)
+        while (Mathf.Abs(BrightStarsForAllLevels[index].fillAmount - limit) > 0.01f)
         {
             // Each tick closes a share of the remaining gap. At 60 fps that is 2 × 0.0167 ≈ 3%, so
             // the bar eases in.
             BrightStarsForAllLevels[index].fillAmount = Mathf.Lerp(BrightStarsForAllLevels[index].fillAmount, limit, Time.deltaTime * 2.0f);
             yield return new WaitForSeconds(0.01f);
         }
+        BrightStarsForAllLevels[index].fillAmount = limit;
 
     }
 }

@@ -16,7 +16,7 @@ public class NpcWalk : MonoBehaviour {
         _ani = GetComponent<Animator>();
         _agent = GetComponent<NavMeshAgent>();
         // i starts at 0, so Positions needs at least one entry or Start throws.
-        currentPosition = Positions[i].localPosition;
+        currentPosition = Positions[i].position;
         canmove = true;
     }
 
@@ -24,7 +24,7 @@ public class NpcWalk : MonoBehaviour {
 
         // Within 0.3 units of the current point the walker moves on; stop prevents stepping past
         // the last index.
-        if (Vector3.Distance(transform.localPosition, currentPosition) < 0.3f && !stop)
+        if (Vector3.Distance(transform.position, currentPosition) < 0.3f && !stop)
               {
             NextPosition();
 
@@ -44,7 +44,7 @@ public class NpcWalk : MonoBehaviour {
         if(Positions.Length > i)
         {
             canmove = true;
-            currentPosition = Positions[i].localPosition;
+            currentPosition = Positions[i].position;
             CurrentEularAngle = Positions[i].localEulerAngles;
         }
         else

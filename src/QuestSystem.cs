@@ -361,7 +361,7 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
         }
         else
         {
-            ShowMission();
+            ShowMission(!showTaskOnStart);
         }
         if (player.GetComponent<InteractionManager>())
         {

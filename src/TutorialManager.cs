@@ -114,8 +114,8 @@ public class TutorialManager : SingletonForScripts<TutorialManager> {
 	{
 		Dialog.transform.GetChild (0).gameObject.SetActive (value);
 		Dialog_Text.text = text;
-		// Earlier hide coroutines are not cancelled, so a previous bubble's timer can hide a newer
-		// bubble early.
+		// An earlier bubble's hide timer is cancelled, so it cannot hide this newer bubble early.
+		StopAllCoroutines ();
 		StartCoroutine (HideDialogueBox(time));
 	}
 

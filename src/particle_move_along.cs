@@ -35,7 +35,7 @@ public class particle_move_along : MonoBehaviour {
         {
             transform.localPosition = Vector2.MoveTowards(transform.localPosition, aPosition2, 80 * Time.deltaTime);
         }
-        else if (transform.localPosition.y <331)
+        else if (transform.localPosition.y <331 && transform.localPosition.x > -330)
         {
             transform.localPosition = Vector2.MoveTowards(transform.localPosition, aPosition3, 80 * Time.deltaTime);
         }

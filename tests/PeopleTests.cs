@@ -318,7 +318,9 @@ public class PeopleTests : LevelTest
         Build(() =>
         {
             walker = Walker("OldMan", null, typeof(AudioSource), typeof(NpcWalk)).GetComponent<NpcWalk>();
-            walker.Positions = new[] { new Vector3(0, 0, 2), new Vector3(4, 0, 2) }.Select(p => { var t = Make("Point").transform; t.position = p; return t; }).ToArray();
+            var path = Make("Path").transform;
+            path.position = new Vector3(1, 0, 0);
+            walker.Positions = new[] { new Vector3(0, 0, 2), new Vector3(4, 0, 2) }.Select(p => { var t = Make("Point", path).transform; t.position = p; return t; }).ToArray();
         });
         Engine.Run(0.5f);
         Assert.Equal(1f, walker.GetComponent<Animator>().GetFloat("motion"));

@@ -62,9 +62,7 @@ public class PlayerTests : LevelTest
 
         quest.TaskComplete();
         Engine.Run(3.1f);
-        var shown = Object.FindObjectsOfType<MissionTypeWriterController>();
-        Assert.Equal(2, shown.Length);
-        Assert.Single(shown, m => m.GetComponent<Canvas>().enabled);
+        Assert.True(Assert.Single(Object.FindObjectsOfType<MissionTypeWriterController>()).GetComponent<Canvas>().enabled);
         var start = GameObject.Find("DecorateTask(Clone)").GetComponent<Level_Start>();
         Assert.False(start.tutorial.activeSelf);
         Engine.Run(3f);

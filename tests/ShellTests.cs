@@ -45,8 +45,7 @@ public class ShellTests : SceneTest
         });
         Engine.Run(5f);
 
-        Assert.Equal(0f, menu.BrightStarsForAllLevels[0].fillAmount);
-        for (int i = 1; i < 4; i++) Assert.True(menu.BrightStarsForAllLevels[i].fillAmount > 0.99f);
+        Assert.Equal(new[] { 0f, 0.33f, 0.66f, 1f }, System.Array.ConvertAll(menu.BrightStarsForAllLevels, s => s.fillAmount));
     }
 
     [Fact]

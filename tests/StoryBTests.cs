@@ -442,6 +442,7 @@ public class StoryBTests : LevelTest
         Assert.True(coach.gym.All(s => !s.activeSelf));
         Engine.Run(6.1f);
         Assert.Equal("Your today's task will be to complete 4 excercises.", Said);
+        Assert.True(Hints.Dialog.transform.GetChild(0).gameObject.activeSelf);
         Engine.Run(8f);
         Assert.True(coach.gym.All(s => s.activeSelf));
         Assert.Same(G("CameraFollow").transform, Follows);

@@ -316,6 +316,7 @@ public class WorldTests : LevelTest
             fade = Make("Fade", null, typeof(RectTransform), typeof(Image), typeof(StartFade)).GetComponent<StartFade>();
             fade.img = fade.GetComponent<Image>();
             fade.fadeSpeed = 2;
+            fade.startDelay = 0.5f;
             Make("Back", null, typeof(toMainMenu));
         });
         Assert.True(music.isPlaying);
