@@ -56,9 +56,9 @@ public class BusController : MonoBehaviour
                 }
                 // The curve reshapes normalized time 0..1. Time grows by speed per second.
                 Vector3 vector = Vector3.Lerp(StartPosition.position, MidPositionPosition.position, curve.Evaluate(time));
-
+                float moved = Vector3.Distance(transform.position, vector);
                 transform.position = vector;
-               RotateTyre(vector.magnitude*tyreSpeed);
+               RotateTyre(moved*tyreSpeed);
                 time += Time.deltaTime * speed;
                 if (time >= 1)
                 {
@@ -89,8 +89,9 @@ public class BusController : MonoBehaviour
                         doorOpener[i].Close();
                 }
                 Vector3 vector = Vector3.Lerp(MidPositionPosition.position, EndPosition.position, curve.Evaluate(time));
+                float moved = Vector3.Distance(transform.position, vector);
                 transform.position = vector;
-                RotateTyre(vector.magnitude * tyreSpeed);
+                RotateTyre(moved * tyreSpeed);
                 time += Time.deltaTime * speed;
 
                 if (time >= 1)

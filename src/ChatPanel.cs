@@ -66,7 +66,7 @@ public class ChatPanel : MonoBehaviour
 		switch (set) 
 		{
 		case PositionSet.left:
-			ReturnVec = new Vector3 (_object.position.x, (_object.position.y + distanceY), _object.position.z);
+			ReturnVec = new Vector3 (_object.position.x - distanceX, (_object.position.y + distanceY), _object.position.z);
 			return ReturnVec;
 		case PositionSet.right:
 			ReturnVec = new Vector3 (_object.position.x + distanceX, (_object.position.y + distanceY), _object.position.z);

@@ -21,7 +21,7 @@ public class ITSCarSpawnerController : MonoBehaviour
     {
         // Moving 10000 units along x puts every spawned car out of view.
         transform.localPosition = Vector3.right * 10000;
-        
+        CancelInvoke("EnableCarSpawner");
         // A delay of 0 or less leaves the spawner parked until EnableCarSpawner is called.
         if (delay > 0)
             Invoke("EnableCarSpawner", delay);

@@ -10,13 +10,13 @@ public class StartFade : MonoBehaviour {
     private void Awake() {
         // Starts fully black so nothing shows before the fade.
         img.color = Color.black;
-        StartCoroutine(StartFading());
+        StartCoroutine(StartFading(startDelay));
     }
 
     public IEnumerator StartFading(float delay = 0.5f) {
         gameObject.SetActive(true);
-        // The default delay replaces startDelay, so the inspector value is overwritten. With
-        // fadeSpeed at 0 the loop never ends.
+        // The given delay replaces startDelay; Awake passes the inspector value. With fadeSpeed
+        // at 0 the loop never ends.
         startDelay = delay;
         Color color = img.color;
         color.a = 1;

@@ -25,7 +25,8 @@ public class WanderingAI : MonoBehaviour
         _ani.SetFloat("motion",1);
         // Start samples with area mask 3 while OnEnable and later picks use all areas (-1).
         newPos = RandomNavSphere(transform.position, wanderRadius, 3);
-        agent.SetDestination(newPos);
+        if (enableNavmesh)
+            agent.SetDestination(newPos);
     }
 
     void OnEnable()
@@ -35,7 +36,8 @@ public class WanderingAI : MonoBehaviour
         _ani = GetComponent<Animator>();
         _ani.SetFloat("motion", 1);
         newPos = RandomNavSphere(transform.position, wanderRadius, -1);
-        agent.SetDestination(newPos);
+        if (enableNavmesh)
+            agent.SetDestination(newPos);
     }
     void Update()
     {
