@@ -28,7 +28,8 @@ public class AntInfestation : MonoBehaviour {
             StartCoroutine(SingletonForScripts<TutorialManager>.Instance.HideDialogueBox(3f));
             return; }
         // Child index 3 must be the particle system; recolouring it marks this ant group as
-        // sprayed before it is removed.
+        // sprayed before it is removed, so spraying it again counts nothing.
+        if (ants.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().startColor == Color.red) return;
         ants.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().startColor = Color.red;
         StartCoroutine(destroyObject(ants, 2f));
         // Counted at spray time, not at destroy time, so the third spray completes the task about

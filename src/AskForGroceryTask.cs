@@ -32,9 +32,9 @@ public class AskForGroceryTask : MonoBehaviour
         {
             if (asked < 3)
             {
-                // Only the first relative in range is checked each frame, so when two are in range
-                // the man takes precedence.
-                if (Vector3.Distance(Mom.transform.position, Man.transform.position) < HitDist)
+                // Only the first relative in range and not yet visited is checked each frame, so
+                // when two are in range the man takes precedence.
+                if (!manVisit && Vector3.Distance(Mom.transform.position, Man.transform.position) < HitDist)
                 {
                     if (!manVisit)
                     {
@@ -46,7 +46,7 @@ public class AskForGroceryTask : MonoBehaviour
                         Invoke("HideShow", 2f);
                     }
                 }
-                else if (Vector3.Distance(Mom.transform.position, boy.transform.position) < HitDist)
+                else if (!boyVisit && Vector3.Distance(Mom.transform.position, boy.transform.position) < HitDist)
                 {
                     if (!boyVisit)
                     {

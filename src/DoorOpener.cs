@@ -158,7 +158,7 @@ public class DoorOpener : MonoBehaviour
                     yield return null;
                 }
                 if (onDoorOpen != null)
-                    onDoorOpen(true, TaskName);
+                    onDoorOpen(false, TaskName);
                 
             }
             else
@@ -172,7 +172,7 @@ public class DoorOpener : MonoBehaviour
                     yield return null;
                 }
                 if (onDoorOpen != null)
-                    onDoorOpen(true, TaskName);
+                    onDoorOpen(false, TaskName);
             }
         }
         yield return null;

@@ -11,8 +11,8 @@ public class FridgeTask : MonoBehaviour
 
     public void Open()
     {
-        // A quick close after an open does not cancel the pending Active call, so the collider can
-        // end up enabled while the fridge is closed.
+        // A quick close after an open cancels the pending Active call, so the collider stays
+        // disabled while the fridge is closed.
         isOPen = !isOPen;
         if (isOPen)
         {
@@ -20,7 +20,7 @@ public class FridgeTask : MonoBehaviour
         }
         else
         {
-
+            CancelInvoke("Active");
             MeatColliderActive.enabled = false;
         }
 

@@ -727,6 +727,7 @@ public class HandPosition : MonoBehaviour {
 					GetComponent<InteractionManager> ().ToPickUp.transform.SetParent (null);
 					GetComponent<InteractionManager> ().ToPickUp = null;
 					Grabed = false;
+					GetComponent<InteractionManager> ().isBussyinPicking = false;
 					return;
 				} else {
 					if (GetComponent<InteractionManager> ().ToPickUp.GetComponent<DropTask> ()) {
@@ -744,6 +745,7 @@ public class HandPosition : MonoBehaviour {
 							
 					} 
 					Grabed = false;
+					GetComponent<InteractionManager> ().isBussyinPicking = false;
 					return;
 				}
 			}

@@ -13,14 +13,14 @@ public class LawnMowerTask : MonoBehaviour
 
     public void AttachWithPlayer(GameObject player)
     {
-        if (!Attached)
+        if (!Attached && !IsInvoking("Attach"))
         {
             if (UserPrefs.isSound)
                 GetComponent<AudioSource>().Play();
             _player = player;
             player.GetComponent<HandPosition>().lookRotate = true;
             // Parenting waits one second, presumably for the cutter animation, and the Attached
-            // flag is set only then, so a second call within that second starts another attach.
+            // flag is set only then; a call within that second finds Attach pending and does nothing.
             Invoke("Attach", 1f);
             _player.GetComponent<Animator>().SetTrigger("cutter");
             Smoke.SetActive(true);

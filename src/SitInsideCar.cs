@@ -62,8 +62,8 @@ public class SitInsideCar : MonoBehaviour
         // on its own.
         wantToSitInCar = false;
 
-        // Every SitInsideCar hears every door, so both handlers also check the task name and the
-        // static flag.
+        // Every SitInsideCar hears every door, so both handlers also check the task name, the
+        // static flag and that the door is this car's own.
         DoorOpener.onDoorOpening += DoorOpener_onDoorOpening;
         DoorOpener.onDoorOpen += OnDoorOpened;
     }
@@ -76,7 +76,7 @@ public class SitInsideCar : MonoBehaviour
 
     private void DoorOpener_onDoorOpening(string taskName, DoorOpener doorOpener)
     {
-        if (taskName == "SitInSideTheCar" && wantToSitInCar)
+        if (taskName == "SitInSideTheCar" && wantToSitInCar && doorOpener.gameObject == gameObject)
         {
             if (ArrowObject)
             {
@@ -95,7 +95,8 @@ public class SitInsideCar : MonoBehaviour
     }
     private void OnDoorOpened(bool isOpen, string taskName)
     {
-        if (taskName == "SitInSideTheCar" && wantToSitInCar)
+        // The hand still reaching for this car's handle marks the car whose door was opened.
+        if (taskName == "SitInSideTheCar" && wantToSitInCar && characterIK && characterIK.Hand_Target_L == handle_pos)
         {
             this.characterIK.isActiveIK = false;
 

@@ -79,7 +79,7 @@ public class StainTask : MonoBehaviour
                 {
                     if (!show)
                     {
-                        SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Thank you for your help!", 3);
+                        SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "place Cloths in side Machine", 3);
                         show = true;
                         Invoke("HideShow", 3);
                     }

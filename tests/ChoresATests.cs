@@ -292,10 +292,15 @@ public class ChoresATests : LevelTest
         var lawn = Chore(7, task).transform;
         var mower = lawn.Find("LawnMower");
 
+        int step = Get<int>(Objectives, "Number");
+        Walk(mower);
+        Tap("use");
+        Walk(mower, "OnTriggerExit");
         Walk(mower);
         Tap("use");
         Engine.Run(1.1f);
         Assert.Same(Player.transform, mower.parent);
+        Assert.Equal(step + 1, Get<int>(Objectives, "Number"));
         foreach (CleanTask grass in lawn.GetComponentsInChildren<CleanTask>())
         {
             Send(grass, "OnTriggerEnter", mower.GetComponent<Collider>());
@@ -384,8 +389,12 @@ public class ChoresATests : LevelTest
         Assert.Equal("Find the bug spray first.", Dialog);
         Walk(nests[0], "OnTriggerExit");
         Pick(ants.transform.Find("BugKillerSpray"));
+        Walk(nests[0]);
+        Tap("use");
+        Walk(nests[0], "OnTriggerExit");
         foreach (SphereCollider nest in nests)
         {
+            Done(0);
             Walk(nest);
             Tap("use");
             Assert.Equal(Color.red, nest.GetComponentInChildren<ParticleSystem>().startColor);
@@ -571,11 +580,17 @@ public class ChoresATests : LevelTest
             foreach (GameObject animal in task.GetComponent<FeedRandomAnimal>().Animals)
             {
                 animal.AddComponent<FeedTask>();
+                animal.AddComponent<Animator>();
+                animal.AddComponent<NavMeshAgent>();
+                animal.AddComponent<WanderingAI>().enableNavmesh = true;
                 animal.SetActive(false);
             }
+            Item("Pen", task.transform, "dropPlace");
+            Item("Carrot", task.transform);
             Engine.RegisterResource("Feed", task); // a prefab: no OnEnable before it is instantiated
         });
-        var animals = Chore(8, task).GetComponent<FeedRandomAnimal>().Animals.Where(a => a.activeSelf).ToArray();
+        var feed = Chore(8, task).transform;
+        var animals = feed.GetComponent<FeedRandomAnimal>().Animals.Where(a => a.activeSelf).ToArray();
         var animator = Player.GetComponent<Animator>();
         animator.AddBehaviour(ScriptableObject.CreateInstance<pickpet>(), "PetPick");
 
@@ -585,6 +600,12 @@ public class ChoresATests : LevelTest
         animator.Play("PetPick");
         animator.Play("PetHold");
         Assert.True(animator.GetBool("petstill"));
+        Pick(feed.Find("Pen"));
+        Assert.True(animator.GetBool("petdrop") && animals[0].GetComponent<NavMeshAgent>().enabled);
+        Assert.Null(animals[0].transform.parent);
+        Walk(feed.Find("Carrot"));
+        Walk(feed.Find("Carrot"), "OnTriggerExit");
+        Assert.False(refs.PickUp.activeSelf);
         animals[0].GetComponent<FeedTask>().Feed();
         animals[0].GetComponent<FeedTask>().Feed();
         Done();

@@ -128,7 +128,7 @@ public class ChoresCTests : LevelTest
 
         Enter("WashingMachine");
         Use();
-        Assert.Equal("Thank you for your help!", Said);
+        Assert.Equal("place Cloths in side Machine", Said);
         Engine.Run(3.1f);
         Enter("cloths");
         Pick();

@@ -67,8 +67,14 @@ public class WorldTests : LevelTest
             back.Close();
             Engine.Run(1f);
             Assert.Equal(Vector3.zero, GameObject.Find("BackDoor").transform.position);
+            front.Close();
+            Engine.Run(1f);
+            Assert.Equal(0f, GameObject.Find("FrontDoor").transform.eulerAngles.y, 1);
+            front.UseLocalRotation = true;
+            front.Close();
+            Engine.Run(1f);
             Assert.Empty(Engine.Exceptions);
-            Assert.Equal(new[] { "FrontDoor opening", "FrontDoor open", "BackDoor opening", "BackDoor open", "BackDoor closed" }, heard);
+            Assert.Equal(new[] { "FrontDoor opening", "FrontDoor open", "BackDoor opening", "BackDoor open", "BackDoor closed", "FrontDoor closed", "FrontDoor closed" }, heard);
         }
         finally
         {
@@ -231,6 +237,10 @@ public class WorldTests : LevelTest
             sit.sitAnimator = new RuntimeAnimatorController();
             sit.radious = 0.3f;
             sit.maxDistance = 2;
+            var bonus = Object.Instantiate(car, task.transform);
+            bonus.transform.position = new Vector3(-10, 0, 5);
+            bonus.transform.Find("DriverDoor").name = "BonusDoor";
+            bonus.GetComponentInChildren<DoorMesh>().Name = bonus.GetComponentInChildren<DoorOpener>().targetName = "BonusCarDoor";
             wall = Make("Wall", null, typeof(BoxCollider));
             wall.transform.position = new Vector3(2.5f, 0, 8);
             var spot = Make("ParkingSpot", task.transform).AddComponent<isParked>();
@@ -276,6 +286,11 @@ public class WorldTests : LevelTest
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Assert.True(refs.GamePlayUI.activeSelf);
         Assert.False(body.GetComponent<AudioSource>().isPlaying);
+        var bonusSit = GameObject.Find("BonusDoor").GetComponent<SitInsideCar>();
+        EnterCar(bonusSit);
+        bonusSit.OnExitFromCar();
+        Engine.Run(3.5f);
+        Assert.Null(Player.transform.parent);
 
         EnterCar(sitIn);
         ITSCarSpawnerController.Instance.RemoveAllCars(1);
