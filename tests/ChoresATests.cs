@@ -1,4 +1,5 @@
-// The chores H1-H8: each chore's task prefab runs in a level and the player does it as in the game.
+// The chores from breakfast to the pets: each chore's task prefab runs in a level and the player
+// does it as in the game.
 using System.Linq;
 using StandIn;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Chores H9-H15: the baby, tidying up, decorating, the clover quiz, groceries, the pipe and the
+// Chores: the baby, tidying up, decorating, the clover quiz, groceries, the pipe and the
 // piano, each run from its task prefab as the player does it.
 using System;
 using StandIn;

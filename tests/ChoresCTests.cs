@@ -1,4 +1,4 @@
-// H16-H22: laundry, TV, painting, posters, kitchen mixes, the neighbour's toolbox and the
+// Chores: laundry, TV, painting, posters, kitchen mixes, the neighbour's toolbox and the
 // scavenger hunt, each run from the player's acts inside a level.
 using System;
 using System.Linq;

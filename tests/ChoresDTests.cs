@@ -1,4 +1,4 @@
-// Chores H23-H29: lunch and the school bus, valentine, bank and donation, homework, electricity,
+// Chores: lunch and the school bus, valentine, bank and donation, homework, electricity,
 // clothes, the old man.
 using System;
 using System.Linq;
@@ -85,7 +85,7 @@ public class ChoresDTests : LevelTest
 
     string Said { get { return SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text; } }
 
-    // H23: the bag, then the water bottle, handed to the girl; she follows to the bus, which starts.
+    // The bag, then the water bottle, handed to the girl; she follows to the bus, which starts.
     [Fact]
     public void LunchHandedToTheGirlThenTheBusStarts()
     {
@@ -126,7 +126,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H23: two kids follow the player to the bus stop; the bus leaves with them.
+    // Two kids follow the player to the bus stop; the bus leaves with them.
     [Fact]
     public void KidsWalkedToTheBusStopSendTheBusOff()
     {
@@ -154,7 +154,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H23 (L18): the player reaches the stop, the bus drives in, opens, the mother boards, it drives on.
+    // L18: the player reaches the stop, the bus drives in, opens, the mother boards, it drives on.
     [Fact]
     public void TheBusStopsForTheMotherAndDrivesOn()
     {
@@ -200,7 +200,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H26: the girl asks for help with her homework; each picture piece is dragged to its slot.
+    // The girl asks for help with her homework; each picture piece is dragged to its slot.
     static readonly string[] Pieces = { "bird", "squirrel", "cloud", "window", "fence", "ladder", "lac", "tyre" };
 
     void Homework()
@@ -258,7 +258,7 @@ public class ChoresDTests : LevelTest
         Assert.Equal(0, TaskNumber);
     }
 
-    // H27: the main supply opens the wiring puzzle; every house's wires are turned until connected.
+    // The main supply opens the wiring puzzle; every house's wires are turned until connected.
     [Fact]
     public void ConnectingEveryHouseRestoresTheElectricity()
     {
@@ -315,7 +315,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H25: into the car, drive and park at the bank, walk in, the cheque, the gift to the car, the orphanage.
+    // Into the car, drive and park at the bank, walk in, the cheque, the gift to the car, the orphanage.
     [Fact]
     public void BankAndDonationRunToLevelComplete()
     {
@@ -411,7 +411,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H29: the use button at the kerb walks the old man across, the player beside him.
+    // The use button at the kerb walks the old man across, the player beside him.
     [Fact]
     public void TheOldManIsHelpedAcrossTheRoad()
     {
@@ -435,7 +435,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H28: the cupboard opens on the clothes; a click on one dresses the boy, Done ends the task.
+    // The cupboard opens on the clothes; a click on one dresses the boy, Done ends the task.
     [Fact]
     public void ClothesPickedInTheCupboardCompleteTheTask()
     {
@@ -471,7 +471,7 @@ public class ChoresDTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // H24: toppings and candles on the cake, the wife led to the surprise; then the cake is cut.
+    // Toppings and candles on the cake, the wife led to the surprise; then the cake is cut.
     [Fact]
     public void TheValentineSurpriseEndsWithTheCakeCut()
     {

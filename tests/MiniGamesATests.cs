@@ -1,5 +1,5 @@
-// The mini-games G1-G7, each played to its result: a task prefab built as the scene holds it, run
-// in a one-task level (or its own scene), the player's acts made as Unity makes them.
+// The mini-games from the bird house to the kite, each played to its result: a task prefab built
+// as the scene holds it, run in a one-task level (or its own scene), the player's acts made as Unity makes them.
 using System.Linq;
 using StandIn;
 using UnityEngine;

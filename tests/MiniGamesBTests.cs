@@ -1,5 +1,5 @@
-// The mini-games G8-G14, each played to its result: the task prefab built as the scene holds it,
-// run in a one-task level, the player's acts made as Unity makes them.
+// The mini-games from the snowball fight to scratch-to-clean, each played to its result: the task
+// prefab built as the scene holds it, run in a one-task level, the player's acts made as Unity makes them.
 using System.Collections.Generic;
 using System.Linq;
 using StandIn;
@@ -37,7 +37,7 @@ public class MiniGamesBTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // G8 Snowball fight: the player at its trigger, three boys, a snowball prefab.
+    // Snowball fight: the player at its trigger, three boys, a snowball prefab.
 
     Transform StartFight()
     {
@@ -140,7 +140,7 @@ public class MiniGamesBTests : LevelTest
         Ends(false);
     }
 
-    // G9 Strawberries.
+    // Strawberries.
 
     StrawberryController Strawberries()
     {
@@ -204,7 +204,7 @@ public class MiniGamesBTests : LevelTest
         EndsFalling(false);
     }
 
-    // G10 RC car.
+    // RC car.
 
     RcCarControll RcTrack()
     {
@@ -273,7 +273,7 @@ public class MiniGamesBTests : LevelTest
         Ends(false);
     }
 
-    // G11 Rainbow.
+    // Rainbow.
 
     /// <summary>Seven slots, each holding at first the band of the next slot's colour.</summary>
     RainbowController Rainbow()
@@ -343,7 +343,7 @@ public class MiniGamesBTests : LevelTest
         Ends(false);
     }
 
-    // G12 Phone puzzle and solar system.
+    // Phone puzzle and solar system.
 
     /// <summary>The player at the use item (carrying the starter) presses Use; the game opens 7 s
     /// later; played, it calls EndGame; the task ends 7 s on.</summary>
@@ -375,7 +375,7 @@ public class MiniGamesBTests : LevelTest
         Ends(true);
     }
 
-    // G13 Bicycle.
+    // Bicycle.
 
     /// <summary>The race start, the bike with its rider model, the start marker; the bike plugin's
     /// control hub.</summary>
@@ -442,7 +442,7 @@ public class MiniGamesBTests : LevelTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // G14 Scratch to clean.
+    // Scratch to clean.
 
     /// <summary>A dirty window before the main camera, the sound manager; the tool script on the
     /// window, its blade 20 px square.</summary>
