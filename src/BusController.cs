@@ -113,12 +113,12 @@ public class BusController : MonoBehaviour
         SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.BUSENGINESOUND);
     }
     /// <summary>
-    /// Each call adds speed degrees about world X on top of each tyre's current rotation.
+    /// Each call adds angle degrees about world X on top of each tyre's current rotation.
     /// </summary>
-    void RotateTyre(float speed)
+    void RotateTyre(float angle)
     {
         for (int i = 0; i < tyres.Length; i++)
-            tyres[i].transform.rotation = Quaternion.Euler(Vector3.right*speed) * tyres[i].transform.rotation;
+            tyres[i].transform.rotation = Quaternion.Euler(Vector3.right*angle) * tyres[i].transform.rotation;
 
     }
     /// <summary>
