@@ -55,9 +55,9 @@ public class BusController : MonoBehaviour
                     SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.BUSENGINESOUND);
                 }
                 // The curve reshapes normalized time 0..1. Time grows by speed per second.
-                Vector3 vector = Vector3.Lerp(StartPosition.position, MidPositionPosition.position, curve.Evaluate(time));
-                float moved = Vector3.Distance(transform.position, vector);
-                transform.position = vector;
+                Vector3 nextPosition = Vector3.Lerp(StartPosition.position, MidPositionPosition.position, curve.Evaluate(time));
+                float moved = Vector3.Distance(transform.position, nextPosition);
+                transform.position = nextPosition;
                RotateTyre(moved*tyreSpeed);
                 time += Time.deltaTime * speed;
                 if (time >= 1)
@@ -88,9 +88,9 @@ public class BusController : MonoBehaviour
                     for (int i = 0; i < doorOpener.Length; i++)
                         doorOpener[i].Close();
                 }
-                Vector3 vector = Vector3.Lerp(MidPositionPosition.position, EndPosition.position, curve.Evaluate(time));
-                float moved = Vector3.Distance(transform.position, vector);
-                transform.position = vector;
+                Vector3 nextPosition = Vector3.Lerp(MidPositionPosition.position, EndPosition.position, curve.Evaluate(time));
+                float moved = Vector3.Distance(transform.position, nextPosition);
+                transform.position = nextPosition;
                 RotateTyre(moved * tyreSpeed);
                 time += Time.deltaTime * speed;
 
