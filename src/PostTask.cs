@@ -5,7 +5,7 @@ public class PostTask : MonoBehaviour
     public bool posted;
     public GameObject poster;
     public PostTask drop1, drop2;
-    private GameObject NPos;
+    private GameObject posterCopy;
     public Transform finalposition;
     /// <summary>
     /// Pastes this post's poster, moves the player to finalposition, and ends the task once both
@@ -19,11 +19,11 @@ public class PostTask : MonoBehaviour
         GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetTrigger("StickPoster");
         // A copy of the poster is held in the right hand; ResetPoster later moves that copy onto
         // this post.
-        NPos = Instantiate(poster);
-        NPos.transform.parent = GameObject.FindGameObjectWithTag("Player").GetComponent<HandPosition>().RightHand.transform;
-        NPos.transform.localPosition = new Vector3(0, 0, 0);
+        posterCopy = Instantiate(poster);
+        posterCopy.transform.parent = GameObject.FindGameObjectWithTag("Player").GetComponent<HandPosition>().RightHand.transform;
+        posterCopy.transform.localPosition = new Vector3(0, 0, 0);
         // Y rotation of 110 degrees orients the poster in the hand.
-        NPos.transform.localEulerAngles = new Vector3(0, 110, 0);
+        posterCopy.transform.localEulerAngles = new Vector3(0, 110, 0);
         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
         GameObject.FindWithTag("Player").transform.position = finalposition.position;
         GameObject.FindWithTag("Player").transform.localEulerAngles = finalposition.localEulerAngles;
@@ -45,23 +45,23 @@ public class PostTask : MonoBehaviour
     /// </summary>
     public void ResetPoster()
     {
-        // NPos is set only by PastePoster, so that must run on this post first.
-        NPos.transform.parent = this.gameObject.transform;
+        // posterCopy is set only by PastePoster, so that must run on this post first.
+        posterCopy.transform.parent = this.gameObject.transform;
         if (this.gameObject.name == "Post1")
         {
-            NPos.transform.localPosition = new Vector3(-0.07f, 0, 0);
-            NPos.transform.localEulerAngles = new Vector3(90, 90, 0);
+            posterCopy.transform.localPosition = new Vector3(-0.07f, 0, 0);
+            posterCopy.transform.localEulerAngles = new Vector3(90, 90, 0);
         }
 
         else if (this.gameObject.name == "Post2")
         {
-            NPos.transform.localPosition = new Vector3(-1, 0, 0);
-            NPos.transform.localEulerAngles = new Vector3(90, 0, 0);
+            posterCopy.transform.localPosition = new Vector3(-1, 0, 0);
+            posterCopy.transform.localEulerAngles = new Vector3(90, 0, 0);
         }
         else
         {
-            NPos.transform.localPosition = new Vector3(-0.3f, 0, 0.9f);
-            NPos.transform.localEulerAngles = new Vector3(90, 0, 0);
+            posterCopy.transform.localPosition = new Vector3(-0.3f, 0, 0.9f);
+            posterCopy.transform.localEulerAngles = new Vector3(90, 0, 0);
         }
     }
 
