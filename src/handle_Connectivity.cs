@@ -83,11 +83,11 @@ public class handle_Connectivity : MonoBehaviour {
 				H1.GetComponent<Image>().sprite=lightedHouses;
 				// Each lit house takes one inactive effect from getParticle, so four houses use
 				// four effects. getParticle returns null when every effect is active.
-				move_particles obj1=getParticle();
-				obj1.gameObject.SetActive(true);
+				move_particles particle=getParticle();
+				particle.gameObject.SetActive(true);
 				// Each house sets a different flag on its effect: house 1 sets house2, house 2
 				// sets house4, house 3 sets house3 and house 4 sets house1.
-				obj1.house2=true;
+				particle.house2=true;
 				soundEffect.GetComponent<AudioSource>().enabled=true;
 			}
 			
@@ -119,9 +119,9 @@ public class handle_Connectivity : MonoBehaviour {
 				}
 				
 				H2.GetComponent<Image>().sprite=lightedHouses;
-				move_particles obj1=getParticle();
-				obj1.gameObject.SetActive(true);
-				obj1.house4=true;
+				move_particles particle=getParticle();
+				particle.gameObject.SetActive(true);
+				particle.house4=true;
 				soundEffect.GetComponent<AudioSource>().enabled=true;
 
 			}
@@ -154,9 +154,9 @@ public class handle_Connectivity : MonoBehaviour {
 				}
 				
 				H3.GetComponent<Image>().sprite=lightedHouses;
-				move_particles obj1=getParticle();
-				obj1.gameObject.SetActive(true);
-				obj1.house3=true;
+				move_particles particle=getParticle();
+				particle.gameObject.SetActive(true);
+				particle.house3=true;
 				soundEffect.GetComponent<AudioSource>().enabled=true;
 
 			}
@@ -189,9 +189,9 @@ public class handle_Connectivity : MonoBehaviour {
 				}
 				
 				H4.GetComponent<Image>().sprite=lightedHouses;
-				move_particles obj1=getParticle();
-				obj1.gameObject.SetActive(true);
-				obj1.house1=true;
+				move_particles particle=getParticle();
+				particle.gameObject.SetActive(true);
+				particle.house1=true;
 				soundEffect.GetComponent<AudioSource>().enabled=true;
 
 			}
