@@ -134,11 +134,11 @@ public class trigger_drivescene_lvl5_1 : MonoBehaviour {
         Player.transform.position = nearCar_PosTransform.position;
         Player.transform.forward = nearCar_PosTransform.transform.forward;
         GameObject.Find("DAD(Clone)").GetComponent<Animator>().runtimeAnimatorController = Resources.Load("VDAD2/INTERACT_car") as RuntimeAnimatorController;
-        GameObject.Find("DAD(Clone)").AddComponent<CUSTOMIK>().SitInCar(OnDitDone);
+        GameObject.Find("DAD(Clone)").AddComponent<CUSTOMIK>().SitInCar(OnSitDone);
         Invoke("next_scene", 2);
     }
 
-    void OnDitDone()
+    void OnSitDone()
     {
         
         
