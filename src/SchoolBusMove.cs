@@ -14,9 +14,9 @@ public class SchoolBusMove : MonoBehaviour {
 
         if(BusMove)
         {
-            foreach(var i in wheel)
+            foreach(var wheelRotate in wheel)
             {
-                i.move = true;
+                wheelRotate.move = true;
             }
             transform.Translate(Vector3.forward * Time.deltaTime * 4);
 
@@ -25,9 +25,9 @@ public class SchoolBusMove : MonoBehaviour {
             if(transform.position.x >= 195)
             {
                 BusMove = false;
-                foreach (var i in wheel)
+                foreach (var wheelRotate in wheel)
                 {
-                    i.move = false;
+                    wheelRotate.move = false;
                 }
                 SoundManager.Instance.StopLoopedSound();
                 SoundManager.Instance.PlaySound(GameManager.SoundState.BUSHORNSOUND);
