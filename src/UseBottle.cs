@@ -57,7 +57,7 @@ public class UseBottle : MonoBehaviour
         if (FindObjectOfType<MakeFoodTask>())
         {
             // The object's name is passed on to identify the ingredient.
-            FindObjectOfType<MakeFoodTask>().addItemsInPan(gameObject.name.ToString());
+            FindObjectOfType<MakeFoodTask>().addItemsInPan(gameObject.name);
         }
         else if (FindObjectOfType<BoilWater>())
         {
