@@ -55,9 +55,9 @@ public class BusController : MonoBehaviour
                     SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.BUSENGINESOUND);
                 }
                 // The curve reshapes normalized time 0..1. Time grows by speed per second.
-                Vector3 vector = Vector3.Lerp(StartPosition.position, MidPositionPosition.position, curve.Evaluate(time));
-                float moved = Vector3.Distance(transform.position, vector);
-                transform.position = vector;
+                Vector3 nextPosition = Vector3.Lerp(StartPosition.position, MidPositionPosition.position, curve.Evaluate(time));
+                float moved = Vector3.Distance(transform.position, nextPosition);
+                transform.position = nextPosition;
                RotateTyre(moved*tyreSpeed);
                 time += Time.deltaTime * speed;
                 if (time >= 1)
@@ -88,9 +88,9 @@ public class BusController : MonoBehaviour
                     for (int i = 0; i < doorOpener.Length; i++)
                         doorOpener[i].Close();
                 }
-                Vector3 vector = Vector3.Lerp(MidPositionPosition.position, EndPosition.position, curve.Evaluate(time));
-                float moved = Vector3.Distance(transform.position, vector);
-                transform.position = vector;
+                Vector3 nextPosition = Vector3.Lerp(MidPositionPosition.position, EndPosition.position, curve.Evaluate(time));
+                float moved = Vector3.Distance(transform.position, nextPosition);
+                transform.position = nextPosition;
                 RotateTyre(moved * tyreSpeed);
                 time += Time.deltaTime * speed;
 
@@ -113,12 +113,12 @@ public class BusController : MonoBehaviour
         SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.BUSENGINESOUND);
     }
     /// <summary>
-    /// Each call adds speed degrees about world X on top of each tyre's current rotation.
+    /// Each call adds angle degrees about world X on top of each tyre's current rotation.
     /// </summary>
-    void RotateTyre(float speed)
+    void RotateTyre(float angle)
     {
         for (int i = 0; i < tyres.Length; i++)
-            tyres[i].transform.rotation = Quaternion.Euler(Vector3.right*speed) * tyres[i].transform.rotation;
+            tyres[i].transform.rotation = Quaternion.Euler(Vector3.right*angle) * tyres[i].transform.rotation;
 
     }
     /// <summary>
