@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class BallBehavior : MonoBehaviour
 {
-    bool triggerReset;
+    bool potted;
 
     void OnTriggerEnter(Collider collider)
     {
-        if (collider.name.Contains("PotTrigger") && !triggerReset)
+        if (collider.name.Contains("PotTrigger") && !potted)
         {
-            triggerReset = true;
+            potted = true;
             FindObjectOfType<MiniGolf>().OnBallPot();
             SoundManager.Instance.PlaySound(GameManager.SoundState.GOLFPUTSOUND);
         }
