@@ -67,40 +67,40 @@ public class RcCarControll : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float acrv;
+        float throttle;
         if (CrossPlatformInputManager.GetButton("Race"))
         {
-            acrv = 1.0f;
+            throttle = 1.0f;
         }
         else if (CrossPlatformInputManager.GetButton("Break"))
         {
-            acrv = -1.0f;
+            throttle = -1.0f;
         }
         else
         {
-            acrv = 0f;
+            throttle = 0f;
 
         }
 
-        float steering2;
+        float steering;
         if (CrossPlatformInputManager.GetButton("Right"))
         {
-            steering2 = 1f;
+            steering = 1f;
         }
         else if (CrossPlatformInputManager.GetButton("Left"))
         {
-            steering2 = -1f;
+            steering = -1f;
         }
         else
         {
-            steering2 = 0;
+            steering = 0;
         }
 
-        if (acrv != 0f)
+        if (throttle != 0f)
         {
             // Eases torque toward ±frwdTorque. Brake and reverse share the same input. The rear
             // wheels (indices 2 and 3) drive.
-            torqueValue = Mathf.Lerp(torqueValue, acrv * frwdTorque, Time.deltaTime * acceleration);
+            torqueValue = Mathf.Lerp(torqueValue, throttle * frwdTorque, Time.deltaTime * acceleration);
             wheels[2].motorTorque = torqueValue;
             wheels[3].motorTorque = torqueValue;
 
@@ -129,19 +129,19 @@ public class RcCarControll : MonoBehaviour
         wheelMeshes[2].Rotate(Vector3.forward * torqueValue * -80f * Time.deltaTime);
         wheelMeshes[3].Rotate(Vector3.forward * torqueValue * -80f * Time.deltaTime);
 
-        if (steering2 != 0)
+        if (steering != 0)
         {
-            wheels[0].steerAngle = steerAngle * steering2;
-            wheels[1].steerAngle = steerAngle * steering2;
+            wheels[0].steerAngle = steerAngle * steering;
+            wheels[1].steerAngle = steerAngle * steering;
 
-            if (steering2 < 0)
+            if (steering < 0)
             {
                 // 270° is the straight wheel pose. 240° and 300° turn the front wheels left and
                 // right.
                 wheelMeshes[0].localEulerAngles = new Vector3(0, 240, wheelMeshes[0].localEulerAngles.z);
                 wheelMeshes[1].localEulerAngles = new Vector3(0, 240, wheelMeshes[1].localEulerAngles.z);
             }
-            else if (steering2 > 0)
+            else if (steering > 0)
             {
                 wheelMeshes[0].localEulerAngles = new Vector3(0, 300, wheelMeshes[0].localEulerAngles.z);
                 wheelMeshes[1].localEulerAngles = new Vector3(0, 300, wheelMeshes[1].localEulerAngles.z);
