@@ -226,12 +226,12 @@ public partial class CleanerTool : MonoBehaviour
     {
         Color32[] colors = fillTexture.GetPixels32();
 
-        int opaque = 0;
+        int cleared = 0;
         for (int i = 0; i < colors.Length; i++)
         {
-            if (colors[i].a < 128) opaque++;
+            if (colors[i].a < 128) cleared++;
         }
-        return ((float)opaque / (float)colors.Length > 0.99f);
+        return ((float)cleared / (float)colors.Length > 0.99f);
     }
 
     /// <summary>
@@ -241,14 +241,14 @@ public partial class CleanerTool : MonoBehaviour
     {
         Color32[] colors = fillTexture.GetPixels32();
 
-        int opaque = 0;
+        int cleared = 0;
         for (int i = 0; i < colors.Length; i++)
         {
-            if (colors[i].a < 128) opaque++;
+            if (colors[i].a < 128) cleared++;
         }
 
         // The fraction of pixels with alpha under 128. For example, 900 of 1000 pixels gives 0.9.
-        percentageDone = (float)opaque / (float)colors.Length;
+        percentageDone = (float)cleared / (float)colors.Length;
         if (progressFill)
             progressFill.fillAmount = percentageDone / 0.9f;
         return percentageDone > 0.9f;
@@ -258,14 +258,14 @@ public partial class CleanerTool : MonoBehaviour
     {
         Color32[] colors = fillTexture.GetPixels32();
 
-        int opaque = 0;
+        int cleared = 0;
         for (int i = 0; i < colors.Length; i++)
         {
             // The shovel counts pixels with alpha under 90 and needs more than 80 % of them.
-            if (colors[i].a < 90) opaque++;
+            if (colors[i].a < 90) cleared++;
         }
 
-        percentageDone = (float)opaque / (float)colors.Length;
+        percentageDone = (float)cleared / (float)colors.Length;
 
         return percentageDone > 0.8f;
     }
