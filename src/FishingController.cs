@@ -39,10 +39,10 @@ public class FishingController : MonoBehaviour
         //when the Project is offline then Take MenuBar Tag Reference 
         if (GameObject.FindGameObjectWithTag("MenuBar"))
         {
-            Transform item = GameObject.FindGameObjectWithTag("MenuBar").transform;
-            item.GetChild(0).gameObject.SetActive(false);
-            item.GetChild(1).GetComponent<CanvasGroup>().alpha = 0;
-            item.GetChild(1).GetComponent<CanvasGroup>().interactable = false;
+            Transform menuBar = GameObject.FindGameObjectWithTag("MenuBar").transform;
+            menuBar.GetChild(0).gameObject.SetActive(false);
+            menuBar.GetChild(1).GetComponent<CanvasGroup>().alpha = 0;
+            menuBar.GetChild(1).GetComponent<CanvasGroup>().interactable = false;
             SingletonForScripts<References>.Instance.populationManager.SetActive(false);
         }
         // Gameplay UI and the 90 s timer start 6 seconds after load; the main camera is turned off
