@@ -4,7 +4,7 @@ using UnityEngine;
 /// Player side of the snowball fight: 6 health, 12 balls and 3 enemies to knock out.
 /// </summary>
 public class PlayerSnowBall : MonoBehaviour {
-    Animator player;
+    Animator playerAnimator;
     public int health;
     public BoxCollider playercollider;
     UnityEngine.UI.Image bar;
@@ -32,7 +32,7 @@ public class PlayerSnowBall : MonoBehaviour {
         snowballLeft = 12;
         snowballsCount.text = snowballLeft.ToString();
         bar.fillAmount = 1;
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>();
+        playerAnimator = GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>();
         isDuck = false;
         FindObjectOfType<PlayerController>().isBusy = false;
     }
@@ -62,9 +62,9 @@ public class PlayerSnowBall : MonoBehaviour {
         }
         // Horizontal input turns the player 1.5 degrees per unit, rounded to whole degrees. A turn
         // beyond 40 degrees from this object's facing reverts to last frame's rotation.
-        float temp = GameObject.FindGameObjectWithTag("Player").transform.localEulerAngles.y + Input.GetAxis("Horizontal") * 1.5f;
-        temp = Mathf.Round(temp);
-        GameObject.FindGameObjectWithTag("Player").transform.localEulerAngles = new Vector3(0f, temp, 0f);
+        float yaw = GameObject.FindGameObjectWithTag("Player").transform.localEulerAngles.y + Input.GetAxis("Horizontal") * 1.5f;
+        yaw = Mathf.Round(yaw);
+        GameObject.FindGameObjectWithTag("Player").transform.localEulerAngles = new Vector3(0f, yaw, 0f);
         if(Quaternion.Angle(GameObject.FindGameObjectWithTag("Player").transform.rotation, transform.rotation) > 40) {
             GameObject.FindGameObjectWithTag("Player").transform.rotation = old;
         }
@@ -75,7 +75,7 @@ public class PlayerSnowBall : MonoBehaviour {
         if(SingletonForScripts<TutorialManager>.Instance.DuckTutorial.activeInHierarchy) {
             SingletonForScripts<TutorialManager>.Instance.ShowOrHide(_tutorial.duckTutorial, false);
         }
-        player.SetBool("duck", true);
+        playerAnimator.SetBool("duck", true);
         // Ducking lowers both collider centres from 0.8 to -0.2, and SnowballHit ignores hits
         // while ducked.
         GetComponent<BoxCollider>().center = new Vector3(0f, -0.2f, 0f);
@@ -83,7 +83,7 @@ public class PlayerSnowBall : MonoBehaviour {
         isDuck = true;
     }
     public void DuckPressedUp() {
-        player.SetBool("duck", false);
+        playerAnimator.SetBool("duck", false);
         isDuck = false;
         GetComponent<BoxCollider>().center = new Vector3(0f, 0.8f, 0f);
         playercollider.center = new Vector3(0f, 0.8f, 0f);
@@ -95,7 +95,7 @@ public class PlayerSnowBall : MonoBehaviour {
         // Only one throw at a time. PlayerThrowSnowBall clears isThrowing after releasing the
         // ball.
         if(!isThrowing && snowballLeft > 0) {
-            player.SetTrigger("ThrowSnowBall");
+            playerAnimator.SetTrigger("ThrowSnowBall");
             isThrowing = true;
             snowballLeft--;
             snowballsCount.text = snowballLeft.ToString();
