@@ -51,9 +51,9 @@ public class StrawberryController : MonoBehaviour
         // Spawn range -4.5..4.5 sits inside the basket range, so every strawberry is reachable.
         Vector3 randomPos = new Vector3(Random.Range(-4.5f, 4.5f), 5, 0);
 
-        GameObject t = Instantiate(strawberry, randomPos, Quaternion.identity);
+        GameObject berry = Instantiate(strawberry, randomPos, Quaternion.identity);
         // The spawned strawberry needs this back-reference to report a catch.
-        t.GetComponent<StrawberryFall>().sc = GetComponent<StrawberryController>();
+        berry.GetComponent<StrawberryFall>().sc = GetComponent<StrawberryController>();
     }
 
     void Delay()
