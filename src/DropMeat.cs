@@ -23,10 +23,10 @@ public class DropMeat : MonoBehaviour
             GetComponent<BoxCollider>().enabled = false;
             GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetBool("holdBag", false);
             GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetTrigger("pickBag");
-            GameObject ff = Instantiate(meat);
-            ff.transform.parent = this.transform;
-            ff.transform.localPosition = new Vector3(0, 0, 0);
-            ff.transform.localEulerAngles = new Vector3(90f, 0, 0);
+            GameObject placedMeat = Instantiate(meat);
+            placedMeat.transform.parent = this.transform;
+            placedMeat.transform.localPosition = new Vector3(0, 0, 0);
+            placedMeat.transform.localEulerAngles = new Vector3(90f, 0, 0);
             Invoke("ResetPlayer", 3f);
             // Only the point that is filled last finishes the task. Checking after this point's
             // own flag is set lets any order work.
