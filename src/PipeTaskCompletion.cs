@@ -71,7 +71,7 @@ public class PipeTaskCompletion : MonoBehaviour {
 
             if (progressFill)
             {
-                progressFill.fillAmount = ((float)completedPathPipes / (float)PathPipeCount);
+                progressFill.fillAmount = (float)completedPathPipes / PathPipeCount;
             }
             
             if(timeFill) timeFill.fillAmount = timeRemain / TotalTime;
