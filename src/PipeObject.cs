@@ -47,12 +47,11 @@ public class PipeObject : MonoBehaviour {
         int startangle = Mathf.CeilToInt(transform.localEulerAngles.z / 90) * 90;
         int targetAngle = startangle + 90;
         Quaternion startRotation = Quaternion.Euler(Vector3.forward * startangle);
-        Quaternion targetRotation = Quaternion.Euler(Vector3.forward * targetAngle);
+        Quaternion endRotation = Quaternion.Euler(Vector3.forward * targetAngle);
         float time = 0;
         while(time < 1) {
             time += Time.deltaTime;
-            Quaternion rotation = Quaternion.Lerp(startRotation, targetRotation, time);
-            transform.rotation = rotation;
+            transform.rotation = Quaternion.Lerp(startRotation, endRotation, time);
             yield return null;
         }
 
