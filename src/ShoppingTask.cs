@@ -7,10 +7,7 @@ public class ShoppingTask : MonoBehaviour
 {
     private GameObject player;
     public GameObject Dad;
-    /// <summary>
-    /// Despite the name, this agent is taken from Dad.
-    /// </summary>
-    private UnityEngine.AI.NavMeshAgent womanNavMeshAgent;     // Woman nav mesh agent
+    private UnityEngine.AI.NavMeshAgent dadNavMeshAgent;     // Dad nav mesh agent
     public GameObject pos1, pos2;
     public GameObject tvSwitch;
     float checkingDistance = 0.3f;
@@ -24,8 +21,8 @@ public class ShoppingTask : MonoBehaviour
 
         // The agent stays null if Dad has none, so the behaviors below would fail.
         if (Dad.GetComponent<NavMeshAgent>())
-        { // If woman has nav mesh agent attatched
-            womanNavMeshAgent = Dad.GetComponent<NavMeshAgent>();    // Instantiate woman nav mesh agent
+        { // If Dad has nav mesh agent attatched
+            dadNavMeshAgent = Dad.GetComponent<NavMeshAgent>();    // Instantiate Dad nav mesh agent
         }
     }
 
@@ -37,8 +34,8 @@ public class ShoppingTask : MonoBehaviour
         {
             // The walk animation follows the agent's real movement rather than whether it has a
             // path.
-            if (womanNavMeshAgent.velocity.magnitude != 0)
-            {        // woman walking
+            if (dadNavMeshAgent.velocity.magnitude != 0)
+            {        // Dad walking
                 Dad.GetComponent<Animator>().SetBool("ToWalking", true);
 
             }
@@ -47,7 +44,7 @@ public class ShoppingTask : MonoBehaviour
                 Dad.GetComponent<Animator>().SetBool("ToWalking", false);
             }
 
-            womanNavMeshAgent.destination = player.transform.position;    // Set destination to target's position
+            dadNavMeshAgent.destination = player.transform.position;    // Set destination to target's position
         }
     }
     /// <summary>
@@ -65,9 +62,9 @@ public class ShoppingTask : MonoBehaviour
         Dad.GetComponent<Animator>().SetBool("ToWalking", true);
         // The agent must be enabled before a destination is given.
         Dad.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
-        womanNavMeshAgent.SetDestination(pos1.transform.position);      // Set woman destination
+        dadNavMeshAgent.SetDestination(pos1.transform.position);      // Set Dad destination
         // Resume is the older NavMeshAgent call that clears a stop.
-        womanNavMeshAgent.Resume();
+        dadNavMeshAgent.Resume();
     }
 
     void playFireAlarmSound()
@@ -83,8 +80,8 @@ public class ShoppingTask : MonoBehaviour
         yield return new WaitForSeconds(2);
         Dad.GetComponent<Animator>().SetBool("ToWalking", true);
         pos2.SetActive(true);
-        womanNavMeshAgent.SetDestination(pos2.transform.position);      // Set woman destination
-        womanNavMeshAgent.Resume();
+        dadNavMeshAgent.SetDestination(pos2.transform.position);      // Set Dad destination
+        dadNavMeshAgent.Resume();
     }
    /// <summary>
    /// A two-second wait, then the dialog, then following begins three seconds later.
