@@ -103,14 +103,13 @@ public class CleanRoom : MonoBehaviour
 
 
     /// <summary>
-    /// The parameter i hides the field i, so this scales the window with the given index, not the
-    /// toy counter.
+    /// Scales up the window with the given index, not the one at the toy counter.
     /// </summary>
-    public void ShowWindow(int i)
+    public void ShowWindow(int index)
     {
-        Debug.Log("Window Counter :" + i);
-        Debug.Log("Window Counter :" + WindowsForCloverCollection[i].transform.name);
-        iTween.ScaleTo(WindowsForCloverCollection[i], iTween.Hash("x", 1f, "y", 1f, "time", 1.5f, "easetype",
+        Debug.Log("Window Counter :" + index);
+        Debug.Log("Window Counter :" + WindowsForCloverCollection[index].transform.name);
+        iTween.ScaleTo(WindowsForCloverCollection[index], iTween.Hash("x", 1f, "y", 1f, "time", 1.5f, "easetype",
             iTween.EaseType.linear));
         // Movement is frozen while a window is open and re-enabled in HideFlowerWindow.
         GameObject.Find("DAD(Clone)").gameObject.GetComponent<PlayerController>().enabled = false;
