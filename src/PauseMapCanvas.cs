@@ -95,7 +95,7 @@ public class PauseMapCanvas : MonoBehaviour
 
     void CreateMarker(PauseMapMarker _marker)
     {
-        GameObject Temp = Instantiate(MarkerPrefab) as GameObject;
+        GameObject Temp = Instantiate(MarkerPrefab);
         Temp.transform.SetParent(MarkersParent);
         Temp.transform.GetComponent<RectTransform>().localScale = Vector2.one;
         // markerSize sets both sides of a square icon.

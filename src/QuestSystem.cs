@@ -91,7 +91,7 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
         // Missions are indexed by Constants.newLevelOrder, while the special cases in this class
         // test Constants.selectedLevel. The two can differ, so keep each check on the index it
         // uses now.
-        currentTask = (GameObject)Instantiate(AllLevels[Constants.newLevelOrder].LevelTask[taskNumber].TaskPrefab);
+        currentTask = Instantiate(AllLevels[Constants.newLevelOrder].LevelTask[taskNumber].TaskPrefab);
         currentTask.transform.rotation = Quaternion.identity;
         // The player is spawned only for the first task and is kept across later tasks. OnStart
         // looks it up by the Player tag, so this must come first.
@@ -159,7 +159,7 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
         // description.
         if(Constants.selectedLevel != 2 && !FindObjectOfType<GirlRainAI>())
         {
-            MissionDisc = (GameObject)Instantiate(MissionDiscription, Vector3.zero, Quaternion.identity);
+            MissionDisc = Instantiate(MissionDiscription, Vector3.zero, Quaternion.identity);
             StartCoroutine(MissionDisc.GetComponent<MissionTypeWriterController>().TypeWriter(AllLevels[Constants.newLevelOrder].LevelTask[taskNumber].TaskText));
         }
        
@@ -349,7 +349,7 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
         CamShow.enabled = false;
         if (currentTask)
             Destroy(currentTask);
-        currentTask = (GameObject)Instantiate(AllLevels[Constants.newLevelOrder].LevelTask[taskNumber].TaskPrefab);
+        currentTask = Instantiate(AllLevels[Constants.newLevelOrder].LevelTask[taskNumber].TaskPrefab);
     }
 
     void ShowNextTask()
