@@ -95,14 +95,14 @@ public class PauseMapCanvas : MonoBehaviour
 
     void CreateMarker(PauseMapMarker _marker)
     {
-        GameObject Temp = Instantiate(MarkerPrefab);
-        Temp.transform.SetParent(MarkersParent);
-        Temp.transform.GetComponent<RectTransform>().localScale = Vector2.one;
+        GameObject icon = Instantiate(MarkerPrefab);
+        icon.transform.SetParent(MarkersParent);
+        icon.transform.GetComponent<RectTransform>().localScale = Vector2.one;
         // markerSize sets both sides of a square icon.
-        Temp.transform.GetComponent<RectTransform>().sizeDelta = Vector2.one * _marker.markerSize;
-        Temp.transform.GetComponent<RectTransform>().anchoredPosition = GetPositionOnMap(_marker.transform.position);
-        Temp.GetComponent<Image>().sprite = _marker.markerSprite;
-        mapMarkers.Add(Temp.transform);
+        icon.transform.GetComponent<RectTransform>().sizeDelta = Vector2.one * _marker.markerSize;
+        icon.transform.GetComponent<RectTransform>().anchoredPosition = GetPositionOnMap(_marker.transform.position);
+        icon.GetComponent<Image>().sprite = _marker.markerSprite;
+        mapMarkers.Add(icon.transform);
         mapObjects.Add(_marker.transform);
         Destroy(_marker);
     }
