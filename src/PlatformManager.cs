@@ -73,8 +73,7 @@ public class PlatformManager : MonoBehaviour
         // Amazon loads nothing.
         if (Platform == AppStore.Google || Platform == AppStore.Itune)
         {
-            string tapdaq = "Other/Tapdaq";
-            Instantiate(tapdaq);
+            Instantiate("Other/Tapdaq");
         }
     }
     private void Instantiate(string path)
