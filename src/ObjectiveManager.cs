@@ -22,7 +22,7 @@ public class ObjectiveManager : SingletonForScripts<ObjectiveManager>
 	/// Index of the next objective to show; it only grows, so each call advances one step for the
 	/// lifetime of this object.
 	/// </summary>
-	int Number;
+	int objectiveIndex;
 
     void OnEnable()
     {
@@ -231,18 +231,18 @@ public class ObjectiveManager : SingletonForScripts<ObjectiveManager>
 	}
 
 
-	void ShowText (string[] array)
+	void ShowText (string[] texts)
 	{
-		// While texts remain, show the next one; once Number passes the end, e.g. a sixth call on
+		// While texts remain, show the next one; once objectiveIndex passes the end, e.g. a sixth call on
 		// a five-entry level, the bar is hidden and the level target disabled.
-		if (Number < array.Length) {
+		if (objectiveIndex < texts.Length) {
             // The close button blinks for five seconds with each new objective, then
             // DisableCloseButtonBlinking stops it.
             closeButton.GetComponent<Animator>().enabled = true;
             Invoke("DisableCloseButtonBlinking", 5);
 
-			ObjectiveText.text = array [Number];
-			Number ++;
+			ObjectiveText.text = texts [objectiveIndex];
+			objectiveIndex ++;
             // LevelTargets is optional in a scene; both branches check for it before use.
             if(FindObjectOfType<LevelTargets>())
 			    FindObjectOfType<LevelTargets> ().AssignTarget ();

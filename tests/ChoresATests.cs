@@ -292,7 +292,7 @@ public class ChoresATests : LevelTest
         var lawn = Chore(7, task).transform;
         var mower = lawn.Find("LawnMower");
 
-        int step = Get<int>(Objectives, "Number");
+        int step = Get<int>(Objectives, "objectiveIndex");
         Walk(mower);
         Tap("use");
         Walk(mower, "OnTriggerExit");
@@ -300,7 +300,7 @@ public class ChoresATests : LevelTest
         Tap("use");
         Engine.Run(1.1f);
         Assert.Same(Player.transform, mower.parent);
-        Assert.Equal(step + 1, Get<int>(Objectives, "Number"));
+        Assert.Equal(step + 1, Get<int>(Objectives, "objectiveIndex"));
         foreach (CleanTask grass in lawn.GetComponentsInChildren<CleanTask>())
         {
             Send(grass, "OnTriggerEnter", mower.GetComponent<Collider>());

@@ -113,7 +113,7 @@ public class ChoresDTests : LevelTest
         Assert.Same(bag.transform, bottle.transform.parent);
         Assert.False(give.GetComponent<BoxCollider>().enabled);
         Assert.Equal("Thanks Mom!\nYou are the best.", Said);
-        Assert.Equal(5, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number"));
+        Assert.Equal(5, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "objectiveIndex"));
         var girl = Find<NPCFollow>();
         Assert.True(girl.startWalking);
 

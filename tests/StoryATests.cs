@@ -571,9 +571,9 @@ public class StoryATests : LevelTest
         Make("man", Player.transform, typeof(MeshRenderer));
         Enter("Neighbour"); Use();
         Assert.True(Said == "Sir can you please get me some Drinks" && G("snow"));
-        int objective = Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number");
+        int objective = Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "objectiveIndex");
         Enter("Neighbour"); Use();
-        Assert.Equal(objective, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "Number"));
+        Assert.Equal(objective, Get<int>(SingletonForScripts<ObjectiveManager>.Instance, "objectiveIndex"));
         Run(5f);
         Enter("Drinks"); Pick();
         Enter("Neighbour"); Use();
