@@ -32,7 +32,7 @@ public class MissionTypeWriterController : MonoBehaviour {
     {
 		int index = 0;
 
-		string val = string.Empty;
+		string typedText = string.Empty;
         // An empty string hides the panel, but the coroutine still waits and then destroys the
         // object.
         if(stringlevelText == string.Empty)
@@ -42,8 +42,8 @@ public class MissionTypeWriterController : MonoBehaviour {
 
 		while (index < stringlevelText.Length) 
         {
-            val += stringlevelText[index++];
-			levelPrintText.text = val;
+            typedText += stringlevelText[index++];
+			levelPrintText.text = typedText;
 			yield return new WaitForSeconds (0.09f);
 		}
 
