@@ -5,7 +5,7 @@ public class PlayerStartPositions : MonoBehaviour
 
     public Transform[] Pos;
 
-    int value = 0;
+    int startIndex = 0;
 
     void Start()
     {
@@ -13,7 +13,7 @@ public class PlayerStartPositions : MonoBehaviour
         // upper bound is exclusive.
         if (Constants.selectedLevel != 0 && Constants.selectedLevel != 1 && Constants.selectedLevel != 2)
         {
-            value = Random.Range(0, Pos.Length);
+            startIndex = Random.Range(0, Pos.Length);
         }
         else if (Constants.selectedLevel == 2)
         {
