@@ -9,14 +9,14 @@ public class NpcWalk : MonoBehaviour {
     private Vector3 CurrentEularAngle;
     private bool canmove;
     private bool stop;
-    private int i;
+    private int positionIndex;
 
     private void Start()
     {
         _ani = GetComponent<Animator>();
         _agent = GetComponent<NavMeshAgent>();
-        // i starts at 0, so Positions needs at least one entry or Start throws.
-        currentPosition = Positions[i].position;
+        // positionIndex starts at 0, so Positions needs at least one entry or Start throws.
+        currentPosition = Positions[positionIndex].position;
         canmove = true;
     }
 
@@ -38,14 +38,14 @@ public class NpcWalk : MonoBehaviour {
 
     private void NextPosition()
     {
-        i++;
+        positionIndex++;
         // After the last point the walker plays its sound once when sound is on and then stays
         // idle.
-        if(Positions.Length > i)
+        if(Positions.Length > positionIndex)
         {
             canmove = true;
-            currentPosition = Positions[i].position;
-            CurrentEularAngle = Positions[i].localEulerAngles;
+            currentPosition = Positions[positionIndex].position;
+            CurrentEularAngle = Positions[positionIndex].localEulerAngles;
         }
         else
         {
