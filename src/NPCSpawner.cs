@@ -9,16 +9,16 @@ public class NPCSpawner : MonoBehaviour {
 	/// </summary>
 	void OnTriggerExit(Collider other)
     {
-		NPCPopulation npcPlayerController = other.GetComponent<NPCPopulation> ();
+		NPCPopulation npc = other.GetComponent<NPCPopulation> ();
 
-		if(npcPlayerController)
-			npcPlayerController.DisableNPC();
+		if(npc)
+			npc.DisableNPC();
 	}
 
 	void OnTriggerEnter(Collider other)
     {
-		NPCPopulation npcPlayerController = other.GetComponent<NPCPopulation>();
-		if(npcPlayerController)
-            npcPlayerController.EnableNPC();
+		NPCPopulation npc = other.GetComponent<NPCPopulation>();
+		if(npc)
+            npc.EnableNPC();
 	}
 }
