@@ -3,7 +3,7 @@ using UnityEngine;
 public class TextureAnimation : MonoBehaviour
 {
     public Renderer rend;
-    float scaleX = 1;
+    float offsetX = 1;
 
     void Start()
     {
@@ -13,7 +13,7 @@ public class TextureAnimation : MonoBehaviour
     void Update()
     {
         // Scrolls 0.22 texture widths per second, so after 10 s the x offset is -1.2.
-        scaleX -= Time.deltaTime * 0.22f;
-        rend.material.mainTextureOffset = new Vector2(scaleX, 1);
+        offsetX -= Time.deltaTime * 0.22f;
+        rend.material.mainTextureOffset = new Vector2(offsetX, 1);
     }
 }
