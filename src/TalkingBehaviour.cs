@@ -63,34 +63,34 @@ public class TalkingBehaviour : MonoBehaviour
 		if (member.name.Contains ("Boy")) 
 		{
 			Dialouges.Data Boy = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			string X = Boy.Boy_Ques[0].boy_Questions;
-			string Y = Boy.Boy_Ques[1].boy_Questions;
-			string Z = Boy.Boy_Ques[2].boy_Questions;
-			ChatManager.Instance.ShowSelectionDialog (X, Y, Z);
+			string question1 = Boy.Boy_Ques[0].boy_Questions;
+			string question2 = Boy.Boy_Ques[1].boy_Questions;
+			string question3 = Boy.Boy_Ques[2].boy_Questions;
+			ChatManager.Instance.ShowSelectionDialog (question1, question2, question3);
 		}
 		else if (member.name.Contains ("Girl"))
 		{
 			Dialouges.Data Girl = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			string X = Girl.Girl_Ques[0].girl_Questions;
-			string Y = Girl.Girl_Ques[1].girl_Questions;
-			string Z = Girl.Girl_Ques[2].girl_Questions;
-			ChatManager.Instance.ShowSelectionDialog (X, Y, Z);
+			string question1 = Girl.Girl_Ques[0].girl_Questions;
+			string question2 = Girl.Girl_Ques[1].girl_Questions;
+			string question3 = Girl.Girl_Ques[2].girl_Questions;
+			ChatManager.Instance.ShowSelectionDialog (question1, question2, question3);
 		}
 		else if (member.name.Contains ("Mom"))
 		{
 			Dialouges.Data Mom = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			string X = Mom.Mom_Ques[0].mom_Questions;
-			string Y = Mom.Mom_Ques[1].mom_Questions;
-			string Z = Mom.Mom_Ques[2].mom_Questions;
-			ChatManager.Instance.ShowSelectionDialog (X, Y, Z);
+			string question1 = Mom.Mom_Ques[0].mom_Questions;
+			string question2 = Mom.Mom_Ques[1].mom_Questions;
+			string question3 = Mom.Mom_Ques[2].mom_Questions;
+			ChatManager.Instance.ShowSelectionDialog (question1, question2, question3);
 		}
 		else if (member.name.Contains ("Dad"))
 		{
 			Dialouges.Data Dad = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			string X = Dad.Dad_Ques[0].dad_Questions;
-			string Y = Dad.Dad_Ques[1].dad_Questions;
-			string Z = Dad.Dad_Ques[2].dad_Questions;
-			ChatManager.Instance.ShowSelectionDialog (X, Y, Z);
+			string question1 = Dad.Dad_Ques[0].dad_Questions;
+			string question2 = Dad.Dad_Ques[1].dad_Questions;
+			string question3 = Dad.Dad_Ques[2].dad_Questions;
+			ChatManager.Instance.ShowSelectionDialog (question1, question2, question3);
 		}
 	}
 
@@ -99,11 +99,11 @@ public class TalkingBehaviour : MonoBehaviour
 		string getReply = string.Empty;
 		// Shifting the level by one means selectedLevel 0 to 5 use the Ans1 lists and 6 or more
 		// use Ans2. For example, 6 gives 7, which selects Ans2.
-		int TempLevel = Constants.selectedLevel + 1;
+		int levelNumber = Constants.selectedLevel + 1;
 		if (member.name.Contains ("Boy")) 
 		{
 			Dialouges.Data Boy = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			if (TempLevel < 7) {
+			if (levelNumber < 7) {
 				getReply = Boy.Boy_Ans1 [replyNumb].boy_Questions;
 			} 
 			else 
@@ -115,7 +115,7 @@ public class TalkingBehaviour : MonoBehaviour
 		else if (member.name.Contains ("Girl")) 
 		{
 			Dialouges.Data Girl = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			if (TempLevel < 7) {
+			if (levelNumber < 7) {
 				getReply = Girl.Girl_Ans1[replyNumb].girl_Questions;
 			} 
 			else 
@@ -127,7 +127,7 @@ public class TalkingBehaviour : MonoBehaviour
 		else if (member.name.Contains ("Mom")) 
 		{
 			Dialouges.Data Mom = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			if (TempLevel < 7) {
+			if (levelNumber < 7) {
 				getReply = Mom.Mom_Ans1[replyNumb].mom_Questions;
 			} 
 			else 
@@ -139,7 +139,7 @@ public class TalkingBehaviour : MonoBehaviour
 		else if (member.name.Contains ("Dad")) 
 		{
 			Dialouges.Data Dad = ChatManager.Instance.gameObject.GetComponent<Dialouges> ().Game_Dialouges;
-			if (TempLevel < 7) {
+			if (levelNumber < 7) {
 				getReply = Dad.Dad_Ans1[replyNumb].dad_Questions;
 			} 
 			else 
