@@ -86,14 +86,14 @@ public class DoorOpener : MonoBehaviour
         {
             float time = 0;
 
-            Vector3 startPosition = targetMesh.position, closePosition = OpenPosition.position;
+            Vector3 startPosition = targetMesh.position, openPosition = OpenPosition.position;
             // Time grows by speed per second, so the move lasts 1/speed seconds (speed 2 gives 0.5
             // s). Lerp clamps t at 1, so the last frame lands exactly on the target. A speed of
             // zero or less never finishes.
             while (time < 1)
             {
                 time += Time.deltaTime * speed;
-                targetMesh.position = Vector3.Lerp(startPosition, closePosition, time);
+                targetMesh.position = Vector3.Lerp(startPosition, openPosition, time);
                 yield return null;
             }
             // Listeners hear about the door only after the movement has finished.
@@ -105,11 +105,11 @@ public class DoorOpener : MonoBehaviour
         else
         {
             float time = 0;
-            Quaternion startRotation = targetMesh.rotation, closeRotation = OpenPosition.rotation;
+            Quaternion startRotation = targetMesh.rotation, openRotation = OpenPosition.rotation;
             while (time < 1)
             {
                 time += Time.deltaTime * speed;
-                targetMesh.rotation = Quaternion.Lerp(startRotation, closeRotation, time);
+                targetMesh.rotation = Quaternion.Lerp(startRotation, openRotation, time);
                 yield return null;
             }
             if (onDoorOpen != null)
