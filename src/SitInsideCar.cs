@@ -146,7 +146,7 @@ public class SitInsideCar : MonoBehaviour
 
         // Colliders and movement are turned off so the body can pass into the seat without pushing
         // against the car.
-        DisableCharacterColliders(false);
+        SetCharacterCollidersEnabled(false);
 
         CUSTOMIK ch = Player.GetComponent<CUSTOMIK>();
         if (ch == null)
@@ -268,7 +268,7 @@ public class SitInsideCar : MonoBehaviour
         Player.transform.position = new Vector3(carOutPos.position.x, 0, carOutPos.position.z);
         Player.transform.parent = null;
 
-        DisableCharacterColliders(true);
+        SetCharacterCollidersEnabled(true);
 
         Player.GetComponent<PlayerController>().isBusy = false;
 
@@ -293,10 +293,10 @@ public class SitInsideCar : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, true turns the player controller, CharacterController and every child
-    /// collider on, and false turns them off.
+    /// True turns the player controller, CharacterController and every child collider on, and
+    /// false turns them off.
     /// </summary>
-    void DisableCharacterColliders(bool isActive)
+    void SetCharacterCollidersEnabled(bool isActive)
     {
         Player.GetComponent<PlayerController>().enabled = isActive;
         Player.GetComponent<CharacterController>().enabled = isActive;
@@ -319,15 +319,15 @@ public class SitInsideCar : MonoBehaviour
     {
         Ray ray = new Ray(targetPos.position, transform.right);
         Debug.DrawRay(targetPos.position, ray.direction);
-        var hitForward = Physics.SphereCastAll(ray, radious, maxDistance, 19);
+        var hits = Physics.SphereCastAll(ray, radious, maxDistance, 19);
 
-        foreach (var item in hitForward)
+        foreach (var item in hits)
         {
             Debug.LogError(item.collider.name);
         }
 
 
-        return hitForward.Length <= 0;
+        return hits.Length <= 0;
     }
 
 
