@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class isParked : MonoBehaviour {
-	GameObject reference;
+	GameObject playerCar;
 	public Rigidbody car;
 	public float tolerate_rate;
 	public static bool task_done;
@@ -18,7 +18,7 @@ public class isParked : MonoBehaviour {
 			if(!isTask_finish)
 			{
 				isTask_finish=true;
-				reference=other.gameObject;
+				playerCar=other.gameObject;
 				Debug.Log(gameObject.name+" "+other.gameObject.name+"am triggered");
 				// Polls once per second, starting after 0.1 s, until the car is close enough.
 				// Leaving the trigger does not stop the polling.
@@ -37,7 +37,7 @@ public class isParked : MonoBehaviour {
 	{
 		// Squared distance, so tolerate_rate is squared too. A value of 4 accepts a car within 2
 		// units.
-		float dist=(transform.position-reference.gameObject.transform.position).sqrMagnitude;
+		float dist=(transform.position-playerCar.gameObject.transform.position).sqrMagnitude;
 		Debug.Log("dis : "+dist);
 		if(dist<tolerate_rate)
 		{
