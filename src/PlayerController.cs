@@ -36,7 +36,7 @@ public class PlayerController : MonoBehaviour
 
     HandPosition hp;
 
-    float x, y, final;
+    float x, y, smoothedMotion;
 
     Vector3 moveDirection = Vector3.zero;
 
@@ -237,12 +237,12 @@ public class PlayerController : MonoBehaviour
             if (y > 0)
             {
                 SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.PLAYERRUNSOUND);
-                moveDirection *= RunToggle();
+                moveDirection *= CurrentSpeed();
             }
             else
             {
                 // Backward movement runs at 30% of the current speed.
-                moveDirection *= RunToggle() * 0.3f;
+                moveDirection *= CurrentSpeed() * 0.3f;
             }
 
             if (Input.GetButton("Jump"))
@@ -263,25 +263,25 @@ public class PlayerController : MonoBehaviour
 
         // Turning is in degrees per frame, not per second. For example, x = 0.2 while walking
         // turns 0.2 × 1.5 = 0.3° each frame.
-        CharController.transform.localEulerAngles = new Vector3(0, CharController.transform.localEulerAngles.y + x * RunToggle(), 0);
+        CharController.transform.localEulerAngles = new Vector3(0, CharController.transform.localEulerAngles.y + x * CurrentSpeed(), 0);
     }
     void MoveAnimation(float value)
     {
-        // Smoothing example: final 0, target 2 and deltaTime 0.02 give 0 + 2 × 0.08 = 0.16.
-        final = Mathf.Lerp(final, value, Time.deltaTime * 4);
+        // Smoothing example: smoothedMotion 0, target 2 and deltaTime 0.02 give 0 + 2 × 0.08 = 0.16.
+        smoothedMotion = Mathf.Lerp(smoothedMotion, value, Time.deltaTime * 4);
         // While layer 1 plays HoldBag and the smoothed value reaches running (≥ 1.8), motion is
         // pinned at 3.
-        if (ani.GetCurrentAnimatorStateInfo(1).IsName("HoldBag") && final >= 1.8f)
+        if (ani.GetCurrentAnimatorStateInfo(1).IsName("HoldBag") && smoothedMotion >= 1.8f)
         {
             ani.SetFloat("motion", 3);
 
         }
         else
         {
-            ani.SetFloat("motion", final);
+            ani.SetFloat("motion", smoothedMotion);
         }
     }
-    float RunToggle()
+    float CurrentSpeed()
     {
         if (isRun)
             return Runspeed;
