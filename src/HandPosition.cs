@@ -1060,13 +1060,13 @@ public class HandPosition : MonoBehaviour {
            
             // The watering can also turns on right-hand IK toward the player's "WaterCanIK" child
             // at weight 0.6, with the left hand released.
-            CharacterIK a = GetComponent<CharacterIK>();
-            a.LevelNo = 3;
-            a.Hand_Target_R = gameObject.transform.Find("WaterCanIK").transform;
-            a.Hand_Target_L = null;
-            a.targetWieght = 0.6f;
-            a.FollowRotation = false;
-            a.isActiveIK = true;
+            CharacterIK characterIK = GetComponent<CharacterIK>();
+            characterIK.LevelNo = 3;
+            characterIK.Hand_Target_R = gameObject.transform.Find("WaterCanIK").transform;
+            characterIK.Hand_Target_L = null;
+            characterIK.targetWieght = 0.6f;
+            characterIK.FollowRotation = false;
+            characterIK.isActiveIK = true;
         }
         else if (g.name.Contains("Glass"))
         {
