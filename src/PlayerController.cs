@@ -168,7 +168,7 @@ public class PlayerController : MonoBehaviour
                     x = ETCInput.GetAxis("Horizontal");
                     x = x / 5f;
 
-                    Button();
+                    ReadUpButton();
                 }
             }
             // Forward input becomes 1 for walking or 2 for running. The same value feeds the
@@ -201,7 +201,7 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    void Button()
+    void ReadUpButton()
     {
         if (ETCInput.GetButton("Up"))
         {
