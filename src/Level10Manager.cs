@@ -61,7 +61,7 @@ public class Level10Manager : MonoBehaviour
         if (!stopped)
         {
             Hit++;
-            insectsLeft.fillAmount = (float)((float)Hit / 150);
+            insectsLeft.fillAmount = (float)Hit / 150;
             if (Hit == 150)
             {
                 fire.Stop();
