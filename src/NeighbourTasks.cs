@@ -46,13 +46,13 @@ public class NeighbourTasks : MonoBehaviour {
                 Invoke("deleteDialog", 3);
             }
             FindObjectOfType<Level8Manager>().resetItemPosition();
-            int temp = 0;
+            int servedCount = 0;
             bool posOrNeg = true;
             // Counts the neighbours already served. posOrNeg turns false at the first wrong item
             // and never goes back to true.
             for(int i = 0; i < neighbours.Length; i++) {
                 if(neighbours[i].gotItem != 0) {
-                    temp++;
+                    servedCount++;
                     if(posOrNeg) {
                         posOrNeg = neighbours[i].gotItem == 1 ? true : false;
                     }
@@ -60,7 +60,7 @@ public class NeighbourTasks : MonoBehaviour {
             }
             // The task ends only when every neighbour is served. The player stays busy for the
             // 3-second delay while the last dialog shows.
-            if(temp == neighbours.Length) {
+            if(servedCount == neighbours.Length) {
                 SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, false);
                 GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
                 if(posOrNeg) {
