@@ -62,7 +62,7 @@ public class TriggerDialog : MonoBehaviour
         // Assumes the player has a child named "CameraFollow".
         FindObjectOfType<SmoothFollow>().target = GameObject.FindGameObjectWithTag("Player").transform.Find("CameraFollow").transform;
         FindObjectOfType<PlayerController>().isBusy = false;
-        foreach (GameObject objeect in gym) { objeect.SetActive(true); }
+        foreach (GameObject gymObject in gym) { gymObject.SetActive(true); }
         SingletonForScripts<References>.Instance.GamePlayUI.SetActive(true);
         SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
     }
