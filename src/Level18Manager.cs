@@ -65,9 +65,9 @@ public class Level18Manager : MonoBehaviour {
     }
 
 	void ActiveUI(){
-		GameObject tempObj = GameObject.Find ("Jump Indicator");
-		if (tempObj)
-			tempObj.SetActive (false);
+		GameObject jumpIndicator = GameObject.Find ("Jump Indicator");
+		if (jumpIndicator)
+			jumpIndicator.SetActive (false);
 			// This runs whether or not the jump indicator was found.
 			CarUI.SetActive (true);
 	}
@@ -100,9 +100,9 @@ public class Level18Manager : MonoBehaviour {
 
 		if (GameObject.FindWithTag ("MenuBar")) {
 			_Debug.LogError ("Hide Ui .... ");
-			MenuManager tempMen = FindObjectOfType<MenuManager> ();
-			CarDriveUI.menuManager = tempMen;
-			tempMen.gameObject.SetActive (false);
+			MenuManager menuManager = FindObjectOfType<MenuManager> ();
+			CarDriveUI.menuManager = menuManager;
+			menuManager.gameObject.SetActive (false);
 		}
 
 		bus.SetActive(true);
