@@ -91,15 +91,15 @@ public class Level3_FixAntenna : MonoBehaviour
         }
     }
 
-    public void OnLeftButtonClicked(bool val)
+    public void OnLeftButtonClicked(bool held)
     {
         if (SingletonForScripts<References>.Instance.AntennaTutorial.activeInHierarchy)
         {
             SingletonForScripts<References>.Instance.AntennaTutorial.SetActive(false);
         }
         // Both buttons are handled the same way; each is true while held and false when released.
-        rotatingLeft = val;
-        if (val)
+        rotatingLeft = held;
+        if (held)
         {
             SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.ROTATEANTENNA);
         }
@@ -109,14 +109,14 @@ public class Level3_FixAntenna : MonoBehaviour
         }
     }
 
-    public void OnRightButtonClicked(bool val)
+    public void OnRightButtonClicked(bool held)
     {
         if (SingletonForScripts<References>.Instance.AntennaTutorial.activeInHierarchy)
         {
             SingletonForScripts<References>.Instance.AntennaTutorial.SetActive(false);
         }
-        rotatingRight = val;
-        if (val)
+        rotatingRight = held;
+        if (held)
         {
             SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.ROTATEANTENNA);
         }
