@@ -115,8 +115,8 @@ public class Level3Manager : MonoBehaviour {
     }
     void Start()
     {
-        GameObject Go = GameObject.Find("MainDoorOut");
-        Decoration_hanging.transform.SetParent(Go.transform);
+        GameObject mainDoorOut = GameObject.Find("MainDoorOut");
+        Decoration_hanging.transform.SetParent(mainDoorOut.transform);
         isWin = false;
         timer = SingletonForScripts<References>.Instance.TimerImage;
         tools = FindObjectsOfType<CleanerTool>();
