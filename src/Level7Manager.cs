@@ -128,8 +128,7 @@ public class Level7Manager : MonoBehaviour
     {
         if (selectedTool != null)
         {
-            Vector3 position = Input.mousePosition;
-            selectedTool.transform.position = position;
+            selectedTool.transform.position = Input.mousePosition;
             yield return null;
             if (Input.GetMouseButton(0))
             {
